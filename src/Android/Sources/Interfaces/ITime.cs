@@ -1,0 +1,9 @@
+namespace Org.Fenvivel.JwPlanner
+{
+    public interface ITime
+    {
+        int Hours { get; set; }
+        int Minutes { get; set; }
+        string Time { get; }
+    }
+}

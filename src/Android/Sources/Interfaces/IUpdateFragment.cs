@@ -1,0 +1,7 @@
+namespace Org.Fenvivel.JwPlanner
+{
+    public interface IUpdateFragment
+    {
+        void UpdateFragment();
+    }
+}

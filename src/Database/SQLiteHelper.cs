@@ -1,0 +1,57 @@
+using System;
+
+namespace Org.Fenvivel.JwPlanner
+{
+    internal static class SQLiteHelper
+    {
+        const string SQLITE_DATE_FORMAT = "yyyy-MM-dd";
+        const string SQLITE_DATE_TIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
+
+        #region DateTime
+        public static string ToSQLite(this DateTime dt, bool useTime = false)
+        {
+            if (useTime)
+                return string.Format("DATETIME(\"{0}\")", dt.ToString(SQLITE_DATE_TIME_FORMAT));
+            return string.Format("DATE(\"{0}\")", dt.Date.ToString(SQLITE_DATE_FORMAT));
+        }
+
+        public static string ToSQLite(this DateTime dt, string param, bool useTime = false)
+        {
+            if (useTime)
+                return string.Format("DATETIME(\"{0}\", {1})", dt.ToString(SQLITE_DATE_TIME_FORMAT), param);
+            return string.Format("DATE(\"{0}\", {1})", dt.Date.ToString(SQLITE_DATE_FORMAT), param);
+        }
+
+        public static string ToSQLite(this DateTime? dt, bool useTime = false)
+        {
+            if (useTime)
+                return dt.HasValue ? string.Format("DATETIME(\"{0}\")", dt.Value.ToString(SQLITE_DATE_TIME_FORMAT)) : "null";
+            else
+                return dt.HasValue ? string.Format("DATE(\"{0}\")", dt.Value.Date.ToString(SQLITE_DATE_FORMAT)) : "null";
+        }
+        #endregion
+
+        #region bool
+        public static int ToSQLite(this bool valu) => valu ? 1 : 0;
+        #endregion
+
+        #region Nullable types
+        public static string ToSQLite(this int? val)
+        {
+            if (!val.HasValue || val.HasValue == false)
+                return "null";
+            else
+                return string.Format("{0}", val.Value.ToString());
+        }
+
+        public static string ToSQLite(this short? val)
+        {
+            if (!val.HasValue || val.HasValue == false)
+                return "null";
+            else
+                return string.Format("{0}", val.Value.ToString());
+        }
+
+        #endregion
+    }
+}

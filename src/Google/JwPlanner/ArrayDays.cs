@@ -1,0 +1,9 @@
+namespace Org.Fenvivel.JwPlanner
+{
+    public class ArrayDays
+    {
+        public short[] Days { get; set; }
+
+        public short CurrentValue { get; set; }
+    }
+}

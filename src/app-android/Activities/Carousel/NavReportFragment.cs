@@ -1,0 +1,320 @@
+using System;
+
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+
+using Org.Fenvivel.JwPlanner.Models;
+
+namespace Org.Fenvivel.JwPlanner
+{
+	public class NavReportFragment : CarouselFragment, View.IOnClickListener
+    {
+		public const string key = "report";
+		DateTime startDate;
+		public ReportPeriod currentPeriod { get; set; }
+
+		public CarouselLayout CarouselLayout
+		{
+			get { return carouselLayout; }
+		}
+
+		public NavReportFragment()
+		{
+			IsLockOrientation = true;
+		}
+
+		public NavReportFragment(DateTime currentDate) : this()
+		{
+            IsModal = true;
+            HasPanel = false;
+			currentPeriod = new ReportPeriod(currentDate);
+			startDate = currentDate;
+		}
+
+		public override void OnCreate(Bundle savedInstanceState)
+		{
+			base.OnCreate(savedInstanceState);
+			carouselLayout.Tag = key;
+		}
+
+		public override void OnCreateStorageValue(Bundle savedInstanceState) {
+			if (savedInstanceState != null) {
+				var ticks = savedInstanceState.GetLong("currentDate");
+				var _date = DateTime.FromBinary(ticks);
+				currentPeriod = new ReportPeriod(_date);
+			}
+		}
+
+		public override void OnSaveInstanceState (Bundle outState)
+		{
+			outState.PutLong("currentDate", currentPeriod.CurrentDate.ToBinary());
+			base.OnSaveInstanceState (outState);
+		}
+
+		void DisposeListView(ViewGroup View) {
+			using (var vTimeline = View.FindViewById<ListView>(Resource.Id.timelineListview)) {
+				if (vTimeline != null && vTimeline.Adapter != null) {
+					vTimeline.ItemClick -= OnListItemClick;
+					vTimeline.Adapter.Dispose();
+					vTimeline.Adapter = null;
+
+					RemoveFooter(vTimeline);
+				}
+			}
+		}
+
+		void NotificationsRemove(View view) {
+			using (var vToday = view.FindViewById(Resource.Id.report_header_layout)) {
+				if (vToday != null) {
+					vToday.SetOnClickListener(null);
+					vToday.SetOnTouchListener(null);
+				}
+			}
+		}
+
+		public override void OnDestroy()
+		{
+			using (var vfl_report = carouselLayout.FindViewById(1005) as ViewGroup) {
+				DisposeListView(vfl_report);
+			}
+			using (var vfl_report = carouselLayout.FindViewById(1006) as ViewGroup) {
+				DisposeListView(vfl_report);
+			}
+			using (var vfl_report = carouselLayout.FindViewById(1007) as ViewGroup) {
+				DisposeListView(vfl_report);
+			}
+			using (var vReport = carouselLayout.FindViewById(1005)) {
+				NotificationsRemove(vReport);
+			}
+			using (var vReport = carouselLayout.FindViewById(1006)) {
+				NotificationsRemove(vReport);
+			}
+			using (var vReport = carouselLayout.FindViewById(1007)) {
+				NotificationsRemove(vReport);
+			}
+			base.OnDestroy();
+			base.Dispose();
+		}
+
+		protected override void OnFragmentOpened()
+		{
+			AddHiddenViews();
+		}
+
+		void AddHiddenViews()
+		{
+			using (var vfl_report = carouselLayout.FindViewById<ViewGroup>(1005)) {
+				using (var view1 = CreatePage(0)) {
+					if (view1 != null)
+						vfl_report.AddView(view1);
+				}
+			}
+			using (var vfl_report = carouselLayout.FindViewById<ViewGroup>(1007)) {
+				using (var view2 = CreatePage(2)) {
+					if (view2 != null)
+						vfl_report.AddView(view2);
+				}
+			}
+		}
+
+		protected override void OnGetNextPage(object sender, ViewGroup view)
+		{
+			currentPeriod = currentPeriod.Dec();
+			UpdateAdapter(view, currentPeriod.Dec());
+		}
+
+		protected override void OnGetPrevPage(object sender, ViewGroup view)
+		{
+			currentPeriod = currentPeriod.Inc();
+			UpdateAdapter(view, currentPeriod.Inc());
+		}
+
+		void AddFooter(ListView listView) {
+			using (var vItem = CreateFooter()) {
+				listView.AddFooterView(vItem, null, false);
+				listView.SetFooterDividersEnabled(false);
+			}
+		}
+
+		void RemoveFooter(ListView listView) {
+			using (var vItem = listView.FindViewWithTag("footer") as ViewGroup) {
+				vItem.SetOnClickListener(null);
+				vItem.RemoveAllViews();
+				listView.RemoveFooterView(vItem);
+			}
+		}
+
+		View CreateFooter()
+		{
+			// Create the height of the viewfooter
+			var height = Resources.GetDimension(Resource.Dimension.report_footer_height);
+
+			var vFooter = new LinearLayout(Activity);
+			vFooter.Id = Resource.Id.footerAdLayout;
+			vFooter.Tag = "footer";
+
+			(Activity as Activity).LayoutInflater.Inflate(Resource.Layout.ReportItemLayout, vFooter);
+
+			using (var vMinutes = vFooter.FindViewById(Resource.Id.report_item_change)) {
+				vMinutes.Visibility = ViewStates.Invisible;
+			}
+            using (var c = vFooter.FindViewById<TextView>(Resource.Id.report_item_date_t))
+				c.Text = Resources.GetString(Resource.String.txt_total);
+            using (var c = vFooter.FindViewById<TextView>(Resource.Id.report_item_note_t))
+				c.Text = string.Empty;
+
+			vFooter.DividerPadding = 0;
+
+			return vFooter;
+		}
+
+		void UpdateAdapter(View view, ReportPeriod period) {
+			using (var dateView = view.FindViewById<TextView>(Resource.Id.month)) {
+				dateView.Text = string.Format(Resources.GetString(Resource.String.report_date_title), period.Title).ToUpper();
+			}
+
+			using (var listView = view.FindViewById<ListView>(Resource.Id.timelineListview)) {
+				if (listView.Adapter == null) {
+					var height = DensityExtensions.DisplayHeight(Activity);
+					var height2 = 0;
+					using (var vHeader = view.FindViewById(Resource.Id.header)) {
+						height2 = vHeader.LayoutParameters.Height;
+					}
+					using (var vShowAllLayout = view.FindViewById(Resource.Id.showAllLayout)) {
+						if (vShowAllLayout != null) {
+							vShowAllLayout.Measure(0, 0);
+							height2 += vShowAllLayout.MeasuredHeight;
+						}
+					}
+					using (var vList = view.FindViewById(Resource.Id.layout1)) {
+						height -= height2;
+						vList.LayoutParameters.Height = height;
+					}
+
+					AddFooter(listView);
+					listView.Adapter = new ReportAdapter(Activity, currentPeriod, ReportAdapterHelper.Create(period));
+					listView.ItemClick += OnListItemClick;
+
+					GoToPosition(listView);
+					UpdateTotal(view, listView, period);
+				}
+				else {
+					UpdateList(view, period);
+				}
+			}
+		}
+
+		void UpdateTotal(View view, ListView listView, ReportPeriod period) {
+			using (var vFooter = view.FindViewById(Resource.Id.footerAdLayout)) {
+				vFooter.Visibility = listView.Adapter.ToReportAdapter().Count > 0 ? ViewStates.Visible : ViewStates.Gone;
+				var total = Session.Instance.SQL.GetReportTotal(period);
+				using (var ltime = view.FindViewById<TextView>(Resource.Id.totalStudies)) {
+					ltime.Text = total.Studies != 0f ? total.Studies.ToString("0.00") : null;
+				}
+				using (var ltime = view.FindViewById<TextView>(Resource.Id.totalVideo)) {
+					ltime.Text = total.Video != 0 ? total.Video.ToString() : null;
+				}
+				using (var ltime = view.FindViewById<TextView>(Resource.Id.totalPublications)) {
+					ltime.Text = total.Publications != 0 ? total.Publications.ToString() : null;
+				}
+				using (var ltime = view.FindViewById<TextView>(Resource.Id.totalHours)) {
+					ltime.Text = total.Hours != 0 || total.Minutes != 0 ? total.Time : null;
+				}
+				using (var ltime = view.FindViewById<TextView>(Resource.Id.totalVisits)) {
+					ltime.Text = total.Visits != 0 ? total.Visits.ToString() : null;
+				}
+			}
+		}
+
+		void GoToPosition(ListView listView) 
+		{
+			var total = listView.Adapter.ToReportAdapter().Count;
+			if (total > 0) {
+				listView.SetSelection(total - 1);
+			}
+		}
+
+		protected override View CreatePage(int page) {
+			var view = LayoutInflater.From(Activity).Inflate(Resource.Layout.ReportDateLayout, null);
+
+			using (var vToday = view.FindViewById(Resource.Id.report_header_layout)) {
+				vToday.SetOnTouchListener(this);
+				vToday.SetOnClickListener(this);
+			}
+
+			switch (page)
+			{
+				case 0:
+                    UpdateAdapter(view, currentPeriod.Dec());
+					break;
+				case 1:
+					UpdateAdapter(view, currentPeriod);
+					break;
+				case 2:
+					UpdateAdapter(view, currentPeriod.Inc());
+					break;
+			}
+
+			return view;
+		}
+
+		public void OnClick(View v)
+		{
+			switch (v.Id)
+			{
+                case Resource.Id.report_header_layout:
+					FenvivelFragment.Back(new NavServiceFragment(startDate));
+					break;
+				default:
+					break;
+			}
+		}
+
+		public override bool Back()
+		{
+			FenvivelFragment.Back(new NavServiceFragment(startDate));
+			return base.Back();
+		}
+
+		void OnListItemClick(object sender, AdapterView.ItemClickEventArgs e)
+		{
+			var listView = (e.Parent as ListView);
+			var adapter = listView.Adapter.ToReportAdapter() as ReportAdapter;
+			var position = e.Position;
+			position = position - listView.HeaderViewsCount;
+
+			if(position >= adapter.Count)
+				return;
+
+			var item = adapter.items[position];
+			FenvivelFragment.Back(new NavServiceFragment(item.Date));
+		}
+
+		void UpdateList (View view, ReportPeriod period)
+		{
+			using (var listView = view.FindViewById<ListView>(Resource.Id.timelineListview)) {
+				var adapter = listView.Adapter.ToReportAdapter();
+				adapter.Load(period);
+				adapter.NotifyDataSetChanged();
+
+				GoToPosition(listView);
+				UpdateTotal(view, listView, period);
+			}
+		}
+
+		public override void UpdateView ()
+		{
+			if (currentView != null) {
+                if(currentPeriod.CurrentDate == DateTime.Today)
+                {
+                    UpdateList(currentView, currentPeriod);
+                }				
+			}
+		}
+	}
+}

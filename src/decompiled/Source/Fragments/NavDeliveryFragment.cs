@@ -1,0 +1,375 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content.Res;
+using Android.OS;
+using Android.Text;
+using Android.Text.Method;
+using Android.Views;
+using Android.Widget;
+using Org.Fenvivel.JwPlanner.Models;
+
+namespace Org.Fenvivel.JwPlanner
+{
+	public class NavDeliveryFragment : CarouselFragment, View.IOnClickListener, CompoundButton.IOnCheckedChangeListener
+	{
+		public const string key = "delivery";
+
+		private int[] label_month_id = new int[12]
+		{
+			2131296430,
+			2131296427,
+			2131296434,
+			2131296419,
+			2131296435,
+			2131296432,
+			2131296431,
+			2131296421,
+			2131296448,
+			2131296442,
+			2131296441,
+			2131296426
+		};
+
+		private int[] checkbox_month_id = new int[12]
+		{
+			2131296353,
+			2131296352,
+			2131296356,
+			2131296349,
+			2131296357,
+			2131296355,
+			2131296354,
+			2131296350,
+			2131296360,
+			2131296359,
+			2131296358,
+			2131296351
+		};
+
+		private PersonModel person;
+
+		public DateTime currentDate { get; set; }
+
+		private int PanelHeight
+		{
+			get
+			{
+				if (panelHeight == 0)
+				{
+					panelHeight = (int)base.Resources.GetDimension(2131165230);
+				}
+				return panelHeight;
+			}
+		}
+
+		public CarouselLayout CarouselLayout => carouselLayout;
+
+		private int panelHeight { get; set; }
+
+		public NavDeliveryFragment()
+		{
+			IsLockOrientation = true;
+			panelHeight = 0;
+			IsModal = true;
+			HasPanel = false;
+			currentDate = DateTime.Today;
+		}
+
+		public NavDeliveryFragment(PersonModel person)
+			: this()
+		{
+			this.person = person;
+		}
+
+		public override void OnCreate(Bundle savedInstanceState)
+		{
+			base.OnCreate(savedInstanceState);
+			carouselLayout.Tag = key;
+		}
+
+		public override void OnCreateStorageValue(Bundle savedInstanceState)
+		{
+			if (savedInstanceState != null)
+			{
+				currentDate = DateTime.FromBinary(savedInstanceState.GetLong("currentDate"));
+				string personId = savedInstanceState.GetString("PersonId");
+				List<PersonModel> source = new List<PersonModel>();
+				Session.Instance.SQL.LoadPersonList(source);
+				person = source.Where((PersonModel x) => x.PersonId == personId).FirstOrDefault();
+			}
+		}
+
+		public override void OnSaveInstanceState(Bundle outState)
+		{
+			outState.PutLong("currentDate", currentDate.ToBinary());
+			outState.PutString("PersonId", person.PersonId);
+			base.OnSaveInstanceState(outState);
+		}
+
+		private void NotificationsRemove(View view)
+		{
+			using (View view2 = view.FindViewById(2131296306))
+			{
+				if (view2 != null)
+				{
+					view2.SetOnClickListener(null);
+					view2.SetOnTouchListener(null);
+				}
+			}
+			_ = GetMonthCount(view, currentDate);
+			byte monthCount = 12;
+			using (View view3 = view.FindViewById(2131296503))
+			{
+				if (view3 != null)
+				{
+					for (int i = 0; i < monthCount; i++)
+					{
+						using CheckBox checkBox = view3.FindViewById<CheckBox>(checkbox_month_id[i]);
+						checkBox.SetOnCheckedChangeListener(null);
+					}
+				}
+			}
+			using (View view4 = view.FindViewById(2131296477))
+			{
+				if (view4 != null)
+				{
+					for (int j = 0; j < monthCount; j++)
+					{
+						using CheckBox checkBox2 = view4.FindViewById<CheckBox>(checkbox_month_id[j]);
+						checkBox2.SetOnCheckedChangeListener(null);
+					}
+				}
+			}
+		}
+
+		public override void OnDestroy()
+		{
+			using (View view = carouselLayout.FindViewById(1005))
+			{
+				NotificationsRemove(view);
+			}
+			using (View view2 = carouselLayout.FindViewById(1006))
+			{
+				NotificationsRemove(view2);
+			}
+			using (View view3 = carouselLayout.FindViewById(1007))
+			{
+				NotificationsRemove(view3);
+			}
+			base.OnDestroy();
+		}
+
+		protected override void OnFragmentOpened()
+		{
+			AddHiddenViews();
+		}
+
+		private void AddHiddenViews()
+		{
+			using (ViewGroup viewGroup = carouselLayout.FindViewById<ViewGroup>(1005))
+			{
+				using View child = CreatePage(0);
+				if (child != null)
+				{
+					viewGroup.AddView(child);
+				}
+			}
+			using ViewGroup viewGroup2 = carouselLayout.FindViewById<ViewGroup>(1007);
+			using View child2 = CreatePage(2);
+			if (child2 != null)
+			{
+				viewGroup2.AddView(child2);
+			}
+		}
+
+		protected override void OnGetNextPage(object sender, ViewGroup view)
+		{
+			currentDate = currentDate.AddYears(-1);
+			UpdateView(view, currentDate.AddYears(-1));
+		}
+
+		protected override void OnGetPrevPage(object sender, ViewGroup view)
+		{
+			currentDate = currentDate.AddYears(1);
+			UpdateView(view, currentDate.AddYears(1));
+		}
+
+		protected override View CreatePage(int page)
+		{
+			View rootView = LayoutInflater.From(this.Activity).Inflate(2131427331, (ViewGroup)null);
+			using (View view = rootView.FindViewById(2131296306))
+			{
+				view.SetOnTouchListener(this);
+				view.SetOnClickListener(this);
+			}
+			_ = GetMonthCount(rootView, currentDate);
+			byte monthCount = 12;
+			using (View view2 = rootView.FindViewById(2131296503))
+			{
+				for (int i = 0; i < monthCount; i++)
+				{
+					using (TextView textView = view2.FindViewById<TextView>(label_month_id[i]))
+					{
+						textView.Text = (i + 1).ToString();
+					}
+					using CheckBox checkBox = view2.FindViewById<CheckBox>(checkbox_month_id[i]);
+					checkBox.Tag = 0;
+					checkBox.SetOnCheckedChangeListener(this);
+				}
+			}
+			using (View view3 = rootView.FindViewById(2131296477))
+			{
+				for (int j = 0; j < monthCount; j++)
+				{
+					using (TextView textView2 = view3.FindViewById<TextView>(label_month_id[j]))
+					{
+						textView2.Text = (j + 1).ToString();
+					}
+					using CheckBox checkBox2 = view3.FindViewById<CheckBox>(checkbox_month_id[j]);
+					checkBox2.Tag = 1;
+					checkBox2.SetOnCheckedChangeListener(this);
+				}
+			}
+			switch (page)
+			{
+			case 0:
+				UpdateView(rootView, currentDate.AddYears(-1));
+				break;
+			case 1:
+				UpdateView(rootView, currentDate);
+				break;
+			case 2:
+				UpdateView(rootView, currentDate.AddYears(1));
+				break;
+			}
+			return rootView;
+		}
+
+		private byte GetMonthCount(View view, DateTime dt)
+		{
+			byte result = 6;
+			if (dt.Year < 2016)
+			{
+				result = 12;
+				using View view2 = view.FindViewById(2131296503);
+				view2.FindViewById(2131296369).Visibility = ViewStates.Visible;
+				for (int i = 0; i < result; i++)
+				{
+					using TextView textView = view2.FindViewById<TextView>(label_month_id[i]);
+					textView.Text = Session.ShortMonthNames[i];
+				}
+				using View view3 = view.FindViewById(2131296477);
+				view3.FindViewById(2131296369).Visibility = ViewStates.Visible;
+				for (int j = 0; j < result; j++)
+				{
+					using TextView textView2 = view3.FindViewById<TextView>(label_month_id[j]);
+					textView2.Text = Session.ShortMonthNames[j];
+				}
+			}
+			else
+			{
+				using View view4 = view.FindViewById(2131296503);
+				view4.FindViewById(2131296369).Visibility = ViewStates.Gone;
+				for (int k = 0; k < result; k++)
+				{
+					using TextView textView3 = view4.FindViewById<TextView>(label_month_id[k]);
+					textView3.Text = (k + 1).ToString();
+				}
+				using View view5 = view.FindViewById(2131296477);
+				view5.FindViewById(2131296369).Visibility = ViewStates.Gone;
+				for (int l = 0; l < result; l++)
+				{
+					using TextView textView4 = view5.FindViewById<TextView>(label_month_id[l]);
+					textView4.Text = (l + 1).ToString();
+				}
+			}
+			return result;
+		}
+
+		private void UpdateView(View view, DateTime dt)
+		{
+			FragmentHelper.Lock();
+			try
+			{
+				using (TextView textView = view.FindViewById<TextView>(2131296459))
+				{
+					textView.Text = dt.ToString("yyyy");
+				}
+				using (TextView textView2 = view.FindViewById<TextView>(2131296429))
+				{
+					textView2.Text = person.FullName;
+				}
+				using (TextView textView3 = view.FindViewById<TextView>(2131296418))
+				{
+					textView3.Text = person.Address;
+				}
+				List<DeliveryModel> list = new List<DeliveryModel>();
+				Session.Instance.SQL.GetDelivery(person.PersonId, dt.Year, list);
+				GetMonthCount(view, dt);
+				byte monthCount = 12;
+				using (View view2 = view.FindViewById(2131296503))
+				{
+					int num = 0;
+					while (num < monthCount)
+					{
+						using (CheckBox checkBox = view2.FindViewById<CheckBox>(checkbox_month_id[num]))
+						{
+							checkBox.Checked = list.Any((DeliveryModel x) => x.Magazine == MagazineType.AG && x.IssueNumber.Month == num + 1);
+						}
+						num++;
+					}
+				}
+				using (View view3 = view.FindViewById(2131296477))
+				{
+					for (int j = 0; j < monthCount; j++)
+					{
+						using CheckBox checkBox2 = view3.FindViewById<CheckBox>(checkbox_month_id[j]);
+						checkBox2.Checked = list.Any((DeliveryModel x) => x.Magazine == MagazineType.AW && x.IssueNumber.Month == j + 1);
+					}
+				}
+				int num2 = DensityExtensions.DisplayHeight(base.Activity);
+				using (View view4 = view.FindViewById(2131296506))
+				{
+					num2 -= view4.LayoutParameters.Height;
+				}
+				using View view5 = view.FindViewById(2131296544);
+				using LinearLayout.LayoutParams @params = new LinearLayout.LayoutParams(-1, num2);
+				view5.LayoutParameters = @params;
+			}
+			finally
+			{
+				FragmentHelper.Unlock();
+			}
+		}
+
+		private void DoBack()
+		{
+			FenvivelFragment.Back(new NavPersonFragment());
+		}
+
+		public override bool Back()
+		{
+			DoBack();
+			return base.Back();
+		}
+
+		public void OnClick(View v)
+		{
+			if (v.Id == 2131296306)
+			{
+				DoBack();
+			}
+		}
+
+		public void OnCheckedChanged(CompoundButton buttonView, bool isChecked)
+		{
+			if (!FragmentHelper.Locked)
+			{
+				int month = checkbox_month_id.ToList().IndexOf(buttonView.Id) + 1;
+				MagazineType magazine = (MagazineType)(int)buttonView.Tag;
+				Session.Instance.SQL.UpdateDelivery(person.PersonId, magazine, new DateTime(currentDate.Year, month, 1), isChecked);
+			}
+		}
+	}
+}
