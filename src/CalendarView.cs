@@ -143,7 +143,7 @@ namespace Org.Fenvivel.JwPlanner
 		}
 	}
 	
-	public class MonthView
+	public class MonthView : IDisposable
 	{
 		private ICalendarView iCalendarView;
 		public DateTime date;
@@ -161,7 +161,12 @@ namespace Org.Fenvivel.JwPlanner
 		
 		public void Dispose()
 		{
-			monthView.Dispose();
+			if (monthView != null)
+			{
+				monthView.RemoveAllViews();
+				monthView.Dispose();
+				monthView = null;
+			}
 		}
 		
 		public LinearLayout monthView;

@@ -9,11 +9,9 @@ using AndroidX.Fragment.App;
 using Android.Content.Res;
 using Android.Graphics;
 using Org.Fenvivel.JwPlanner.Models;
-using Org.Fenvivel.JwPlanner.Controls;
 using Android.Content;
 using Mono.Data.Sqlite;
 using Org.Fenvivel.JwPlanner.App;
-using Org.Fenvivel.JwPlanner.Helpers;
 
 namespace Org.Fenvivel.JwPlanner
 {

@@ -7,7 +7,6 @@ using Android.Widget;
 using Android.Views;
 using AndroidX.Fragment.App;
 using Org.Fenvivel.JwPlanner.Models;
-using Org.Fenvivel.JwPlanner.Controls;
 
 namespace Org.Fenvivel.JwPlanner
 {

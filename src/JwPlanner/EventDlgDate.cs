@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 
-using Org.Fenvivel.JwPlanner.Droid;
 
 using System;
 

@@ -6,7 +6,6 @@ using AndroidX.Fragment.App;
 using Android.Views;
 using Android.Widget;
 
-using Org.Fenvivel.JwPlanner.Droid;
 using Org.Fenvivel.JwPlanner.Models;
 
 using System;

@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 
-using Org.Fenvivel.JwPlanner.Droid;
 using Org.Fenvivel.JwPlanner.Models;
 
 using System;

@@ -10,6 +10,7 @@ using Android.Views;
 using Android.Widget;
 using Org.Fenvivel.JwPlanner.Models;
 using AndroidX.Fragment.App;
+using FragmentTransaction = AndroidX.Fragment.App.FragmentTransaction;
 using Orientation = Android.Content.Res.Orientation;
 using Android.Graphics;
 
@@ -633,7 +634,7 @@ namespace Org.Fenvivel.JwPlanner
 
                     using (EditText eventTitle = rootView.FindViewById<EditText>(Resource.Id.tbEventTitle))
                     {
-                        if (item.EventType == EventType.Meeting && String.IsNullOrEmpty(eventTitle.Text))
+                        if (item.EventType == EventType.Visit && String.IsNullOrEmpty(eventTitle.Text))
                         {
                             eventTitle.Text = Resources.GetString(Resource.String.PhoneVisitEvent);
                         }
@@ -723,8 +724,8 @@ namespace Org.Fenvivel.JwPlanner
             using (FragmentTransaction fragment = Activity.SupportFragmentManager.BeginTransaction())
             {
                 LocationDlg dlgLoc = new LocationDlg(
-                    locationSelectedOld: item.Location,
-                    locationSelectedChanged: delegate (object sender, LocationArgs args)
+                    location: item.Location,
+                    eventPositive: delegate (object sender, LocationArgs args)
                     {
                         item.Location = args.Location?.LocationName;
                         UpdateLocationView(item.Location);

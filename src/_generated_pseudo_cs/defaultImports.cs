@@ -20,5 +20,3 @@ using Newtonsoft.Json;
 using Org.Fenvivel.JwPlanner;
 using Org.Fenvivel.JwPlanner.Models;
 using Org.Fenvivel.JwPlanner.App;
-using Org.Fenvivel.JwPlanner.Adapters;
-using Org.Fenvivel.JwPlanner.Helpers;

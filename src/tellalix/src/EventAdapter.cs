@@ -68,7 +68,7 @@ namespace Org.Fenvivel.JwPlanner
 
 			DateTime startTime = currentDate.Date.AddHours(item.Hour).AddMinutes(item.Minute);
 			using (ImageView circleView = view.FindViewById<ImageView>(Resource.Id.focusCircleView)) {
-				if (item.RecurringType == RecurringType.OneTime) {
+				if (item.RecurringType == RecurringType.EventOnce) {
 					circleView.Visibility = ViewStates.Gone;
 				} else {
 					circleView.Visibility = ViewStates.Visible;

@@ -2,6 +2,7 @@ namespace Org.Fenvivel.JwPlanner
 {
     public enum RecurringType
     {
+        NotFound = -1,
         EventOnce = 0,
         EveryDay = 1,
         EveryWeek = 2,

@@ -98,7 +98,7 @@ namespace Org.Fenvivel.JwPlanner
 
                 displayValues[0] = this.Resources.GetString(Resource.String.app_yesterday).ToUpper();
 
-                if (density <= DisplayDensity.Xhdpi && !Session.Instance.Is24HourFormat)
+                if (density <= DisplayDensity.xhdpi && !Session.Instance.Is24HourFormat)
                 {
                     for (int i = dayMin; i < dayMax; ++i)
                     {
@@ -118,7 +118,7 @@ namespace Org.Fenvivel.JwPlanner
                 }
                 pickerDays.SetDisplayedValues(displayValues);
 
-                pickerDays.DescendantFocusability = DescendantFocusability.BlocksDescendants;
+                pickerDays.DescendantFocusability = DescendantFocusability.BlockDescendants;
                 pickerDays.WrapSelectorWheel = false;
             }
             using (View btn = this.rootView.FindViewById(Resource.Id.Btn_Left)) btn.SetOnClickListener(this);

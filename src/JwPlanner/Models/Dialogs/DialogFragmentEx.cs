@@ -10,7 +10,7 @@ namespace Org.Fenvivel.JwPlanner
     /// <summary>
     /// Диалотгоовое окно, приостанавливающее события приложения.
     /// </summary>
-    public class DialogLockFragment : DialogFragment
+    public class DialogLockFragment : AndroidX.Fragment.App.DialogFragment
     {
         /// <summary>
         /// Ориентация экрана устройства.

@@ -7,6 +7,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
+using FragmentTransaction = AndroidX.Fragment.App.FragmentTransaction;
 using Android.Content;
 using Android.Runtime;
 using Android.Graphics;

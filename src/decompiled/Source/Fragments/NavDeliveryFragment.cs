@@ -315,7 +315,7 @@ namespace Org.Fenvivel.JwPlanner
 					{
 						using (CheckBox checkBox = view2.FindViewById<CheckBox>(checkbox_month_id[num]))
 						{
-							checkBox.Checked = list.Any((DeliveryModel x) => x.Magazine == MagazineType.AG && x.IssueNumber.Month == num + 1);
+							checkBox.Checked = list.Any((DeliveryModel x) => x.Magazine == MagazineType.WT && x.IssueNumber.Month == num + 1);
 						}
 						num++;
 					}

@@ -36,6 +36,12 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2130771973
 			public const int slick_exit = 2130771973;
 			
+			
+			// aapt resource value: 2130771974
+			public const int fragment_close_enter = 2130771974;
+			
+			// aapt resource value: 2130771975
+			public const int fragment_close_exit = 2130771975;
 			static Animation() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -128,6 +134,42 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2130903057
 			public const int short_week_days_american = 2130903057;
 			
+			
+			// aapt resource value: 2130903058
+			public const int RecurringEventAlert = 2130903058;
+			
+			// aapt resource value: 2130903059
+			public const int message_activate_choose_items = 2130903059;
+			
+			// aapt resource value: 2130903060
+			public const int month_images = 2130903060;
+			
+			// aapt resource value: 2130903061
+			public const int recurringVariantEvent = 2130903061;
+			
+			// aapt resource value: 2130903062
+			public const int season_images = 2130903062;
+			
+			// aapt resource value: 2130903063
+			public const int settings = 2130903063;
+			
+			// aapt resource value: 2130903064
+			public const int settings_time_interval = 2130903064;
+			
+			// aapt resource value: 2130903065
+			public const int settings_time_interval_minutes = 2130903065;
+			
+			// aapt resource value: 2130903066
+			public const int spinner_luminodiode_array = 2130903066;
+			
+			// aapt resource value: 2130903067
+			public const int spinner_signal_screen_array = 2130903067;
+			
+			// aapt resource value: 2130903068
+			public const int spinner_vibration_array = 2130903068;
+			
+			// aapt resource value: 2130903069
+			public const int sync_options = 2130903069;
 			static Array() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -314,6 +356,30 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2131099674
 			public const int white = 2131099674;
 			
+			
+			// aapt resource value: 2131099675
+			public const int CurrentMonthViewColor = 2131099675;
+			
+			// aapt resource value: 2131099676
+			public const int black = 2131099676;
+			
+			// aapt resource value: 2131099677
+			public const int complementary = 2131099677;
+			
+			// aapt resource value: 2131099678
+			public const int event_completed = 2131099678;
+			
+			// aapt resource value: 2131099679
+			public const int event_planned = 2131099679;
+			
+			// aapt resource value: 2131099680
+			public const int lightGray = 2131099680;
+			
+			// aapt resource value: 2131099681
+			public const int mark_grey = 2131099681;
+			
+			// aapt resource value: 2131099682
+			public const int mark_red = 2131099682;
 			static Color() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -618,6 +684,42 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2131165281
 			public const int year_title_size = 2131165281;
 			
+			
+			// aapt resource value: 2131165282
+			public const int docker_height = 2131165282;
+			
+			// aapt resource value: 2131165283
+			public const int dp_50 = 2131165283;
+			
+			// aapt resource value: 2131165284
+			public const int dropdown_padding_left = 2131165284;
+			
+			// aapt resource value: 2131165285
+			public const int dropdown_padding_top = 2131165285;
+			
+			// aapt resource value: 2131165286
+			public const int fragment_slider_size = 2131165286;
+			
+			// aapt resource value: 2131165287
+			public const int height_panel = 2131165287;
+			
+			// aapt resource value: 2131165288
+			public const int location_footer_height = 2131165288;
+			
+			// aapt resource value: 2131165289
+			public const int my_spacing_normal = 2131165289;
+			
+			// aapt resource value: 2131165290
+			public const int report_footer_height = 2131165290;
+			
+			// aapt resource value: 2131165291
+			public const int size_60dp = 2131165291;
+			
+			// aapt resource value: 2131165292
+			public const int top_bar_height = 2131165292;
+			
+			// aapt resource value: 2131165293
+			public const int viewpagerdb_shadow_width = 2131165293;
 			static Dimension() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1000,6 +1102,57 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2131230843
 			public const int view_details = 2131230843;
 			
+			
+			// aapt resource value: 2131230844
+			public const int BtnYellowFooterSelector = 2131230844;
+			
+			// aapt resource value: 2131230845
+			public const int BtnYellowSelector = 2131230845;
+			
+			// aapt resource value: 2131230846
+			public const int CalendarBackgroundStyle = 2131230846;
+			
+			// aapt resource value: 2131230847
+			public const int bg_person_itm = 2131230847;
+			
+			// aapt resource value: 2131230848
+			public const int border_indicator = 2131230848;
+			
+			// aapt resource value: 2131230849
+			public const int border_today_indicator = 2131230849;
+			
+			// aapt resource value: 2131230850
+			public const int checkbox_checked_green_material = 2131230850;
+			
+			// aapt resource value: 2131230851
+			public const int checkbox_unchecked_green_material = 2131230851;
+			
+			// aapt resource value: 2131230852
+			public const int ellipsis = 2131230852;
+			
+			// aapt resource value: 2131230853
+			public const int ic_arrow_down = 2131230853;
+			
+			// aapt resource value: 2131230854
+			public const int ic_calendar = 2131230854;
+			
+			// aapt resource value: 2131230855
+			public const int image = 2131230855;
+			
+			// aapt resource value: 2131230856
+			public const int list_menu_add_location = 2131230856;
+			
+			// aapt resource value: 2131230857
+			public const int report_item_background_current_layout = 2131230857;
+			
+			// aapt resource value: 2131230858
+			public const int report_item_background_layout = 2131230858;
+			
+			// aapt resource value: 2131230859
+			public const int viewpagerdb_shadow_left = 2131230859;
+			
+			// aapt resource value: 2131230860
+			public const int viewpagerdb_shadow_right = 2131230860;
 			static Drawable() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -2009,6 +2162,813 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2131296588
 			public const int wide = 2131296588;
 			
+			
+			// aapt resource value: 2131296589
+			public const int Btn_Left = 2131296589;
+			
+			// aapt resource value: 2131296590
+			public const int Btn_Right = 2131296590;
+			
+			// aapt resource value: 2131296591
+			public const int ContainerDlg = 2131296591;
+			
+			// aapt resource value: 2131296592
+			public const int DateBorder = 2131296592;
+			
+			// aapt resource value: 2131296593
+			public const int DialogContainer = 2131296593;
+			
+			// aapt resource value: 2131296594
+			public const int ET_Note = 2131296594;
+			
+			// aapt resource value: 2131296595
+			public const int LocationName = 2131296595;
+			
+			// aapt resource value: 2131296596
+			public const int MessageText = 2131296596;
+			
+			// aapt resource value: 2131296597
+			public const int NP_Days = 2131296597;
+			
+			// aapt resource value: 2131296598
+			public const int NavTextViewTitle = 2131296598;
+			
+			// aapt resource value: 2131296599
+			public const int TP_Time = 2131296599;
+			
+			// aapt resource value: 2131296600
+			public const int TV_DateMonth = 2131296600;
+			
+			// aapt resource value: 2131296601
+			public const int TV_DateYear = 2131296601;
+			
+			// aapt resource value: 2131296602
+			public const int TextTitle = 2131296602;
+			
+			// aapt resource value: 2131296603
+			public const int ViewContiner = 2131296603;
+			
+			// aapt resource value: 2131296604
+			public const int actCurrDate = 2131296604;
+			
+			// aapt resource value: 2131296605
+			public const int actCurrDay = 2131296605;
+			
+			// aapt resource value: 2131296606
+			public const int actCurrDayOfWeek = 2131296606;
+			
+			// aapt resource value: 2131296607
+			public const int actSubTitleEvent = 2131296607;
+			
+			// aapt resource value: 2131296608
+			public const int actTitleEvent = 2131296608;
+			
+			// aapt resource value: 2131296609
+			public const int action_change_location = 2131296609;
+			
+			// aapt resource value: 2131296610
+			public const int action_choose_contact = 2131296610;
+			
+			// aapt resource value: 2131296611
+			public const int action_eventmoment10 = 2131296611;
+			
+			// aapt resource value: 2131296612
+			public const int action_eventmoment10h = 2131296612;
+			
+			// aapt resource value: 2131296613
+			public const int action_eventmoment1h = 2131296613;
+			
+			// aapt resource value: 2131296614
+			public const int action_eventmoment2h = 2131296614;
+			
+			// aapt resource value: 2131296615
+			public const int action_eventmoment3h = 2131296615;
+			
+			// aapt resource value: 2131296616
+			public const int action_eventmoment4h = 2131296616;
+			
+			// aapt resource value: 2131296617
+			public const int action_eventmomentAM6PM = 2131296617;
+			
+			// aapt resource value: 2131296618
+			public const int action_eventmomentCustom = 2131296618;
+			
+			// aapt resource value: 2131296619
+			public const int action_remove_contact = 2131296619;
+			
+			// aapt resource value: 2131296620
+			public const int addNewContainer = 2131296620;
+			
+			// aapt resource value: 2131296621
+			public const int bottomContainer = 2131296621;
+			
+			// aapt resource value: 2131296622
+			public const int btnAddEvent = 2131296622;
+			
+			// aapt resource value: 2131296623
+			public const int btnCalendar = 2131296623;
+			
+			// aapt resource value: 2131296624
+			public const int btnCancel = 2131296624;
+			
+			// aapt resource value: 2131296625
+			public const int btnDelete = 2131296625;
+			
+			// aapt resource value: 2131296626
+			public const int btnDonate = 2131296626;
+			
+			// aapt resource value: 2131296627
+			public const int btnEdit = 2131296627;
+			
+			// aapt resource value: 2131296628
+			public const int btnMagRemove = 2131296628;
+			
+			// aapt resource value: 2131296629
+			public const int btnNotification = 2131296629;
+			
+			// aapt resource value: 2131296630
+			public const int btnOptions = 2131296630;
+			
+			// aapt resource value: 2131296631
+			public const int btnPlus = 2131296631;
+			
+			// aapt resource value: 2131296632
+			public const int btnReccuring = 2131296632;
+			
+			// aapt resource value: 2131296633
+			public const int btnReports = 2131296633;
+			
+			// aapt resource value: 2131296634
+			public const int btnSecClose = 2131296634;
+			
+			// aapt resource value: 2131296635
+			public const int btnSecPositive = 2131296635;
+			
+			// aapt resource value: 2131296636
+			public const int btnSelectContact = 2131296636;
+			
+			// aapt resource value: 2131296637
+			public const int btnSelectLocation = 2131296637;
+			
+			// aapt resource value: 2131296638
+			public const int btnSub = 2131296638;
+			
+			// aapt resource value: 2131296639
+			public const int btn_cancel = 2131296639;
+			
+			// aapt resource value: 2131296640
+			public const int btn_change_calendar = 2131296640;
+			
+			// aapt resource value: 2131296641
+			public const int btn_ok = 2131296641;
+			
+			// aapt resource value: 2131296642
+			public const int btn_person_menu = 2131296642;
+			
+			// aapt resource value: 2131296643
+			public const int calendarView = 2131296643;
+			
+			// aapt resource value: 2131296644
+			public const int calendar_button = 2131296644;
+			
+			// aapt resource value: 2131296645
+			public const int calendariActionItemActivity = 2131296645;
+			
+			// aapt resource value: 2131296646
+			public const int calendariActionItemBack = 2131296646;
+			
+			// aapt resource value: 2131296647
+			public const int calendariActionItemCong = 2131296647;
+			
+			// aapt resource value: 2131296648
+			public const int calendariActionItemService = 2131296648;
+			
+			// aapt resource value: 2131296649
+			public const int calendariActionItemVisit = 2131296649;
+			
+			// aapt resource value: 2131296650
+			public const int calendariEditPanelItemActivate = 2131296650;
+			
+			// aapt resource value: 2131296651
+			public const int calendariEditPanelItemCall = 2131296651;
+			
+			// aapt resource value: 2131296652
+			public const int calendariEditPanelItemDelete = 2131296652;
+			
+			// aapt resource value: 2131296653
+			public const int calendariEditPanelItemEdit = 2131296653;
+			
+			// aapt resource value: 2131296654
+			public const int calendariEditPanelItemMoment = 2131296654;
+			
+			// aapt resource value: 2131296655
+			public const int containerMoveMinutes = 2131296655;
+			
+			// aapt resource value: 2131296656
+			public const int containerReducedMinutes = 2131296656;
+			
+			// aapt resource value: 2131296657
+			public const int content = 2131296657;
+			
+			// aapt resource value: 2131296658
+			public const int content_layout = 2131296658;
+			
+			// aapt resource value: 2131296659
+			public const int cycle = 2131296659;
+			
+			// aapt resource value: 2131296660
+			public const int date_calendar = 2131296660;
+			
+			// aapt resource value: 2131296661
+			public const int dayNumberTextView = 2131296661;
+			
+			// aapt resource value: 2131296662
+			public const int deleteButton = 2131296662;
+			
+			// aapt resource value: 2131296663
+			public const int delivery_button = 2131296663;
+			
+			// aapt resource value: 2131296664
+			public const int dialog_add = 2131296664;
+			
+			// aapt resource value: 2131296665
+			public const int dialog_caption = 2131296665;
+			
+			// aapt resource value: 2131296666
+			public const int dialog_clear = 2131296666;
+			
+			// aapt resource value: 2131296667
+			public const int dialog_edittext = 2131296667;
+			
+			// aapt resource value: 2131296668
+			public const int dialog_list_view = 2131296668;
+			
+			// aapt resource value: 2131296669
+			public const int dialog_save = 2131296669;
+			
+			// aapt resource value: 2131296670
+			public const int divider_personal_contact = 2131296670;
+			
+			// aapt resource value: 2131296671
+			public const int drawer = 2131296671;
+			
+			// aapt resource value: 2131296672
+			public const int edit_button = 2131296672;
+			
+			// aapt resource value: 2131296673
+			public const int editedCircle = 2131296673;
+			
+			// aapt resource value: 2131296674
+			public const int etSecHours = 2131296674;
+			
+			// aapt resource value: 2131296675
+			public const int etSecMag = 2131296675;
+			
+			// aapt resource value: 2131296676
+			public const int etSecMins = 2131296676;
+			
+			// aapt resource value: 2131296677
+			public const int etSecNotes = 2131296677;
+			
+			// aapt resource value: 2131296678
+			public const int etSecVideo = 2131296678;
+			
+			// aapt resource value: 2131296679
+			public const int etSecVis = 2131296679;
+			
+			// aapt resource value: 2131296680
+			public const int eventList = 2131296680;
+			
+			// aapt resource value: 2131296681
+			public const int eventsCount = 2131296681;
+			
+			// aapt resource value: 2131296682
+			public const int focusCircleView = 2131296682;
+			
+			// aapt resource value: 2131296683
+			public const int footer = 2131296683;
+			
+			// aapt resource value: 2131296684
+			public const int footerAdLayout = 2131296684;
+			
+			// aapt resource value: 2131296685
+			public const int footerView = 2131296685;
+			
+			// aapt resource value: 2131296686
+			public const int frameHeaderViewGroup = 2131296686;
+			
+			// aapt resource value: 2131296687
+			public const int frameMonthBtnNxet = 2131296687;
+			
+			// aapt resource value: 2131296688
+			public const int frameMonthBtnPrev = 2131296688;
+			
+			// aapt resource value: 2131296689
+			public const int frameMonthDate = 2131296689;
+			
+			// aapt resource value: 2131296690
+			public const int frameMonthGridView = 2131296690;
+			
+			// aapt resource value: 2131296691
+			public const int frameMonthPickDate = 2131296691;
+			
+			// aapt resource value: 2131296692
+			public const int frameMonthPickYear = 2131296692;
+			
+			// aapt resource value: 2131296693
+			public const int frameYearDate = 2131296693;
+			
+			// aapt resource value: 2131296694
+			public const int headerView = 2131296694;
+			
+			// aapt resource value: 2131296695
+			public const int hour = 2131296695;
+			
+			// aapt resource value: 2131296696
+			public const int layout1 = 2131296696;
+			
+			// aapt resource value: 2131296697
+			public const int layoutDate = 2131296697;
+			
+			// aapt resource value: 2131296698
+			public const int layoutDetails = 2131296698;
+			
+			// aapt resource value: 2131296699
+			public const int layout_person_menu = 2131296699;
+			
+			// aapt resource value: 2131296700
+			public const int laywHeader = 2131296700;
+			
+			// aapt resource value: 2131296701
+			public const int lb_exp_date = 2131296701;
+			
+			// aapt resource value: 2131296702
+			public const int lb_title = 2131296702;
+			
+			// aapt resource value: 2131296703
+			public const int lb_type = 2131296703;
+			
+			// aapt resource value: 2131296704
+			public const int linearListViewMain = 2131296704;
+			
+			// aapt resource value: 2131296705
+			public const int linearTitle = 2131296705;
+			
+			// aapt resource value: 2131296706
+			public const int listview = 2131296706;
+			
+			// aapt resource value: 2131296707
+			public const int llButtonPanel = 2131296707;
+			
+			// aapt resource value: 2131296708
+			public const int llDateTimeField = 2131296708;
+			
+			// aapt resource value: 2131296709
+			public const int llEventContent = 2131296709;
+			
+			// aapt resource value: 2131296710
+			public const int llFixedDate = 2131296710;
+			
+			// aapt resource value: 2131296711
+			public const int llSecDetailed = 2131296711;
+			
+			// aapt resource value: 2131296712
+			public const int llSecFields = 2131296712;
+			
+			// aapt resource value: 2131296713
+			public const int llSecInset = 2131296713;
+			
+			// aapt resource value: 2131296714
+			public const int llSecSep = 2131296714;
+			
+			// aapt resource value: 2131296715
+			public const int llStatusEvent = 2131296715;
+			
+			// aapt resource value: 2131296716
+			public const int locationView = 2131296716;
+			
+			// aapt resource value: 2131296717
+			public const int lstEvents = 2131296717;
+			
+			// aapt resource value: 2131296718
+			public const int lstSetting = 2131296718;
+			
+			// aapt resource value: 2131296719
+			public const int lvBackup = 2131296719;
+			
+			// aapt resource value: 2131296720
+			public const int lvItems = 2131296720;
+			
+			// aapt resource value: 2131296721
+			public const int menu_comment = 2131296721;
+			
+			// aapt resource value: 2131296722
+			public const int menu_comment_clear = 2131296722;
+			
+			// aapt resource value: 2131296723
+			public const int menu_comment_edit = 2131296723;
+			
+			// aapt resource value: 2131296724
+			public const int menu_del_address = 2131296724;
+			
+			// aapt resource value: 2131296725
+			public const int menu_edit = 2131296725;
+			
+			// aapt resource value: 2131296726
+			public const int menu_load_address = 2131296726;
+			
+			// aapt resource value: 2131296727
+			public const int menu_move_minutes = 2131296727;
+			
+			// aapt resource value: 2131296728
+			public const int menu_move_minutes_increased = 2131296728;
+			
+			// aapt resource value: 2131296729
+			public const int menu_move_minutes_reduced = 2131296729;
+			
+			// aapt resource value: 2131296730
+			public const int menu_rcpnt_delete = 2131296730;
+			
+			// aapt resource value: 2131296731
+			public const int menu_rcpnt_download = 2131296731;
+			
+			// aapt resource value: 2131296732
+			public const int menu_remove = 2131296732;
+			
+			// aapt resource value: 2131296733
+			public const int menu_report_Telegram = 2131296733;
+			
+			// aapt resource value: 2131296734
+			public const int menu_report_Viber = 2131296734;
+			
+			// aapt resource value: 2131296735
+			public const int menu_report_WhatsApp = 2131296735;
+			
+			// aapt resource value: 2131296736
+			public const int menu_report_email = 2131296736;
+			
+			// aapt resource value: 2131296737
+			public const int menu_report_send = 2131296737;
+			
+			// aapt resource value: 2131296738
+			public const int menu_report_sms = 2131296738;
+			
+			// aapt resource value: 2131296739
+			public const int menu_report_view = 2131296739;
+			
+			// aapt resource value: 2131296740
+			public const int menu_select = 2131296740;
+			
+			// aapt resource value: 2131296741
+			public const int minute = 2131296741;
+			
+			// aapt resource value: 2131296742
+			public const int monthImage = 2131296742;
+			
+			// aapt resource value: 2131296743
+			public const int monthStudyEditText = 2131296743;
+			
+			// aapt resource value: 2131296744
+			public const int next = 2131296744;
+			
+			// aapt resource value: 2131296745
+			public const int npDay = 2131296745;
+			
+			// aapt resource value: 2131296746
+			public const int okButton = 2131296746;
+			
+			// aapt resource value: 2131296747
+			public const int panel_root = 2131296747;
+			
+			// aapt resource value: 2131296748
+			public const int personEditPanel = 2131296748;
+			
+			// aapt resource value: 2131296749
+			public const int personHeaderContainer = 2131296749;
+			
+			// aapt resource value: 2131296750
+			public const int personListView = 2131296750;
+			
+			// aapt resource value: 2131296751
+			public const int personSearchContainer = 2131296751;
+			
+			// aapt resource value: 2131296752
+			public const int person_item_address = 2131296752;
+			
+			// aapt resource value: 2131296753
+			public const int person_item_full_name = 2131296753;
+			
+			// aapt resource value: 2131296754
+			public const int plus = 2131296754;
+			
+			// aapt resource value: 2131296755
+			public const int rd_has_exp_date = 2131296755;
+			
+			// aapt resource value: 2131296756
+			public const int rd_month_day = 2131296756;
+			
+			// aapt resource value: 2131296757
+			public const int rd_month_weekday = 2131296757;
+			
+			// aapt resource value: 2131296758
+			public const int remove_button = 2131296758;
+			
+			// aapt resource value: 2131296759
+			public const int report_header_layout = 2131296759;
+			
+			// aapt resource value: 2131296760
+			public const int report_item_change = 2131296760;
+			
+			// aapt resource value: 2131296761
+			public const int report_item_date_t = 2131296761;
+			
+			// aapt resource value: 2131296762
+			public const int report_item_hours_t = 2131296762;
+			
+			// aapt resource value: 2131296763
+			public const int report_item_inc_ing = 2131296763;
+			
+			// aapt resource value: 2131296764
+			public const int report_item_inc_t = 2131296764;
+			
+			// aapt resource value: 2131296765
+			public const int report_item_note_t = 2131296765;
+			
+			// aapt resource value: 2131296766
+			public const int report_item_publications_t = 2131296766;
+			
+			// aapt resource value: 2131296767
+			public const int report_item_red_ing = 2131296767;
+			
+			// aapt resource value: 2131296768
+			public const int report_item_red_t = 2131296768;
+			
+			// aapt resource value: 2131296769
+			public const int report_item_studies_t = 2131296769;
+			
+			// aapt resource value: 2131296770
+			public const int report_item_video_t = 2131296770;
+			
+			// aapt resource value: 2131296771
+			public const int report_item_visits_t = 2131296771;
+			
+			// aapt resource value: 2131296772
+			public const int seasonImage = 2131296772;
+			
+			// aapt resource value: 2131296773
+			public const int service_day_t = 2131296773;
+			
+			// aapt resource value: 2131296774
+			public const int service_day_week_t = 2131296774;
+			
+			// aapt resource value: 2131296775
+			public const int service_hours_t = 2131296775;
+			
+			// aapt resource value: 2131296776
+			public const int service_note_t = 2131296776;
+			
+			// aapt resource value: 2131296777
+			public const int service_publications_t = 2131296777;
+			
+			// aapt resource value: 2131296778
+			public const int service_video_t = 2131296778;
+			
+			// aapt resource value: 2131296779
+			public const int service_visits_t = 2131296779;
+			
+			// aapt resource value: 2131296780
+			public const int setting_recipient_btn_dlg_negative = 2131296780;
+			
+			// aapt resource value: 2131296781
+			public const int setting_recipient_btn_dlg_positive = 2131296781;
+			
+			// aapt resource value: 2131296782
+			public const int setting_recipient_et_email = 2131296782;
+			
+			// aapt resource value: 2131296783
+			public const int setting_recipient_et_phone = 2131296783;
+			
+			// aapt resource value: 2131296784
+			public const int setting_recipient_iv_image = 2131296784;
+			
+			// aapt resource value: 2131296785
+			public const int setting_recipient_ll_container = 2131296785;
+			
+			// aapt resource value: 2131296786
+			public const int setting_recipient_nl_personal_contact_container = 2131296786;
+			
+			// aapt resource value: 2131296787
+			public const int setting_recipient_tv_caption_name = 2131296787;
+			
+			// aapt resource value: 2131296788
+			public const int setting_recipient_tv_message = 2131296788;
+			
+			// aapt resource value: 2131296789
+			public const int setting_recipient_tv_personal_name = 2131296789;
+			
+			// aapt resource value: 2131296790
+			public const int shadow = 2131296790;
+			
+			// aapt resource value: 2131296791
+			public const int showAllLayout = 2131296791;
+			
+			// aapt resource value: 2131296792
+			public const int sub = 2131296792;
+			
+			// aapt resource value: 2131296793
+			public const int table_month_options = 2131296793;
+			
+			// aapt resource value: 2131296794
+			public const int table_week_days = 2131296794;
+			
+			// aapt resource value: 2131296795
+			public const int tbEventTitle = 2131296795;
+			
+			// aapt resource value: 2131296796
+			public const int textCurrentDateLink = 2131296796;
+			
+			// aapt resource value: 2131296797
+			public const int textDayOfMonth = 2131296797;
+			
+			// aapt resource value: 2131296798
+			public const int textDayOfWeek = 2131296798;
+			
+			// aapt resource value: 2131296799
+			public const int textDescription = 2131296799;
+			
+			// aapt resource value: 2131296800
+			public const int textDonate = 2131296800;
+			
+			// aapt resource value: 2131296801
+			public const int textMonthName = 2131296801;
+			
+			// aapt resource value: 2131296802
+			public const int textNotificationSo = 2131296802;
+			
+			// aapt resource value: 2131296803
+			public const int timeEditInput = 2131296803;
+			
+			// aapt resource value: 2131296804
+			public const int timePickerEventDateTime = 2131296804;
+			
+			// aapt resource value: 2131296805
+			public const int timeView = 2131296805;
+			
+			// aapt resource value: 2131296806
+			public const int timelineListview = 2131296806;
+			
+			// aapt resource value: 2131296807
+			public const int titleContainer = 2131296807;
+			
+			// aapt resource value: 2131296808
+			public const int totalHours = 2131296808;
+			
+			// aapt resource value: 2131296809
+			public const int totalPanel = 2131296809;
+			
+			// aapt resource value: 2131296810
+			public const int totalPublications = 2131296810;
+			
+			// aapt resource value: 2131296811
+			public const int totalStudies = 2131296811;
+			
+			// aapt resource value: 2131296812
+			public const int totalVideo = 2131296812;
+			
+			// aapt resource value: 2131296813
+			public const int totalVisits = 2131296813;
+			
+			// aapt resource value: 2131296814
+			public const int totalview = 2131296814;
+			
+			// aapt resource value: 2131296815
+			public const int tvDateRangeOfRecurring = 2131296815;
+			
+			// aapt resource value: 2131296816
+			public const int tvDay = 2131296816;
+			
+			// aapt resource value: 2131296817
+			public const int tvEventDay = 2131296817;
+			
+			// aapt resource value: 2131296818
+			public const int tvEventDayOfWeek = 2131296818;
+			
+			// aapt resource value: 2131296819
+			public const int tvEventDayProlog = 2131296819;
+			
+			// aapt resource value: 2131296820
+			public const int tvEventMonth = 2131296820;
+			
+			// aapt resource value: 2131296821
+			public const int tvLocationText = 2131296821;
+			
+			// aapt resource value: 2131296822
+			public const int tvMagContent = 2131296822;
+			
+			// aapt resource value: 2131296823
+			public const int tvMonth = 2131296823;
+			
+			// aapt resource value: 2131296824
+			public const int tvNotificationString = 2131296824;
+			
+			// aapt resource value: 2131296825
+			public const int tvReccuringGlobalCaption = 2131296825;
+			
+			// aapt resource value: 2131296826
+			public const int tvStatusRecurring = 2131296826;
+			
+			// aapt resource value: 2131296827
+			public const int txtHeader = 2131296827;
+			
+			// aapt resource value: 2131296828
+			public const int txtMonth = 2131296828;
+			
+			// aapt resource value: 2131296829
+			public const int txtMoveMinutes = 2131296829;
+			
+			// aapt resource value: 2131296830
+			public const int txtReducedMinutes = 2131296830;
+			
+			// aapt resource value: 2131296831
+			public const int txtTime = 2131296831;
+			
+			// aapt resource value: 2131296832
+			public const int txt_address = 2131296832;
+			
+			// aapt resource value: 2131296833
+			public const int txt_exp_date = 2131296833;
+			
+			// aapt resource value: 2131296834
+			public const int txt_full_name = 2131296834;
+			
+			// aapt resource value: 2131296835
+			public const int txtpublications = 2131296835;
+			
+			// aapt resource value: 2131296836
+			public const int txtvideos = 2131296836;
+			
+			// aapt resource value: 2131296837
+			public const int txtvisits = 2131296837;
+			
+			// aapt resource value: 2131296838
+			public const int viewActionGroupLayout = 2131296838;
+			
+			// aapt resource value: 2131296839
+			public const int viewDate = 2131296839;
+			
+			// aapt resource value: 2131296840
+			public const int viewDay = 2131296840;
+			
+			// aapt resource value: 2131296841
+			public const int viewEditPanelContainer = 2131296841;
+			
+			// aapt resource value: 2131296842
+			public const int viewTopControlbar = 2131296842;
+			
+			// aapt resource value: 2131296843
+			public const int weekDay = 2131296843;
+			
+			// aapt resource value: 2131296844
+			public const int week_checkbox_0 = 2131296844;
+			
+			// aapt resource value: 2131296845
+			public const int week_checkbox_1 = 2131296845;
+			
+			// aapt resource value: 2131296846
+			public const int week_checkbox_2 = 2131296846;
+			
+			// aapt resource value: 2131296847
+			public const int week_checkbox_3 = 2131296847;
+			
+			// aapt resource value: 2131296848
+			public const int week_checkbox_4 = 2131296848;
+			
+			// aapt resource value: 2131296849
+			public const int week_checkbox_5 = 2131296849;
+			
+			// aapt resource value: 2131296850
+			public const int week_checkbox_6 = 2131296850;
+			
+			// aapt resource value: 2131296851
+			public const int week_day_0 = 2131296851;
+			
+			// aapt resource value: 2131296852
+			public const int week_day_1 = 2131296852;
+			
+			// aapt resource value: 2131296853
+			public const int week_day_2 = 2131296853;
+			
+			// aapt resource value: 2131296854
+			public const int week_day_3 = 2131296854;
+			
+			// aapt resource value: 2131296855
+			public const int week_day_4 = 2131296855;
+			
+			// aapt resource value: 2131296856
+			public const int week_day_5 = 2131296856;
+			
+			// aapt resource value: 2131296857
+			public const int week_day_6 = 2131296857;
 			static Id() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -2028,6 +2988,9 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2131361794
 			public const int status_bar_notification_info_maxnum = 2131361794;
 			
+			
+			// aapt resource value: 2131361795
+			public const int max_events = 2131361795;
 			static Integer() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -2191,6 +3154,93 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2131427378
 			public const int YearLayoutItem = 2131427378;
 			
+			
+			// aapt resource value: 2131427379
+			public const int LocationsEdit = 2131427379;
+			
+			// aapt resource value: 2131427380
+			public const int Person = 2131427380;
+			
+			// aapt resource value: 2131427381
+			public const int ReportDateLayout = 2131427381;
+			
+			// aapt resource value: 2131427382
+			public const int ReportItemLayout = 2131427382;
+			
+			// aapt resource value: 2131427383
+			public const int ServiceItemLayout = 2131427383;
+			
+			// aapt resource value: 2131427384
+			public const int calendar_swipe = 2131427384;
+			
+			// aapt resource value: 2131427385
+			public const int dialog_backup_setings = 2131427385;
+			
+			// aapt resource value: 2131427386
+			public const int dialog_edit_service_item = 2131427386;
+			
+			// aapt resource value: 2131427387
+			public const int dialog_location = 2131427387;
+			
+			// aapt resource value: 2131427388
+			public const int dlg_edit_person = 2131427388;
+			
+			// aapt resource value: 2131427389
+			public const int dlg_recurring = 2131427389;
+			
+			// aapt resource value: 2131427390
+			public const int event_dlg_edit__ = 2131427390;
+			
+			// aapt resource value: 2131427391
+			public const int fragment_event = 2131427391;
+			
+			// aapt resource value: 2131427392
+			public const int fragment_month = 2131427392;
+			
+			// aapt resource value: 2131427393
+			public const int fragment_settings = 2131427393;
+			
+			// aapt resource value: 2131427394
+			public const int fragment_year = 2131427394;
+			
+			// aapt resource value: 2131427395
+			public const int gridview_month_item = 2131427395;
+			
+			// aapt resource value: 2131427396
+			public const int gridview_year_item = 2131427396;
+			
+			// aapt resource value: 2131427397
+			public const int item_calendar = 2131427397;
+			
+			// aapt resource value: 2131427398
+			public const int item_widget_events = 2131427398;
+			
+			// aapt resource value: 2131427399
+			public const int item_widget_events_title = 2131427399;
+			
+			// aapt resource value: 2131427400
+			public const int layout_widget_events = 2131427400;
+			
+			// aapt resource value: 2131427401
+			public const int location_item = 2131427401;
+			
+			// aapt resource value: 2131427402
+			public const int page_nav_calendar = 2131427402;
+			
+			// aapt resource value: 2131427403
+			public const int reminderlistitem = 2131427403;
+			
+			// aapt resource value: 2131427404
+			public const int service = 2131427404;
+			
+			// aapt resource value: 2131427405
+			public const int setting_addr_rcpnt_dlg = 2131427405;
+			
+			// aapt resource value: 2131427406
+			public const int setting_item = 2131427406;
+			
+			// aapt resource value: 2131427407
+			public const int time_picker = 2131427407;
 			static Layout() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -2219,11 +3269,48 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2131492869
 			public const int service_send = 2131492869;
 			
+			
+			// aapt resource value: 2131492870
+			public const int dialog_list_item = 2131492870;
+			
+			// aapt resource value: 2131492871
+			public const int dlg_edit_person = 2131492871;
+			
+			// aapt resource value: 2131492872
+			public const int main_menu_drawer_setting_recipient = 2131492872;
+			
+			// aapt resource value: 2131492873
+			public const int menu_comment = 2131492873;
+			
+			// aapt resource value: 2131492874
+			public const int menu_event_moment = 2131492874;
+			
+			// aapt resource value: 2131492875
+			public const int menu_report = 2131492875;
+			
+			// aapt resource value: 2131492876
+			public const int menu_service = 2131492876;
+			
+			// aapt resource value: 2131492877
+			public const int popup_event = 2131492877;
 			static Menu() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			
 			private Menu() {
+			}
+		}
+		
+		public class Mipmap {
+			
+			// aapt resource value: 2131951616
+			public const int ic_logo = 2131951616;
+			
+			static Mipmap() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Mipmap() {
 			}
 		}
 		
@@ -3012,6 +4099,309 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2131558660
 			public const int yes = 2131558660;
 			
+			
+			// aapt resource value: 2131558661
+			public const int ActivateEventTitle = 2131558661;
+			
+			// aapt resource value: 2131558662
+			public const int BtnCancel = 2131558662;
+			
+			// aapt resource value: 2131558663
+			public const int Cancel = 2131558663;
+			
+			// aapt resource value: 2131558664
+			public const int DialogMovingMsg = 2131558664;
+			
+			// aapt resource value: 2131558665
+			public const int DialogMovingMsgTitle = 2131558665;
+			
+			// aapt resource value: 2131558666
+			public const int DialogNegative = 2131558666;
+			
+			// aapt resource value: 2131558667
+			public const int DialogPositive = 2131558667;
+			
+			// aapt resource value: 2131558668
+			public const int NotificationInterval = 2131558668;
+			
+			// aapt resource value: 2131558669
+			public const int Ok = 2131558669;
+			
+			// aapt resource value: 2131558670
+			public const int PhoneVisitEvent = 2131558670;
+			
+			// aapt resource value: 2131558671
+			public const int action_edit_delete = 2131558671;
+			
+			// aapt resource value: 2131558672
+			public const int action_eventmoment10 = 2131558672;
+			
+			// aapt resource value: 2131558673
+			public const int action_eventmomentAM6PM = 2131558673;
+			
+			// aapt resource value: 2131558674
+			public const int add = 2131558674;
+			
+			// aapt resource value: 2131558675
+			public const int addNew = 2131558675;
+			
+			// aapt resource value: 2131558676
+			public const int app_move_to_history_label = 2131558676;
+			
+			// aapt resource value: 2131558677
+			public const int app_move_to_history_title = 2131558677;
+			
+			// aapt resource value: 2131558678
+			public const int app_yesterday = 2131558678;
+			
+			// aapt resource value: 2131558679
+			public const int ask_remove = 2131558679;
+			
+			// aapt resource value: 2131558680
+			public const int attention_not_empty = 2131558680;
+			
+			// aapt resource value: 2131558681
+			public const int bibleStudy = 2131558681;
+			
+			// aapt resource value: 2131558682
+			public const int btn_ok = 2131558682;
+			
+			// aapt resource value: 2131558683
+			public const int button_text_cancel = 2131558683;
+			
+			// aapt resource value: 2131558684
+			public const int button_text_ok = 2131558684;
+			
+			// aapt resource value: 2131558685
+			public const int call_message_box_title = 2131558685;
+			
+			// aapt resource value: 2131558686
+			public const int caption_location = 2131558686;
+			
+			// aapt resource value: 2131558687
+			public const int close = 2131558687;
+			
+			// aapt resource value: 2131558688
+			public const int cmn_no = 2131558688;
+			
+			// aapt resource value: 2131558689
+			public const int comboBoxItemServices = 2131558689;
+			
+			// aapt resource value: 2131558690
+			public const int comboBoxItemStands = 2131558690;
+			
+			// aapt resource value: 2131558691
+			public const int comboBoxItemVisit = 2131558691;
+			
+			// aapt resource value: 2131558692
+			public const int day_today = 2131558692;
+			
+			// aapt resource value: 2131558693
+			public const int delete = 2131558693;
+			
+			// aapt resource value: 2131558694
+			public const int deleting_message_box_content = 2131558694;
+			
+			// aapt resource value: 2131558695
+			public const int deleting_message_box_title = 2131558695;
+			
+			// aapt resource value: 2131558696
+			public const int dialogCancel = 2131558696;
+			
+			// aapt resource value: 2131558697
+			public const int dialog_add_location = 2131558697;
+			
+			// aapt resource value: 2131558698
+			public const int dialog_add_location_message = 2131558698;
+			
+			// aapt resource value: 2131558699
+			public const int dialog_caption_location = 2131558699;
+			
+			// aapt resource value: 2131558700
+			public const int dialog_text_cancel = 2131558700;
+			
+			// aapt resource value: 2131558701
+			public const int disable = 2131558701;
+			
+			// aapt resource value: 2131558702
+			public const int dlg_oops = 2131558702;
+			
+			// aapt resource value: 2131558703
+			public const int dlg_recurring_exp_date = 2131558703;
+			
+			// aapt resource value: 2131558704
+			public const int dlg_recurring_monthly_day = 2131558704;
+			
+			// aapt resource value: 2131558705
+			public const int dlg_recurring_monthly_weekday = 2131558705;
+			
+			// aapt resource value: 2131558706
+			public const int dlg_recurring_title = 2131558706;
+			
+			// aapt resource value: 2131558707
+			public const int doubleFullName = 2131558707;
+			
+			// aapt resource value: 2131558708
+			public const int empty_duration = 2131558708;
+			
+			// aapt resource value: 2131558709
+			public const int empty_report = 2131558709;
+			
+			// aapt resource value: 2131558710
+			public const int enable = 2131558710;
+			
+			// aapt resource value: 2131558711
+			public const int expMessage = 2131558711;
+			
+			// aapt resource value: 2131558712
+			public const int feedback_message = 2131558712;
+			
+			// aapt resource value: 2131558713
+			public const int h_alert = 2131558713;
+			
+			// aapt resource value: 2131558714
+			public const int hours = 2131558714;
+			
+			// aapt resource value: 2131558715
+			public const int label_cancel = 2131558715;
+			
+			// aapt resource value: 2131558716
+			public const int label_confirm = 2131558716;
+			
+			// aapt resource value: 2131558717
+			public const int label_delete_database = 2131558717;
+			
+			// aapt resource value: 2131558718
+			public const int label_ok = 2131558718;
+			
+			// aapt resource value: 2131558719
+			public const int label_setting = 2131558719;
+			
+			// aapt resource value: 2131558720
+			public const int line_backups = 2131558720;
+			
+			// aapt resource value: 2131558721
+			public const int meetings_today = 2131558721;
+			
+			// aapt resource value: 2131558722
+			public const int message_activate_select_level = 2131558722;
+			
+			// aapt resource value: 2131558723
+			public const int message_auotomatically_backup = 2131558723;
+			
+			// aapt resource value: 2131558724
+			public const int message_clean_database = 2131558724;
+			
+			// aapt resource value: 2131558725
+			public const int minutes = 2131558725;
+			
+			// aapt resource value: 2131558726
+			public const int msg_donate = 2131558726;
+			
+			// aapt resource value: 2131558727
+			public const int noConfirmationContact = 2131558727;
+			
+			// aapt resource value: 2131558728
+			public const int no_Telegram = 2131558728;
+			
+			// aapt resource value: 2131558729
+			public const int no_Viber = 2131558729;
+			
+			// aapt resource value: 2131558730
+			public const int no_WhatsApp = 2131558730;
+			
+			// aapt resource value: 2131558731
+			public const int no_events = 2131558731;
+			
+			// aapt resource value: 2131558732
+			public const int none = 2131558732;
+			
+			// aapt resource value: 2131558733
+			public const int notificationDescription1 = 2131558733;
+			
+			// aapt resource value: 2131558734
+			public const int notificationDescription2 = 2131558734;
+			
+			// aapt resource value: 2131558735
+			public const int pleaseInsertItemClose = 2131558735;
+			
+			// aapt resource value: 2131558736
+			public const int publications = 2131558736;
+			
+			// aapt resource value: 2131558737
+			public const int questionRecurringEvent = 2131558737;
+			
+			// aapt resource value: 2131558738
+			public const int recipient_caption = 2131558738;
+			
+			// aapt resource value: 2131558739
+			public const int recipient_message = 2131558739;
+			
+			// aapt resource value: 2131558740
+			public const int recipient_phone_choice_caption = 2131558740;
+			
+			// aapt resource value: 2131558741
+			public const int recurDateRange = 2131558741;
+			
+			// aapt resource value: 2131558742
+			public const int recurringDescriptionStatusMonthDay = 2131558742;
+			
+			// aapt resource value: 2131558743
+			public const int recurringDescriptionStatusMonthWeek = 2131558743;
+			
+			// aapt resource value: 2131558744
+			public const int recurringDescriptionStatusWeek = 2131558744;
+			
+			// aapt resource value: 2131558745
+			public const int remove = 2131558745;
+			
+			// aapt resource value: 2131558746
+			public const int report_date_title = 2131558746;
+			
+			// aapt resource value: 2131558747
+			public const int returnVisits = 2131558747;
+			
+			// aapt resource value: 2131558748
+			public const int save_tip_recalc = 2131558748;
+			
+			// aapt resource value: 2131558749
+			public const int service = 2131558749;
+			
+			// aapt resource value: 2131558750
+			public const int service_report = 2131558750;
+			
+			// aapt resource value: 2131558751
+			public const int setting_alert_insistent_title = 2131558751;
+			
+			// aapt resource value: 2131558752
+			public const int setting_clean_data = 2131558752;
+			
+			// aapt resource value: 2131558753
+			public const int shouldRating = 2131558753;
+			
+			// aapt resource value: 2131558754
+			public const int shouldRatingFeedback = 2131558754;
+			
+			// aapt resource value: 2131558755
+			public const int shouldRatingMarket = 2131558755;
+			
+			// aapt resource value: 2131558756
+			public const int string_number_of_backups = 2131558756;
+			
+			// aapt resource value: 2131558757
+			public const int synchronization_message = 2131558757;
+			
+			// aapt resource value: 2131558758
+			public const int title_warning = 2131558758;
+			
+			// aapt resource value: 2131558759
+			public const int toast_delete_database = 2131558759;
+			
+			// aapt resource value: 2131558760
+			public const int txt_total = 2131558760;
+			
+			// aapt resource value: 2131558761
+			public const int videos = 2131558761;
 			static String() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -3232,6 +4622,72 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2131624005
 			public const int year_title = 2131624005;
 			
+			
+			// aapt resource value: 2131624006
+			public const int CurrentMonthViewStyle = 2131624006;
+			
+			// aapt resource value: 2131624007
+			public const int DialogLockFragment = 2131624007;
+			
+			// aapt resource value: 2131624008
+			public const int FenvivelPanelBoldYellow = 2131624008;
+			
+			// aapt resource value: 2131624009
+			public const int FenvivelPanelYellow = 2131624009;
+			
+			// aapt resource value: 2131624010
+			public const int FooterTextView = 2131624010;
+			
+			// aapt resource value: 2131624011
+			public const int FullScreenDialogStyle = 2131624011;
+			
+			// aapt resource value: 2131624012
+			public const int ListItemText_Button = 2131624012;
+			
+			// aapt resource value: 2131624013
+			public const int ListItemText_Tag = 2131624013;
+			
+			// aapt resource value: 2131624014
+			public const int MonthViewStyle = 2131624014;
+			
+			// aapt resource value: 2131624015
+			public const int MyDialogTheme = 2131624015;
+			
+			// aapt resource value: 2131624016
+			public const int OffDaysMonthViewStyle = 2131624016;
+			
+			// aapt resource value: 2131624017
+			public const int SettingDlg_Color = 2131624017;
+			
+			// aapt resource value: 2131624018
+			public const int TextView_Small = 2131624018;
+			
+			// aapt resource value: 2131624019
+			public const int Theme_Dialog_Translucent = 2131624019;
+			
+			// aapt resource value: 2131624020
+			public const int TransparentBackGroundDialogTheme = 2131624020;
+			
+			// aapt resource value: 2131624021
+			public const int alert_dialog = 2131624021;
+			
+			// aapt resource value: 2131624022
+			public const int day = 2131624022;
+			
+			// aapt resource value: 2131624023
+			public const int eventEmpty = 2131624023;
+			
+			// aapt resource value: 2131624024
+			public const int eventTime = 2131624024;
+			
+			// aapt resource value: 2131624025
+			public const int eventTitle = 2131624025;
+			
+			// aapt resource value: 2131624026
+			public const int monthToday = 2131624026;
+			
+			// aapt resource value: 2131624027
+			public const int weekDay = 2131624027;
 			static Style() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

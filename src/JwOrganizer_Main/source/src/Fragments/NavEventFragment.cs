@@ -14,11 +14,9 @@ using Android.Database;
 
 using AndroidX.Fragment.App;
 
-using Org.Json;
 
 using Org.Fenvivel.JwPlanner.App;
 using Org.Fenvivel.JwPlanner.Models;
-using Org.Fenvivel.JwPlanner.Sql;
 
 using AlertDialog = Android.App.AlertDialog;
 
@@ -970,7 +968,7 @@ namespace Org.Fenvivel.JwPlanner
             }
             if (v.Id == Resource.Id.calendariEditPanelItemActivate)
             {
-                if (!GetAdapter(currentView).items.Any(x => x.Selected && x.RecurringType != Recurring.None && x.Activated))
+                if (!GetAdapter(currentView).items.Any(x => x.Selected && x.RecurringType != RecurringType.EventOnce && x.Activated))
                 {
                     ActivateItems(currentView, false);
                     UpdatePanels(currentView);

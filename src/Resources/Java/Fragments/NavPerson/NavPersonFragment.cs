@@ -434,9 +434,9 @@ namespace Org.Fenvivel.JwPlanner
 						Day = (short)day.Day
 					};
                 using (var fragmentTransaction = Activity.SupportFragmentManager.BeginTransaction())
-                    new ServiceDlgItemEdit(date: day, 
+                    new ServiceDlgItemEdit(currentDate: day, 
 							   item: item,
-							   action: 
+							   eventPositive: 
 							   (object sender, ServiceItemArgs args) =>
 							       {
 											UpdateServiceItem(args.Item);

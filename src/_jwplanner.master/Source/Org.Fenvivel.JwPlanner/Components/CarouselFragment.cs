@@ -14,6 +14,7 @@ namespace Org.Fenvivel.JwPlanner
 
     public class CarouselFragment : HandleFragment
     {
+        public const int prevViewID = 1005, currViewID = 1006, nextViewID = 1007;
         protected CarouselLayout carouselLayout;
         protected ViewGroup ctxPrev;
         protected ViewGroup ctxNext;
