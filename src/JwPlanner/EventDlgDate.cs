@@ -51,6 +51,26 @@ namespace Org.Fenvivel.JwPlanner
 			return dlg;
 		}
 
+		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+		{
+			rootView = inflater.Inflate(Resource.Layout.EventDlgDate, container, false) as ViewGroup;
+
+			using (DatePicker dpCalendar = rootView.FindViewById<DatePicker>(Resource.Id.date_calendar))
+				dpCalendar.DateTime = currentDate;
+			using (View v = rootView.FindViewById(Resource.Id.btn_cancel))
+				v.SetOnClickListener(this);
+			using (View v = rootView.FindViewById(Resource.Id.btn_ok))
+				v.SetOnClickListener(this);
+			using (View v = rootView.FindViewById(Resource.Id.btn_change_calendar))
+				v.SetOnClickListener(this);
+
+			isCalendar = true;
+			ShowSpinnerMode();
+			DoResize();
+
+			return rootView;
+		}
+
 		void DoResize()
 		{
 			if (rootView.LayoutParameters != null)

@@ -89,6 +89,12 @@ namespace Org.Fenvivel.JwPlanner
             base.OnDestroy();
         }
 
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+            base.OnActivityResult(requestCode, resultCode, data);
+            GoogleDriveApi.OnActivityResult(requestCode, resultCode, data);
+        }
+
         public override void OnBackPressed()
         {
             if (FragmentHelper.Locked)
@@ -96,6 +102,8 @@ namespace Org.Fenvivel.JwPlanner
 
             if (FenvivelFragment.LastFragment == null || FenvivelFragment.LastFragment.Back())
             {
+                if (Session.IsAutomaticallyBackup)
+                    GoogleDriveApi.SaveToDriveAsync(null);
                 if (Session.Instance.SQL.NeedToRating())
                     this.CheckRating();
                 else

@@ -508,7 +508,7 @@ namespace Org.Fenvivel.JwPlanner
         {
             var adapter = GetAdapter();
             var item = Session.Instance.SQL.GetSetting(12);
-            adapter.items[12] = item;
+            adapter.Update(item);
             adapter.NotifyDataSetChanged();
         }
     }

@@ -2556,9 +2556,6 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2131296719
 			public const int lvBackup = 2131296719;
 			
-			// aapt resource value: 2131296720
-			public const int lvItems = 2131296720;
-			
 			// aapt resource value: 2131296721
 			public const int menu_comment = 2131296721;
 			
@@ -4402,6 +4399,18 @@ namespace Org.Fenvivel.JwPlanner {
 			
 			// aapt resource value: 2131558761
 			public const int videos = 2131558761;
+			
+			// aapt resource value: 2131558762
+			public const int backup_choose = 2131558762;
+			
+			// aapt resource value: 2131558763
+			public const int backup_empty = 2131558763;
+			
+			// aapt resource value: 2131558764
+			public const int backup_loaded = 2131558764;
+			
+			// aapt resource value: 2131558765
+			public const int backup_saved = 2131558765;
 			static String() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

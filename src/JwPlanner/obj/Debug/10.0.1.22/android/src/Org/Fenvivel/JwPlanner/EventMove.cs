@@ -34,7 +34,7 @@ namespace Org.Fenvivel.JwPlanner
 
 		public void Apply(View view, int minutes)
 		{
-			using (var lv = view.FindViewById<ListView>(Resource.Id.lvItems))
+			using (var lv = view.FindViewById<ListView>(Resource.Id.eventList))
 			{
 				var adapter = lv.Adapter.ToEventAdapter();
 
@@ -74,7 +74,7 @@ namespace Org.Fenvivel.JwPlanner
 
 		public void Apply(View view, DateTime dt)
 		{
-			using (var lv = view.FindViewById<ListView>(Resource.Id.lvItems))
+			using (var lv = view.FindViewById<ListView>(Resource.Id.eventList))
 			{
 				var adapter = lv.Adapter.ToEventAdapter();
 
