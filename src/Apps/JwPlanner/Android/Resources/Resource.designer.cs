@@ -4349,9 +4349,6 @@ namespace Org.Fenvivel.JwPlanner {
 			// aapt resource value: 2131558744
 			public const int recurringDescriptionStatusWeek = 2131558744;
 			
-			// aapt resource value: 2131558745
-			public const int remove = 2131558745;
-			
 			// aapt resource value: 2131558746
 			public const int report_date_title = 2131558746;
 			
