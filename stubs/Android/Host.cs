@@ -136,6 +136,9 @@ namespace StandIn
         {
             app = appAssembly;
             ResourceTable.AppAssembly = appAssembly;
+            var english = System.Globalization.CultureInfo.GetCultureInfo("en-US");
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = english;
+            System.Globalization.CultureInfo.CurrentCulture = english;
             if (Environment.GetEnvironmentVariable("XDG_DOCUMENTS_DIR") == null)
             {
                 Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Home);

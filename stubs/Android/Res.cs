@@ -469,6 +469,10 @@ namespace Android.Content.Res
 
         internal static Drawable DrawableOf(int id)
         {
+            if (id >> 24 == 1)
+            {
+                return new ColorDrawable { ResourceName = "android:" + (id == Android.Resource.Drawable.EditboxBackgroundNormal ? "editbox_background_normal" : id == Android.Resource.Drawable.EditboxDropdownLightFrame ? "editbox_dropdown_light_frame" : id.ToString()) };
+            }
             string name = NameOf("drawable", id) ?? NameOf("mipmap", id) ?? NameOf("color", id);
             if (name == null)
             {

@@ -208,7 +208,7 @@ namespace Android.Views
     public partial class View : Java.Lang.Object
     {
         public const int NoId = -1;
-        internal static readonly int DefaultLeafHeight = 100;
+        internal static readonly int DefaultLeafHeight = 80;
         Context context;
         ViewStates visibility;
         ViewGroup.LayoutParams layoutParams;
@@ -955,7 +955,7 @@ namespace Android.Views
             }
             LayoutParams lp = LayoutParameters;
             int width = Resources.App.DisplayMetrics.WidthPixels;
-            return (lp != null && lp.Width > 0 ? lp.Width : Math.Min(Math.Max(w, 1), width), lp != null && lp.Height > 0 ? lp.Height : h);
+            return (lp != null && lp.Width > 0 ? lp.Width : Math.Min(Math.Max(w, 1), width), lp != null && lp.Height > 0 ? lp.Height : Math.Min(h, Resources.App.DisplayMetrics.HeightPixels));
         }
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)

@@ -23,7 +23,6 @@ namespace StandIn.Device
         {
             Console.OutputEncoding = Encoding.UTF8;
             output = new StreamWriter(Console.OpenStandardOutput(), new UTF8Encoding(false)) { AutoFlush = true, NewLine = "\n" };
-            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture;
             string dir = AppContext.BaseDirectory;
             Contacts.Load(Path.Combine(dir, "contacts.json"));
             foreach (string p in File.ReadAllLines(Path.Combine(dir, "packages.txt")).Select(x => x.Trim()).Where(x => x.Length > 0 && !x.StartsWith("#")))
@@ -336,7 +335,7 @@ namespace StandIn.Device
 
         static void Menu(string key)
         {
-            Window w = Host.TopWindow;
+            Window w = Host.TopWindow ?? throw new InvalidOperationException("no window on the screen");
             if (w.Kind == "popup")
             {
                 Tap(Find(key));
