@@ -134,6 +134,7 @@ namespace Android.App
         Window window;
         internal int resultCode;
         internal Intent resultData;
+        internal StandIn.Host.PickRequest ResultTo;
 
         public Activity() : base(null, 0)
         {

@@ -1,6 +1,7 @@
 // Stand-in for the Android platform: the system side (activity manager, windows, broadcasts, alarms, notifications, widgets) that the console phone drives.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics.Tracing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -27,9 +28,53 @@ namespace StandIn
         public PendingIntent Operation { get; internal set; }
     }
 
+    /// <summary>
+    /// The main thread's context: an await started there goes on on the main looper, as on Android.
+    /// </summary>
+    public sealed class MainThreadContext : SynchronizationContext
+    {
+        public override void Post(SendOrPostCallback d, object state) => Looper.MainLooper.Post(() => d(state), 0);
+
+        public override void Send(SendOrPostCallback d, object state) => d(state);
+
+        public override SynchronizationContext CreateCopy() => this;
+
+        public override void OperationStarted() => Interlocked.Increment(ref Host.Pending);
+
+        public override void OperationCompleted() => Interlocked.Decrement(ref Host.Pending);
+    }
+
+    /// <summary>
+    /// Counts the HTTP requests in flight, so that the phone waits for them.
+    /// </summary>
+    sealed class NetworkListener : EventListener
+    {
+        protected override void OnEventSourceCreated(EventSource source)
+        {
+            if (source.Name == "System.Net.Http")
+            {
+                EnableEvents(source, EventLevel.Informational);
+            }
+        }
+
+        protected override void OnEventWritten(EventWrittenEventArgs e)
+        {
+            if (e.EventName == "RequestStart")
+            {
+                Interlocked.Increment(ref Host.Pending);
+            }
+            else if (e.EventName == "RequestStop")
+            {
+                Interlocked.Decrement(ref Host.Pending);
+            }
+        }
+    }
+
     public static class Host
     {
         static Assembly app;
+        static readonly NetworkListener network = new NetworkListener();
+        internal static int Pending;
         static XElement manifest;
         internal static readonly List<Activity> Activities = new List<Activity>();
         internal static readonly List<Window> Windows = new List<Window>();
@@ -185,7 +230,7 @@ namespace StandIn
                 {
                 }
                 long posted = Looper.MainLooper.Posted;
-                if (ThreadPool.PendingWorkItemCount > 0)
+                if (ThreadPool.PendingWorkItemCount > 0 || Volatile.Read(ref Pending) > 0)
                 {
                     Thread.Sleep(5);
                     continue;
@@ -228,7 +273,8 @@ namespace StandIn
             if (type != null && typeof(Activity).IsAssignableFrom(type))
             {
                 var copy = new Intent(intent);
-                Looper.MainLooper.Post(() => LaunchActivity(type, copy), 0);
+                var caller = requestCode >= 0 ? new PickRequest { RequestCode = requestCode, Activity = fragment?.Activity ?? source as Activity, Fragment = fragment } : null;
+                Looper.MainLooper.Post(() => LaunchActivity(type, copy, caller), 0);
                 return;
             }
             External(source, intent, requestCode, fragment);
@@ -282,7 +328,7 @@ namespace StandIn
 
         internal static string Quote(string s) => s == null ? "null" : "\"" + s.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\t", "\\t").Replace("\"", "\\\"") + "\"";
 
-        static void LaunchActivity(Type type, Intent intent)
+        static void LaunchActivity(Type type, Intent intent, PickRequest caller = null)
         {
             Activity top = TopActivity;
             if ((intent.Flags & ActivityFlags.ClearTop) != 0)
@@ -309,6 +355,7 @@ namespace StandIn
                 return;
             }
             var activity = (Activity)Activator.CreateInstance(type);
+            activity.ResultTo = caller;
             if (top != null && top.IsResumed)
             {
                 top.PerformPause();
@@ -378,6 +425,18 @@ namespace StandIn
                 }
                 Activities.Remove(activity);
                 Activity next = TopActivity;
+                PickRequest caller = activity.ResultTo;
+                if (caller != null && Activities.Contains(caller.Activity))
+                {
+                    if (caller.Fragment != null)
+                    {
+                        caller.Fragment.OnActivityResult(caller.RequestCode, activity.resultCode, activity.resultData);
+                    }
+                    else
+                    {
+                        caller.Activity.PerformActivityResult(caller.RequestCode, (Result)activity.resultCode, activity.resultData);
+                    }
+                }
                 if (wasTop && next != null && !next.IsResumed && activity.IsCreated)
                 {
                     if (!next.IsStarted)

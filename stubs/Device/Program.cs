@@ -6,12 +6,14 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
+using Google.Drive.Replacement;
 
 namespace StandIn.Device
 {
@@ -30,6 +32,11 @@ namespace StandIn.Device
             {
                 Host.InstalledPackages.Add(p);
             }
+            if (Environment.GetEnvironmentVariable("DRIVE_API_URL") == null)
+            {
+                Environment.SetEnvironmentVariable("DRIVE_API_URL", new DriveServer(Path.Combine(Host.Home, ".drive")).Url);
+            }
+            SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
             Host.Start(Assembly.Load("JwPlanner"));
             Run("start", () =>
             {
