@@ -308,9 +308,8 @@ namespace Org.Fenvivel.JwPlanner
                 dlgButton.SetPositiveButton(Resources.GetString(Resource.String.label_confirm), (sender, args) =>
                 {
                     Session.Instance.DeleteAllData();
-                    var adapter = GetAdapter();
-                    adapter.Load();
-                    adapter.NotifyDataSetChanged();
+                    DisposeListView(rootView);
+                    UpdateAdapter(rootView);
                     AlarmReceiver.UpdateAlert(Activity, true);
                     (sender as IDialogInterface).Dismiss();
                     Toast.MakeText(Activity, Resource.String.toast_delete_database, ToastLength.Long).Show();

@@ -95,5 +95,5 @@ CREATE TABLE Storage (
 -- 4 LED, 5 vibration, 6 ringtone, 7 feedback, 8 remove data, 9 synchronize
 INSERT INTO xSetting (SettingId, HasCheckBox, Value) VALUES
   (0, 0, '5'), (1, 0, '0'), (2, 1, '1'), (3, 0, NULL), (4, 0, '0'),
-  (5, 0, '0'), (6, 0, NULL), (7, 0, NULL), (8, 0, NULL), (9, 1, NULL);
+  (5, 0, '0'), (6, 0, NULL), (7, 0, '{"Email":"feedback@example.org","Subject":"JW Planner"}'), (8, 0, NULL), (9, 1, NULL);
 INSERT INTO Storage (StorageId, Date, Value) VALUES (1, CURRENT_DATE, 1);
