@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+using Xunit;
+using static JwPlanner.Tests.SettingTests;
+
+namespace JwPlanner.Tests
+{
+    public class ReminderTests
+    {
+        // J36, J38: an event due today fires its alarm, the notification shows it and opens today's day view, cleared.
+        [Fact]
+        public void ReminderNotifiesAndOpensToday()
+        {
+            string[] s = new Phone().Run(AddEventToday("Early", "0:00", "tap calendariActionItemBack", "tap navSettings",
+                "alarm", "alarm", "notifications", "open-notification 0", "notifications"));
+            Assert.Contains("notification 0 (id 11001): channel=CHANNEL_ALERT title=\"Events now: 1\" text=\"Early\"", s[10]);
+            Assert.Contains("#textDayOfMonth \"" + DateTime.Today.Day + "\"", s[11]);
+            Assert.Contains("#titleView \"Early\"", s[11]);
+            Assert.Contains("[notifications] 0", s[12]);
+        }
+
+        // J37: after a reboot the alarm of today's event is armed again.
+        [Fact]
+        public void BootArmsTheAlarmAgain()
+        {
+            string[] s = new Phone().Run(AddEventToday("Early", "0:00", "alarm", "alarm", "alarms", "boot", "alarms"));
+            Assert.Contains("[alarms] 0", s[8]);
+            Assert.Contains("[alarms] 1", s[10]);
+            Assert.Contains("extra.alarm_text=\"Early\"", s[10]);
+        }
+
+        // J39: the widget shows today's date and follows the coming events.
+        [Fact]
+        public void WidgetListsTheComingEvents()
+        {
+            string[] s = new Phone().Run(new[] { "widget", OpenToday, "swipe left" }.Concat(AddEvent("Tomorrow", "10:00", "widget")).ToArray());
+            Assert.DoesNotContain("- row", s[1]);
+            Assert.Contains("#actCurrDay \"" + DateTime.Today.Day + "\"", s[8]);
+            Assert.Matches("#actTitleEvent \"[A-Z]+, " + DateTime.Today.AddDays(1).ToString("dd") + " [A-Z]+\"\\s+- row 1\\s+TextView #actTitleEvent \"Tomorrow\"\\s+TextView #actSubTitleEvent \"10:00 \"", s[8]);
+        }
+    }
+}
