@@ -469,7 +469,8 @@ namespace Android.Content.Res
 
         internal static Drawable DrawableOf(int id)
         {
-            string name = NameOf("drawable", id) ?? NameOf("mipmap", id) ?? NameOf("color", id);
+            string name = NameOf("drawable", id) ?? NameOf("mipmap", id) ?? NameOf("color", id)
+                ?? typeof(Android.Resource.Drawable).GetFields().FirstOrDefault(f => (int)f.GetValue(null) == id)?.Name;
             if (name == null)
             {
                 throw new Resources.NotFoundException("Drawable resource ID #0x" + id.ToString("x"));

@@ -309,7 +309,10 @@ namespace Android.Views
         }
 
         public int Width => layoutParams != null && layoutParams.Width > 0 ? layoutParams.Width : (layoutParams?.Width == ViewGroup.LayoutParams.MatchParent ? ParentWidth : MeasureNow().w);
-        public int Height => layoutParams != null && layoutParams.Height > 0 ? layoutParams.Height : (layoutParams?.Height == ViewGroup.LayoutParams.MatchParent && Parent is View ? ParentHeight : MeasureNow().h);
+        public int Height => layoutParams != null && layoutParams.Height > 0 ? layoutParams.Height : (layoutParams?.Height == ViewGroup.LayoutParams.MatchParent && Parent is View ? ParentHeight : WindowBounded(MeasureNow().h));
+
+        // A window's content is never taller than the screen.
+        int WindowBounded(int h) => Parent is View p && p.Id == Android.Resource.Id.Content ? Math.Min(h, Resources.App.DisplayMetrics.HeightPixels) : h;
 
         int ParentWidth => Parent is View p ? p.Width : Resources.App.DisplayMetrics.WidthPixels;
         int ParentHeight => Parent is View p ? p.Height : Resources.App.DisplayMetrics.HeightPixels;
