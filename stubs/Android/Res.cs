@@ -467,6 +467,12 @@ namespace Android.Content.Res
             return new Color((int)argb);
         }
 
+        internal static string ColorName(Color c)
+        {
+            Load();
+            return values.Where(kv => kv.Key.StartsWith("color/", StringComparison.Ordinal) && ColorOf((string)kv.Value).ToArgb() == c.ToArgb()).Select(kv => kv.Key.Substring(6)).FirstOrDefault();
+        }
+
         internal static Drawable DrawableOf(int id)
         {
             string name = NameOf("drawable", id) ?? NameOf("mipmap", id) ?? NameOf("color", id)

@@ -179,6 +179,10 @@ namespace StandIn.Device
                     {
                         parts.Add("[struck]");
                     }
+                    if (tv.TextColor is Android.Graphics.Color c && c.ToArgb() != Android.Graphics.Color.Black.ToArgb())
+                    {
+                        parts.Add("color=" + ColorName(c));
+                    }
                     break;
                 case ImageView iv:
                     if (iv.ImageName != null)
@@ -196,6 +200,10 @@ namespace StandIn.Device
                     parts.Add(Q(dp.DateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)));
                     break;
             }
+            if (v.Background is Android.Graphics.Drawables.ColorDrawable bg && bg.ResourceName == null)
+            {
+                parts.Add("bg=" + ColorName(bg.Color));
+            }
             if (!v.Enabled)
             {
                 parts.Add("[disabled]");
@@ -212,6 +220,8 @@ namespace StandIn.Device
             string head = v.GetType().Name + (id != null ? " #" + id : string.Empty);
             return parts.Count == 0 ? head : head + " " + string.Join(" ", parts);
         }
+
+        static string ColorName(Android.Graphics.Color c) => ResourceTable.ColorName(c) ?? "#" + c.ToArgb().ToString("X8", CultureInfo.InvariantCulture);
 
         internal static IEnumerable<View> VisibleViews(View root)
         {
