@@ -269,6 +269,10 @@ namespace StandIn.Device
                 throw new ArgumentException(p[0] + " has " + dataCount + " rows");
             }
             View row = list.RowView(position);
+            if (!Screen.Visible(row))
+            {
+                throw new ArgumentException(p[0] + " row " + p[1] + " is not shown");
+            }
             long id = list.GetItemIdAtPosition(position);
             if (longClick)
             {
