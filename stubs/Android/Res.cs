@@ -467,13 +467,16 @@ namespace Android.Content.Res
             return new Color((int)argb);
         }
 
+        internal static string ColorName(Color c)
+        {
+            Load();
+            return values.Where(kv => kv.Key.StartsWith("color/", StringComparison.Ordinal) && ColorOf((string)kv.Value).ToArgb() == c.ToArgb()).Select(kv => kv.Key.Substring(6)).FirstOrDefault();
+        }
+
         internal static Drawable DrawableOf(int id)
         {
-            if (id >> 24 == 1)
-            {
-                return new ColorDrawable { ResourceName = "android:" + (id == Android.Resource.Drawable.EditboxBackgroundNormal ? "editbox_background_normal" : id == Android.Resource.Drawable.EditboxDropdownLightFrame ? "editbox_dropdown_light_frame" : id.ToString()) };
-            }
-            string name = NameOf("drawable", id) ?? NameOf("mipmap", id) ?? NameOf("color", id);
+            string name = NameOf("drawable", id) ?? NameOf("mipmap", id) ?? NameOf("color", id)
+                ?? typeof(Android.Resource.Drawable).GetFields().FirstOrDefault(f => (int)f.GetValue(null) == id)?.Name;
             if (name == null)
             {
                 throw new Resources.NotFoundException("Drawable resource ID #0x" + id.ToString("x"));
