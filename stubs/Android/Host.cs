@@ -87,6 +87,7 @@ namespace StandIn
                 return;
             }
             KeyboardShown = shown;
+            GlobalLayout();
             if (!shown)
             {
                 foreach (Window w in OpenWindows())
@@ -94,7 +95,6 @@ namespace StandIn
                     w.DecorView.FindFocus()?.ClearFocus();
                 }
             }
-            GlobalLayout();
         }
 
         internal static IEnumerable<Window> OpenWindows()

@@ -1349,7 +1349,8 @@ namespace Android.Widget
             {
                 return;
             }
-            if (item.Sub == null)
+            bool opensSub = item.Sub != null && item.Sub.Items.Any(i => i.IsVisible);
+            if (!opensSub)
             {
                 window?.Remove();
             }
@@ -1358,7 +1359,7 @@ namespace Android.Widget
             {
                 MenuItemClick(this, new MenuItemClickEventArgs(true, item));
             }
-            if (item.Sub != null)
+            if (opensSub)
             {
                 Show(item.Sub);
             }
