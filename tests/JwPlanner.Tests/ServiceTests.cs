@@ -13,7 +13,7 @@ namespace JwPlanner.Tests
 
         internal static string Shows(string id, string text) => "#" + id + " \"" + text + "\"";
 
-        // J17: the month sheet lists the days with their totals, swipes change the month, a selected row is checked.
+        // J17: the month sheet lists the days with their totals, swipes change the month, a selected row hides the navigation.
         [Fact]
         public void SheetShowsTheDaysAndTotalsOfTheMonth()
         {
@@ -26,7 +26,9 @@ namespace JwPlanner.Tests
             Assert.Contains(Shows("txtpublications", "2"), last);
             Assert.Contains(Shows("txtvisits", "1"), last);
             Assert.Contains("- row 1 [checked]", s[^2]);
+            Assert.DoesNotContain("#navBar", s[^2]);
             Assert.DoesNotContain("#totalPanel", s[^1]);
+            Assert.Contains("#navBar", s[^1]);
         }
 
         // J18: the day dialog's checks and counters, then a new day and its edit; the day view opens the same day.
