@@ -1127,6 +1127,10 @@ namespace Android.Views
 
         internal void Remove()
         {
+            if (Opened && decor.FindFocus() is Widget.EditText)
+            {
+                StandIn.Host.SetKeyboard(false);
+            }
             lock (StandIn.Host.Windows)
             {
                 StandIn.Host.Windows.Remove(this);
