@@ -139,10 +139,7 @@ namespace StandIn
             var english = System.Globalization.CultureInfo.GetCultureInfo("en-US");
             System.Globalization.CultureInfo.DefaultThreadCurrentCulture = english;
             System.Globalization.CultureInfo.CurrentCulture = english;
-            if (Environment.GetEnvironmentVariable("XDG_DOCUMENTS_DIR") == null)
-            {
-                Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Home);
-            }
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Home);
             Looper.MainThreadId = Thread.CurrentThread.ManagedThreadId;
             Type appType = appAssembly.GetTypes().FirstOrDefault(t => typeof(Android.App.Application).IsAssignableFrom(t) && !t.IsAbstract && t.GetCustomAttribute<ApplicationAttribute>() != null);
             Application = appType != null ? (Android.App.Application)Activator.CreateInstance(appType, true) : new Android.App.Application();
