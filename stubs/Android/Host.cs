@@ -454,6 +454,11 @@ namespace StandIn
 
         public static void Back()
         {
+            if (PendingPick != null)
+            {
+                Event(PickContact(-1));
+                return;
+            }
             Window top = TopWindow;
             if (top != null && top.Owner != null && top != top.Owner.Window)
             {

@@ -28,11 +28,11 @@ namespace JwPlanner.Tests
             Assert.Matches("(?s)#dialog_edittext \"Market\".*\"Hall\".*\"Market\" *\\n *ImageView #imageView1 img=ellipsis", s[^1]);
         }
 
-        // J11: a picked contact goes into the title (a second replaces it, a cancelled picker changes nothing) and can be removed.
+        // J11: a picked contact goes into the title (a second replaces it, Back from the picker changes nothing) and can be removed.
         [Fact]
         public void AttachAndRemoveContact()
         {
-            string[] s = Run(NewVisit, Contact(0), Contact(3), "tap btnSelectContact", "menu action_choose_contact", "contact cancel", "tap btnAddEvent",
+            string[] s = Run(NewVisit, Contact(0), Contact(3), "tap btnSelectContact", "menu action_choose_contact", "back", "tap btnAddEvent",
                 "row eventList 0", "tap calendariEditPanelItemEdit", "tap btnSelectContact", "menu action_remove_contact", "tap btnAddEvent", "row eventList 0");
             Assert.Contains("#tbEventTitle \"Return visit John Smith\"", s[5]);
             Assert.DoesNotContain("action_remove_contact", s[3]);
