@@ -19,6 +19,17 @@ namespace JwPlanner.Tests
             Assert.Contains("[notifications] 0", s[12]);
         }
 
+        // J10, J36: the alarm of a coming event is armed at its time less its reminder offset.
+        [Fact]
+        public void AlarmIsArmedAtTheEventTimeLessItsReminder()
+        {
+            if (DateTime.Now.TimeOfDay > new TimeSpan(23, 20, 0))
+                return;
+            string[] s = new Phone().Run(OpenToday, "tap calendariActionItemActivity", "type timePickerEventDateTime 23:55", "tap btnNotification",
+                "type hour 0", "type minute 30", "back", "tap deleteButton", "type tbEventTitle Late", "tap btnAddEvent", "alarm", "alarms");
+            Assert.Contains(DateTime.Today.ToString("yyyy-MM-dd") + " 23:25:00", s[^1]);
+        }
+
         // J37: after a reboot the alarm of today's event is armed again.
         [Fact]
         public void BootArmsTheAlarmAgain()
