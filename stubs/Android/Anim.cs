@@ -27,17 +27,12 @@ namespace Android.Animation
             void OnAnimationStart(Animator animation);
         }
 
-        public event EventHandler AnimationStart;
         public event EventHandler AnimationEnd;
-        public event EventHandler AnimationCancel;
 
-        public bool IsRunning => token != null;
         public bool IsStarted => token != null;
         public virtual long Duration { get; set; } = 300;
         public virtual long StartDelay { get; set; }
 
-        public void AddListener(IAnimatorListener listener) => listeners.Add(listener);
-        public void RemoveListener(IAnimatorListener listener) => listeners.Remove(listener);
         public void RemoveAllListeners() => listeners.Clear();
 
         public virtual void Start()
@@ -47,7 +42,6 @@ namespace Android.Animation
             {
                 l.OnAnimationStart(this);
             }
-            AnimationStart?.Invoke(this, EventArgs.Empty);
             OnBegin();
             object t = token = new object();
             Looper.MainLooper.Post(() =>
@@ -77,7 +71,6 @@ namespace Android.Animation
                 {
                     l.OnAnimationCancel(this);
                 }
-                AnimationCancel?.Invoke(this, EventArgs.Empty);
             }
             foreach (var l in listeners.ToList())
             {
@@ -128,22 +121,7 @@ namespace Android.Animation
         public Java.Lang.Object AnimatedValue { get; private set; }
         public float AnimatedFraction { get; private set; }
 
-        public static ValueAnimator OfInt(params int[] values)
-        {
-            var a = new ValueAnimator();
-            a.SetIntValues(values);
-            return a;
-        }
-
-        public static ValueAnimator OfFloat(params float[] values)
-        {
-            var a = new ValueAnimator();
-            a.SetFloatValues(values);
-            return a;
-        }
-
         public void SetIntValues(params int[] values) => this.values = values.Select(v => (object)v).ToArray();
-        public void SetFloatValues(params float[] values) => this.values = values.Select(v => (object)v).ToArray();
 
         public virtual ValueAnimator SetDuration(long duration)
         {
@@ -233,15 +211,9 @@ namespace Android.Views.Animations
             void OnAnimationStart(Animation animation);
         }
 
-        public event EventHandler<AnimationStartEventArgs> AnimationStart;
-        public event EventHandler<AnimationEndEventArgs> AnimationEnd;
-
         public long Duration { get; set; }
         public long StartOffset { get; set; }
         public bool FillAfter { get; set; }
-        public bool FillBefore { get; set; }
-        public bool FillEnabled { get; set; }
-        public int RepeatCount { get; set; }
         public IInterpolator Interpolator { get; set; }
         public bool HasStarted { get; private set; }
         public bool HasEnded { get; private set; }
@@ -268,7 +240,6 @@ namespace Android.Views.Animations
                     return;
                 }
                 listener?.OnAnimationStart(this);
-                AnimationStart?.Invoke(this, new AnimationStartEventArgs(this));
                 Looper.MainLooper.Post(() =>
                 {
                     if (token != t)
@@ -279,7 +250,6 @@ namespace Android.Views.Animations
                     HasEnded = true;
                     ApplyEnd(view);
                     listener?.OnAnimationEnd(this);
-                    AnimationEnd?.Invoke(this, new AnimationEndEventArgs(this));
                 }, StartOffset + Duration, t);
             }, 0, t);
         }
@@ -297,33 +267,7 @@ namespace Android.Views.Animations
                 token = null;
                 HasEnded = true;
                 listener?.OnAnimationEnd(this);
-                AnimationEnd?.Invoke(this, new AnimationEndEventArgs(this));
             }
-        }
-
-        public void Reset()
-        {
-            HasStarted = HasEnded = false;
-        }
-
-        public class AnimationStartEventArgs : EventArgs
-        {
-            public AnimationStartEventArgs(Animation animation)
-            {
-                Animation = animation;
-            }
-
-            public Animation Animation { get; }
-        }
-
-        public class AnimationEndEventArgs : EventArgs
-        {
-            public AnimationEndEventArgs(Animation animation)
-            {
-                Animation = animation;
-            }
-
-            public Animation Animation { get; }
         }
     }
 
@@ -352,9 +296,6 @@ namespace Android.Views.Animations
             }
             return result;
         }
-
-        public static IInterpolator LoadInterpolator(Context context, int id) => new LinearInterpolator();
-        public static long CurrentAnimationTimeMillis() => SystemClock.UptimeMillis();
     }
 }
 
@@ -366,7 +307,6 @@ namespace Android.Views
         readonly Dictionary<string, float> targets = new Dictionary<string, float>();
         Android.Animation.Animator.IAnimatorListener listener;
         Java.Lang.IRunnable endAction;
-        Java.Lang.IRunnable startAction;
         long duration = 300;
         long delay;
         object token;
@@ -390,8 +330,6 @@ namespace Android.Views
 
         public ViewPropertyAnimator TranslationX(float value) => Target("tx", value);
         public ViewPropertyAnimator TranslationY(float value) => Target("ty", value);
-        public ViewPropertyAnimator TranslationXBy(float value) => Target("tx", view.TranslationX + value);
-        public ViewPropertyAnimator TranslationYBy(float value) => Target("ty", view.TranslationY + value);
         public ViewPropertyAnimator Alpha(float value) => Target("alpha", value);
         public ViewPropertyAnimator ScaleX(float value) => Target("sx", value);
         public ViewPropertyAnimator ScaleY(float value) => Target("sy", value);
@@ -427,14 +365,6 @@ namespace Android.Views
 
         public ViewPropertyAnimator WithEndAction(Action action) => WithEndAction(new Java.Lang.Runnable(action));
 
-        public ViewPropertyAnimator WithStartAction(Java.Lang.IRunnable runnable)
-        {
-            startAction = runnable;
-            return this;
-        }
-
-        public ViewPropertyAnimator WithLayer() => this;
-
         void Schedule()
         {
             if (token != null)
@@ -467,10 +397,7 @@ namespace Android.Views
             targets.Clear();
             var l = listener;
             var end = endAction;
-            var start = startAction;
-            startAction = null;
             endAction = null;
-            start?.Run();
             l?.OnAnimationStart(proxy);
             Looper.MainLooper.Post(() =>
             {

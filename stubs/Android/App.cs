@@ -106,10 +106,6 @@ namespace Android.App
         public virtual void OnLowMemory()
         {
         }
-
-        public virtual void OnTerminate()
-        {
-        }
     }
 
     public abstract class Service : ContextWrapper
@@ -125,8 +121,6 @@ namespace Android.App
         public virtual void OnDestroy()
         {
         }
-
-        public virtual IBinder OnBind(Intent intent) => null;
     }
 
     public class Activity : ContextThemeWrapper
@@ -198,9 +192,6 @@ namespace Android.App
             StandIn.Host.Finish(this);
         }
 
-        public void FinishAffinity() => Finish();
-        public void Recreate() => Looper.MainLooper.Post(() => StandIn.Host.Rotate(), 0);
-
         public void SetResult(Result resultCode) => SetResult(resultCode, null);
 
         public void SetResult(Result resultCode, Intent data)
@@ -221,8 +212,6 @@ namespace Android.App
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
         {
         }
-
-        public bool ShouldShowRequestPermissionRationale(string permission) => false;
 
         protected virtual void OnCreate(Bundle savedInstanceState)
         {
@@ -280,16 +269,6 @@ namespace Android.App
 
         public virtual void OnConfigurationChanged(Configuration newConfig)
         {
-        }
-
-        public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e)
-        {
-            if (keyCode == Keycode.Back)
-            {
-                OnBackPressed();
-                return true;
-            }
-            return false;
         }
 
         internal virtual void DispatchStart()
@@ -389,7 +368,6 @@ namespace Android.App
         bool cancelable = true;
         IDialogInterfaceOnDismissListener dismissListener;
         IDialogInterfaceOnCancelListener cancelListener;
-        IDialogInterfaceOnShowListener showListener;
 
         public Dialog(Context context) : this(context, 0)
         {
@@ -408,13 +386,8 @@ namespace Android.App
         internal Activity Owner { get; }
         public Context Context { get; }
         public Window Window => window;
-        public bool IsShowing => window.Showing;
         public LayoutInflater LayoutInflater => LayoutInflater.From(Context);
         internal string TitleText { get; private set; }
-
-        public event EventHandler DismissEvent;
-        public event EventHandler CancelEvent;
-        public event EventHandler ShowEvent;
 
         public void SetTitle(int titleId) => SetTitle(Context.GetString(titleId));
 
@@ -436,7 +409,6 @@ namespace Android.App
 
         public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) => dismissListener = listener;
         public void SetOnCancelListener(IDialogInterfaceOnCancelListener listener) => cancelListener = listener;
-        public void SetOnShowListener(IDialogInterfaceOnShowListener listener) => showListener = listener;
 
         protected virtual void OnCreate(Bundle savedInstanceState)
         {
@@ -468,8 +440,6 @@ namespace Android.App
             EnsureCreated();
             OnStart();
             window.Open();
-            showListener?.OnShow(this);
-            ShowEvent?.Invoke(this, EventArgs.Empty);
         }
 
         public void Hide() => window.Hide();
@@ -483,13 +453,11 @@ namespace Android.App
             window.Remove();
             OnStop();
             dismissListener?.OnDismiss(this);
-            DismissEvent?.Invoke(this, EventArgs.Empty);
         }
 
         public virtual void Cancel()
         {
             cancelListener?.OnCancel(this);
-            CancelEvent?.Invoke(this, EventArgs.Empty);
             Dismiss();
         }
 
@@ -528,9 +496,6 @@ namespace Android.App
         public override void SetTitle(string title) => base.SetTitle(title);
         public void SetMessage(string message) => Message = message;
         public void SetView(View view) => CustomView = view;
-
-        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) =>
-            AddButton(whichButton, text, () => handler?.Invoke(this, new DialogClickEventArgs(whichButton)));
 
         internal void AddButton(int which, string text, Action action)
         {
@@ -619,7 +584,6 @@ namespace Android.App
             EventHandler<DialogClickEventArgs> itemHandler;
             IDialogInterfaceOnClickListener itemListener;
             readonly List<(int which, string text, Action<IDialogInterface> action)> buttons = new List<(int, string, Action<IDialogInterface>)>();
-            EventHandler<DialogClickEventArgs> dismiss;
             IDialogInterfaceOnCancelListener cancelListener;
             IDialogInterfaceOnDismissListener dismissListener;
 
@@ -766,8 +730,6 @@ namespace Android.App
         {
         }
 
-        public bool Indeterminate { get; set; }
-
         public void SetMessage(Java.Lang.ICharSequence message) => SetMessage(message?.ToString());
 
         public static ProgressDialog Show(Context context, string title, string message)
@@ -791,10 +753,6 @@ namespace Android.App
             }
         }
 
-        public void SetExact(AlarmType type, long triggerAtMillis, PendingIntent operation) => Set(type, triggerAtMillis, operation);
-        public void SetExactAndAllowWhileIdle(AlarmType type, long triggerAtMillis, PendingIntent operation) => Set(type, triggerAtMillis, operation);
-        public void SetAndAllowWhileIdle(AlarmType type, long triggerAtMillis, PendingIntent operation) => Set(type, triggerAtMillis, operation);
-
         public void Cancel(PendingIntent operation)
         {
             lock (StandIn.Host.AlarmList)
@@ -813,8 +771,6 @@ namespace Android.App
         PendingIntent()
         {
         }
-
-        public string CreatorPackage => StandIn.Host.PackageName;
 
         static PendingIntent Get(string kind, int requestCode, Intent intent, PendingIntentFlags flags)
         {
@@ -900,14 +856,6 @@ namespace Android.App
         public string Id { get; }
         public string Name { get; }
         public NotificationImportance Importance { get; set; }
-        public string Description { get; set; }
-        public void EnableVibration(bool vibration)
-        {
-        }
-
-        public void EnableLights(bool lights)
-        {
-        }
     }
 
     public class NotificationManager : Java.Lang.Object
@@ -919,14 +867,6 @@ namespace Android.App
             lock (Channels)
             {
                 Channels[channel.Id] = channel;
-            }
-        }
-
-        public NotificationChannel GetNotificationChannel(string channelId)
-        {
-            lock (Channels)
-            {
-                return Channels.TryGetValue(channelId, out NotificationChannel c) ? c : null;
             }
         }
 
@@ -955,15 +895,5 @@ namespace Android.App
                 StandIn.Host.NotificationList.Remove(id);
             }
         }
-
-        public void CancelAll()
-        {
-            lock (StandIn.Host.NotificationList)
-            {
-                StandIn.Host.NotificationList.Clear();
-            }
-        }
-
-        public bool AreNotificationsEnabled() => true;
     }
 }

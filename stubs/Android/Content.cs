@@ -21,14 +21,6 @@ namespace Android
         public static class Permission
         {
             public const string ReadContacts = "android.permission.READ_CONTACTS";
-            public const string WriteContacts = "android.permission.WRITE_CONTACTS";
-            public const string CallPhone = "android.permission.CALL_PHONE";
-            public const string ReceiveBootCompleted = "android.permission.RECEIVE_BOOT_COMPLETED";
-            public const string PostNotifications = "android.permission.POST_NOTIFICATIONS";
-            public const string Internet = "android.permission.INTERNET";
-            public const string Vibrate = "android.permission.VIBRATE";
-            public const string WakeLock = "android.permission.WAKE_LOCK";
-            public const string BindRemoteviews = "android.permission.BIND_REMOTEVIEWS";
         }
     }
 
@@ -38,8 +30,6 @@ namespace Android
         {
             public const int EditboxBackgroundNormal = 17301529;
             public const int EditboxDropdownLightFrame = 17301531;
-            public const int IcDialogAlert = 17301543;
-            public const int IcDialogInfo = 17301659;
         }
 
         public static class Id
@@ -79,11 +69,7 @@ namespace Android.Net
         public static Uri FromParts(string scheme, string ssp, string fragment) =>
             new Uri(scheme + ":" + ssp + (string.IsNullOrEmpty(fragment) ? string.Empty : "#" + fragment));
 
-        public static Uri WithAppendedPath(Uri baseUri, string pathSegment) => new Uri(baseUri.text.TrimEnd('/') + "/" + pathSegment);
-
         public string Scheme => text.Contains(':') ? text.Substring(0, text.IndexOf(':')) : null;
-        public string SchemeSpecificPart => text.Contains(':') ? text.Substring(text.IndexOf(':') + 1).Split('#')[0] : text;
-        public string LastPathSegment => text.TrimEnd('/').Split('/').Last();
         public string Path => text.Contains("://") ? "/" + string.Join("/", text.Substring(text.IndexOf("://") + 3).Split('/').Skip(1)) : null;
         public override string ToString() => text;
         public override bool Equals(object obj) => obj is Uri u && u.text == text;
@@ -155,10 +141,6 @@ namespace Android.Content
         public const string NotificationService = "notification";
         public const string InputMethodService = "input_method";
         public const string LayoutInflaterService = "layout_inflater";
-        public const string WindowService = "window";
-        public const string VibratorService = "vibrator";
-        public const string AudioService = "audio";
-        public const string ConnectivityService = "connectivity";
         public const string AppwidgetService = "appwidget";
 
         public virtual Context ApplicationContext => StandIn.Host.Application;
@@ -168,9 +150,6 @@ namespace Android.Content
         public virtual PackageManager PackageManager { get; } = new PackageManager();
         public virtual string PackageName => StandIn.Host.PackageName;
         public virtual Resources.Theme Theme { get; } = new Resources.Theme();
-        public virtual Java.IO.File FilesDir => StandIn.Host.HomeDir("files");
-        public virtual Java.IO.File CacheDir => StandIn.Host.HomeDir("cache");
-        public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(System.IO.Path.Combine(StandIn.Host.HomeDir("databases").Path, name));
 
         public string GetString(int resId) => Resources.GetString(resId);
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
@@ -182,14 +161,11 @@ namespace Android.Content
 
         public virtual void StartActivity(Intent intent) => StandIn.Host.StartActivity(this, intent, -1, null);
         public virtual void SendBroadcast(Intent intent) => StandIn.Host.SendBroadcast(intent);
-        public virtual ComponentName StartService(Intent service) => service.Component;
 
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Get(name);
 
         public virtual Permission CheckSelfPermission(string permission) =>
             StandIn.Host.ManifestPermissions.Contains(permission) ? Permission.Granted : Permission.Denied;
-
-        public virtual Permission CheckCallingOrSelfPermission(string permission) => CheckSelfPermission(permission);
     }
 
     public class ContextWrapper : Context
@@ -200,8 +176,6 @@ namespace Android.Content
         }
 
         public Context BaseContext { get; private set; }
-
-        protected void AttachBaseContext(Context baseContext) => BaseContext = baseContext;
     }
 
     public class ComponentName : Java.Lang.Object
@@ -227,7 +201,6 @@ namespace Android.Content
         internal Type Type { get; }
         public string PackageName { get; }
         public string ClassName { get; }
-        public string ShortClassName => ClassName;
         public string FlattenToString() => PackageName + "/" + ClassName;
         public override bool Equals(object obj) => obj is ComponentName c && c.ClassName == ClassName;
         public override int GetHashCode() => ClassName.GetHashCode();
@@ -239,29 +212,16 @@ namespace Android.Content
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionSend = "android.intent.action.SEND";
         public const string ActionSendto = "android.intent.action.SENDTO";
-        public const string ActionSendMultiple = "android.intent.action.SEND_MULTIPLE";
         public const string ActionDial = "android.intent.action.DIAL";
-        public const string ActionCall = "android.intent.action.CALL";
         public const string ActionPick = "android.intent.action.PICK";
-        public const string ActionEdit = "android.intent.action.EDIT";
-        public const string ActionInsert = "android.intent.action.INSERT";
         public const string ActionChooser = "android.intent.action.CHOOSER";
-        public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
-        public const string ActionLockedBootCompleted = "android.intent.action.LOCKED_BOOT_COMPLETED";
-        public const string ActionTimeChanged = "android.intent.action.TIME_SET";
-        public const string ActionTimezoneChanged = "android.intent.action.TIMEZONE_CHANGED";
-        public const string ActionDateChanged = "android.intent.action.DATE_CHANGED";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
-        public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string ExtraEmail = "android.intent.extra.EMAIL";
-        public const string ExtraCc = "android.intent.extra.CC";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
         public const string ExtraText = "android.intent.extra.TEXT";
         public const string ExtraTitle = "android.intent.extra.TITLE";
         public const string ExtraIntent = "android.intent.extra.INTENT";
-        public const string ExtraStream = "android.intent.extra.STREAM";
-        public const string ExtraPhoneNumber = "android.intent.extra.PHONE_NUMBER";
 
         readonly List<string> categories = new List<string>();
 
@@ -303,7 +263,6 @@ namespace Android.Content
 
         public string Action { get; set; }
         public Android.Net.Uri Data { get; set; }
-        public string DataString => Data?.ToString();
         public string Type { get; set; }
         public string Package { get; set; }
         public ComponentName Component { get; set; }
@@ -333,13 +292,6 @@ namespace Android.Content
             return this;
         }
 
-        public Intent SetDataAndType(Android.Net.Uri data, string type)
-        {
-            Data = data;
-            Type = type;
-            return this;
-        }
-
         public Intent SetPackage(string packageName)
         {
             Package = packageName;
@@ -361,12 +313,6 @@ namespace Android.Content
         public Intent AddCategory(string category)
         {
             categories.Add(category);
-            return this;
-        }
-
-        public Intent SetClass(Context packageContext, Type type)
-        {
-            Component = new ComponentName(packageContext, type);
             return this;
         }
 
@@ -392,31 +338,11 @@ namespace Android.Content
         public Intent PutExtra(string name, int[] value) => Put(name, value);
         public Intent PutExtra(string name, Bundle value) => Put(name, value);
         public Intent PutExtra(string name, IParcelable value) => Put(name, value);
-        public Intent PutExtras(Bundle extras)
-        {
-            foreach (string key in extras.KeySet().ToList())
-            {
-                E.Put(key, extras.Get(key));
-            }
-            return this;
-        }
 
-        public Intent RemoveExtra(string name)
-        {
-            Extras?.Remove(name);
-            return this;
-        }
-
-        public bool HasExtra(string name) => Extras != null && Extras.ContainsKey(name);
         object Get(string name) => Extras?.Get(name);
         public string GetStringExtra(string name) => Get(name) as string;
         public bool GetBooleanExtra(string name, bool defaultValue) => Get(name) is bool b ? b : defaultValue;
-        public int GetIntExtra(string name, int defaultValue) => Get(name) is int i ? i : defaultValue;
-        public long GetLongExtra(string name, long defaultValue) => Get(name) is long l ? l : Get(name) is int i ? i : defaultValue;
-        public double GetDoubleExtra(string name, double defaultValue) => Get(name) is double d ? d : defaultValue;
-        public string[] GetStringArrayExtra(string name) => Get(name) as string[];
         public int[] GetIntArrayExtra(string name) => Get(name) as int[];
-        public Bundle GetBundleExtra(string name) => Get(name) as Bundle;
         public Java.Lang.Object GetParcelableExtra(string name) => Get(name) as Java.Lang.Object;
 
         public static Intent CreateChooser(Intent target, string title)
@@ -475,10 +401,6 @@ namespace Android.Content
     public abstract class BroadcastReceiver : Java.Lang.Object
     {
         public abstract void OnReceive(Context context, Intent intent);
-        public bool IsOrderedBroadcast => false;
-        public void AbortBroadcast()
-        {
-        }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -490,7 +412,6 @@ namespace Android.Content
         public string Name { get; set; }
         public string Permission { get; set; }
         public string Icon { get; set; }
-        public bool DirectBootAware { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -503,8 +424,6 @@ namespace Android.Content
 
         public string[] Actions { get; }
         public string[] Categories { get; set; }
-        public string DataScheme { get; set; }
-        public string DataMimeType { get; set; }
         public int Priority { get; set; }
         public string Label { get; set; }
         public string Icon { get; set; }
@@ -539,11 +458,6 @@ namespace Android.Content
     public interface IDialogInterfaceOnDismissListener : Android.Runtime.IJavaObject
     {
         void OnDismiss(IDialogInterface dialog);
-    }
-
-    public interface IDialogInterfaceOnShowListener : Android.Runtime.IJavaObject
-    {
-        void OnShow(IDialogInterface dialog);
     }
 
     public static class DialogInterface
@@ -797,7 +711,6 @@ namespace Android.Database
             columns = columnNames;
         }
 
-        public void AddRow(Java.Lang.Object[] columnValues) => rows.Add(columnValues.Select(x => x?.Value).ToArray());
         internal void Add(object[] values) => rows.Add(values);
 
         public int Count => rows.Count;
@@ -848,8 +761,6 @@ namespace Android.Provider
 {
     public static class ContactsContract
     {
-        public const string Authority = "com.android.contacts";
-
         public static class Contacts
         {
             public static Android.Net.Uri ContentUri => Android.Net.Uri.Parse("content://com.android.contacts/contacts");
@@ -858,9 +769,6 @@ namespace Android.Provider
             {
                 public const string Id = "_id";
                 public const string DisplayName = "display_name";
-                public const string HasPhoneNumber = "has_phone_number";
-                public const string LookupKey = "lookup";
-                public const string PhotoUri = "photo_uri";
             }
         }
 
@@ -877,15 +785,8 @@ namespace Android.Provider
         public static class DataColumns
         {
             public const string Mimetype = "mimetype";
-            public const string Data1 = "data1";
-            public const string Data2 = "data2";
-            public const string Data3 = "data3";
             public const string Data4 = "data4";
-            public const string Data5 = "data5";
-            public const string Data6 = "data6";
             public const string Data7 = "data7";
-            public const string Data8 = "data8";
-            public const string Data9 = "data9";
             public const string Data10 = "data10";
         }
 
@@ -895,7 +796,6 @@ namespace Android.Provider
             {
                 public const string ContentItemType = "vnd.android.cursor.item/phone_v2";
                 public const string Number = "data1";
-                public const string NormalizedNumber = "data4";
                 public static Android.Net.Uri ContentUri => Android.Net.Uri.Parse("content://com.android.contacts/data/phones");
 
                 public static class InterfaceConsts

@@ -26,24 +26,15 @@ namespace AndroidX.Fragment.App
 
         public FragmentActivity Activity => Manager?.Host;
         public Context Context => Activity;
-        public FragmentActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to an activity.");
-        public Context RequireContext() => RequireActivity();
         public Resources Resources => (Activity ?? (Context)StandIn.Host.Application).Resources;
         public int Id => ContainerId;
         public string Tag { get; internal set; }
         public View View { get; internal set; }
-        public Bundle Arguments { get; set; }
-        public bool RetainInstance { get; set; }
         public bool IsAdded => Manager != null && !Removing;
         public bool IsResumed => State >= 4;
         public bool IsHidden { get; internal set; }
         public bool IsVisible => IsAdded && !IsHidden && View != null && View.Visibility == ViewStates.Visible;
-        public bool IsRemoving => Removing;
-        public bool IsDetached => false;
-        public bool IsInLayout => false;
         public FragmentManager FragmentManager => Manager;
-        public FragmentManager ParentFragmentManager => Manager ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not associated with a fragment manager.");
-        public FragmentManager ChildFragmentManager => Manager;
         public LayoutInflater LayoutInflater => LayoutInflater.From(Activity);
         public string GetString(int resId) => Resources.GetString(resId);
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
@@ -133,8 +124,6 @@ namespace AndroidX.Fragment.App
 
         public virtual Animation OnCreateAnimation(int transit, bool enter, int nextAnim) => null;
 
-        public virtual Android.Animation.Animator OnCreateAnimator(int transit, bool enter, int nextAnim) => null;
-
         internal virtual void CreateView(Bundle saved, ViewGroup container)
         {
             View view = OnCreateView(LayoutInflater.From(Activity), container, saved);
@@ -172,10 +161,8 @@ namespace AndroidX.Fragment.App
 
     public class DialogFragment : Fragment, IDialogInterfaceOnCancelListener, IDialogInterfaceOnDismissListener
     {
-        public const int StyleNormal = 0, StyleNoTitle = 1, StyleNoFrame = 2, StyleNoInput = 3;
         bool dismissed;
         bool viewDestroyed;
-        int theme;
 
         public DialogFragment()
         {
@@ -184,9 +171,7 @@ namespace AndroidX.Fragment.App
         public Dialog Dialog { get; private set; }
         public bool ShowsDialog { get; set; } = true;
         public bool Cancelable { get; set; } = true;
-        public int Theme => theme;
-
-        public void SetStyle(int style, int theme) => this.theme = theme;
+        public int Theme => 0;
 
         public virtual void Show(FragmentManager manager, string tag)
         {
@@ -201,14 +186,7 @@ namespace AndroidX.Fragment.App
             return transaction.Commit();
         }
 
-        public void ShowNow(FragmentManager manager, string tag)
-        {
-            dismissed = false;
-            manager.BeginTransaction().Add(this, tag).CommitNow();
-        }
-
         public virtual void Dismiss() => DismissInternal();
-        public virtual void DismissAllowingStateLoss() => DismissInternal();
 
         void DismissInternal()
         {
@@ -228,7 +206,7 @@ namespace AndroidX.Fragment.App
             }
         }
 
-        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity, theme);
+        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity, 0);
 
         public virtual void OnCancel(IDialogInterface dialog)
         {
@@ -313,15 +291,8 @@ namespace AndroidX.Fragment.App
         public IList<Fragment> Fragments => added.ToList();
         public bool IsStateSaved { get; private set; }
         public bool IsDestroyed => state < 0;
-        public int BackStackEntryCount => 0;
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-        public Fragment FindFragmentByTag(string tag) => added.LastOrDefault(f => f.Tag == tag);
-        public Fragment FindFragmentById(int id) => added.LastOrDefault(f => f.ContainerId == id);
-        public bool PopBackStackImmediate() => false;
-        public void PopBackStack()
-        {
-        }
 
         public bool ExecutePendingTransactions()
         {
@@ -361,8 +332,6 @@ namespace AndroidX.Fragment.App
             }
             return nextCommit++;
         }
-
-        internal void ExecuteNow(FragmentTransaction t) => Execute(t);
 
         void Execute(FragmentTransaction t)
         {
@@ -606,10 +575,6 @@ namespace AndroidX.Fragment.App
         public FragmentTransaction Remove(Fragment fragment) => Op("remove", 0, fragment, null);
         public FragmentTransaction Hide(Fragment fragment) => Op("hide", 0, fragment, null);
         public FragmentTransaction Show(Fragment fragment) => Op("show", 0, fragment, null);
-        public FragmentTransaction AddToBackStack(string name) => this;
-        public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
-        public FragmentTransaction SetTransition(int transit) => this;
-        public FragmentTransaction SetReorderingAllowed(bool reorderingAllowed) => this;
 
         public FragmentTransaction RunOnCommit(Java.Lang.IRunnable runnable)
         {
@@ -637,14 +602,6 @@ namespace AndroidX.Fragment.App
             Once();
             return manager.Enqueue(this, true);
         }
-
-        public void CommitNow()
-        {
-            Once();
-            manager.ExecuteNow(this);
-        }
-
-        public void CommitNowAllowingStateLoss() => CommitNow();
     }
 
     public class FragmentActivity : Activity
@@ -734,9 +691,6 @@ namespace AndroidX.Core.App
 {
     public class NotificationCompat : Java.Lang.Object
     {
-        public const int PriorityDefault = 0, PriorityHigh = 1, PriorityLow = -1, PriorityMax = 2, PriorityMin = -2;
-        public const int DefaultAll = -1, DefaultSound = 1, DefaultVibrate = 2, DefaultLights = 4;
-
         public class Builder : Java.Lang.Object
         {
             readonly Notification n = new Notification();
@@ -749,12 +703,6 @@ namespace AndroidX.Core.App
             public Builder SetAutoCancel(bool autoCancel)
             {
                 n.Flags = autoCancel ? n.Flags | NotificationFlags.AutoCancel : n.Flags & ~NotificationFlags.AutoCancel;
-                return this;
-            }
-
-            public Builder SetOngoing(bool ongoing)
-            {
-                n.Flags = ongoing ? n.Flags | NotificationFlags.OngoingEvent : n.Flags & ~NotificationFlags.OngoingEvent;
                 return this;
             }
 
@@ -794,24 +742,7 @@ namespace AndroidX.Core.App
                 return this;
             }
 
-            public Builder SetDefaults(int defaults) => this;
-            public Builder SetVibrate(long[] pattern) => this;
-            public Builder SetSound(Android.Net.Uri sound) => this;
-            public Builder SetLights(int argb, int onMs, int offMs) => this;
-            public Builder SetCategory(string category) => this;
-            public Builder SetWhen(long when) => this;
-            public Builder SetOnlyAlertOnce(bool onlyAlertOnce) => this;
             public Notification Build() => n;
         }
-    }
-}
-
-namespace AndroidX.Core.Content
-{
-    public static class ContextCompat
-    {
-        public static Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
-        public static Android.Graphics.Color GetColor(Context context, int id) => context.Resources.GetColor(id);
-        public static Android.Graphics.Drawables.Drawable GetDrawable(Context context, int id) => context.Resources.GetDrawable(id);
     }
 }

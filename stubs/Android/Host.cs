@@ -98,8 +98,6 @@ namespace StandIn
         public static Android.App.Application Application { get; private set; }
         public static HashSet<string> InstalledPackages { get; } = new HashSet<string>();
         public static string PackageName => (string)Manifest?.Attribute("package") ?? app?.GetName().Name.ToLowerInvariant() ?? "app";
-        public static string VersionName => (string)Manifest?.Attribute(Ns + "versionName") ?? "1.0";
-        public static int VersionCode => int.TryParse((string)Manifest?.Attribute(Ns + "versionCode"), out int v) ? v : 1;
         public static IReadOnlyList<Alarm> Alarms => AlarmList.OrderBy(a => a.TriggerAtMillis).ToList();
         public static IReadOnlyDictionary<int, Notification> Notifications => NotificationList;
         public static Activity TopActivity => Activities.LastOrDefault();

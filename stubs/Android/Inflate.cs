@@ -57,7 +57,6 @@ namespace Android.Views
 
         public Context Context => context;
         public static LayoutInflater From(Context context) => new LayoutInflater(context ?? StandIn.Host.Application);
-        public virtual LayoutInflater CloneInContext(Context newContext) => From(newContext);
 
         public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
 
@@ -380,11 +379,6 @@ namespace Android.Views
     public static class IMenuItemExtensions
     {
         public static IMenuItem SetTitle(this IMenuItem menuItem, string title) => menuItem.SetTitle(new Java.Lang.String(title));
-    }
-
-    public static class IMenuExtensions
-    {
-        public static IMenuItem Add(this IMenu menu, int groupId, int itemId, int order, string title) => menu.Add(groupId, itemId, order, title);
     }
 
     class MenuImpl : Java.Lang.Object, IMenu

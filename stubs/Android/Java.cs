@@ -67,8 +67,6 @@ namespace Java.Lang
 
         public Type Type { get; }
         public string Name => Type.FullName;
-
-        public static Class FromType(Type type) => new Class(type);
     }
 
     public class Runnable : Object, IRunnable
@@ -86,9 +84,6 @@ namespace Java.Lang
     public abstract class Number : Object
     {
         public virtual int IntValue() => Convert.ToInt32(Value);
-        public virtual long LongValue() => Convert.ToInt64(Value);
-        public virtual double DoubleValue() => Convert.ToDouble(Value);
-        public virtual float FloatValue() => Convert.ToSingle(Value);
         public override bool Equals(object obj) => obj is Object o && Value.Equals(o.Value) || Value.Equals(obj);
         public override int GetHashCode() => Value.GetHashCode();
         public override string ToString() => Convert.ToString(Value, CultureInfo.InvariantCulture);
@@ -173,7 +168,6 @@ namespace Java.Lang
 
         public int Length() => value.Length;
         public string ToUpperCase() => value.ToUpperInvariant();
-        public string ToLowerCase() => value.ToLowerInvariant();
         internal override object Value => value;
         public override bool Equals(object obj) => obj is String s ? s.value == value : obj is string v && v == value;
         public override int GetHashCode() => value.GetHashCode();
@@ -293,12 +287,6 @@ namespace Java.Util
         {
             get => new Date(zone.ToUtc(local));
             set => local = zone.FromUtc(value.Time);
-        }
-
-        public long TimeInMillis
-        {
-            get => zone.ToUtc(local);
-            set => local = zone.FromUtc(value);
         }
 
         public int Get(CalendarField field)
@@ -439,19 +427,8 @@ namespace Java.Util
             set => current = value;
         }
 
-        public static Locale English => new Locale("en");
-        public static Locale Us => new Locale("en", "US");
         public string Language { get; }
         public string Country { get; }
-
-        public string DisplayLanguage
-        {
-            get
-            {
-                CultureInfo culture = Culture;
-                return culture.Name.Length == 0 ? Language : culture.Parent.NativeName.Length > 0 ? culture.NativeName : Language;
-            }
-        }
 
         internal CultureInfo Culture
         {
@@ -511,10 +488,8 @@ namespace Java.Text
         }
 
         public string[] GetWeekdays() => Prepend(info.DayNames);
-        public string[] GetShortWeekdays() => Prepend(info.AbbreviatedDayNames);
         public string[] GetMonths() => Twelve(info.MonthNames);
         public string[] GetShortMonths() => Twelve(info.AbbreviatedMonthNames);
-        public string[] GetAmPmStrings() => new[] { info.AMDesignator, info.PMDesignator };
 
         static string[] Prepend(string[] days)
         {

@@ -23,7 +23,6 @@ namespace Android.OS
     public static class Build
     {
         public static string Model => "StandIn Phone";
-        public static string Manufacturer => "StandIn";
 
         public static class VERSION
         {
@@ -59,8 +58,6 @@ namespace Android.OS
         internal static int MainThreadId = Thread.CurrentThread.ManagedThreadId;
 
         public static Looper MainLooper { get; } = new Looper();
-        public static Looper MyLooper() => Thread.CurrentThread.ManagedThreadId == MainThreadId ? MainLooper : null;
-        public bool IsCurrentThread => System.Threading.Thread.CurrentThread.ManagedThreadId == MainThreadId;
 
         internal long Now { get; private set; }
         internal static bool OnMainThread => System.Threading.Thread.CurrentThread.ManagedThreadId == MainThreadId;
@@ -150,7 +147,6 @@ namespace Android.OS
 
         public void RemoveCallbacks(Action action) => looper.Remove(action);
         public void RemoveCallbacks(Java.Lang.IRunnable r) => looper.Remove(r);
-        public void RemoveCallbacksAndMessages(Java.Lang.Object token) => looper.Remove(token);
     }
 
     public static class SystemClock
@@ -194,12 +190,8 @@ namespace Android.OS
         public void PutLong(string key, long value) => map[key] = value;
         public void PutString(string key, string value) => map[key] = value;
         public void PutBoolean(string key, bool value) => map[key] = value;
-        public void PutDouble(string key, double value) => map[key] = value;
         public void PutFloat(string key, float value) => map[key] = value;
         public void PutBundle(string key, Bundle value) => map[key] = value;
-        public void PutStringArray(string key, string[] value) => map[key] = value;
-        public void PutIntArray(string key, int[] value) => map[key] = value;
-        public void PutParcelable(string key, IParcelable value) => map[key] = value;
 
         public int GetInt(string key) => Get(key, 0);
         public int GetInt(string key, int defaultValue) => Get(key, defaultValue);
@@ -214,7 +206,6 @@ namespace Android.OS
         public Bundle GetBundle(string key) => Get<Bundle>(key, null);
         public string[] GetStringArray(string key) => Get<string[]>(key, null);
         public int[] GetIntArray(string key) => Get<int[]>(key, null);
-        public Java.Lang.Object GetParcelable(string key) => Get<Java.Lang.Object>(key, null);
     }
 }
 

@@ -33,7 +33,6 @@ namespace Android.Content.Res
 
         public Orientation Orientation { get; set; } = Orientation.Portrait;
         public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
-        public void SetLocale(Java.Util.Locale locale) => Locale = locale;
     }
 
     public class AssetManager : Java.Lang.Object
@@ -81,15 +80,6 @@ namespace Android.Content.Res
         public Configuration Configuration { get; } = new Configuration();
         public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics();
 
-        public void UpdateConfiguration(Configuration config, DisplayMetrics metrics)
-        {
-            if (config != null)
-            {
-                Configuration.Locale = config.Locale;
-                Configuration.Orientation = config.Orientation;
-            }
-        }
-
         public int GetIdentifier(string name, string defType, string defPackage)
         {
             if (isSystem || defPackage == "android")
@@ -99,13 +89,9 @@ namespace Android.Content.Res
             return ResourceTable.Find(defType, name) ?? 0;
         }
 
-        public string GetResourceName(int id) => ResourceTable.NameOf(id);
-        public string GetResourceEntryName(int id) => ResourceTable.NameOf(id)?.Split('/').Last();
-
         public string GetString(int id) => ResourceTable.Text(ResourceTable.Value("string", id));
         public string GetString(int id, params Java.Lang.Object[] formatArgs) => JavaFormat.Format(GetString(id), formatArgs);
         public Java.Lang.ICharSequence GetText(int id) => new Java.Lang.String(GetString(id));
-        public string GetQuantityString(int id, int quantity, params Java.Lang.Object[] formatArgs) => GetString(id, formatArgs);
         public string[] GetStringArray(int id) => ResourceTable.Items("array", id).Select(ResourceTable.Text).ToArray();
         public int[] GetIntArray(int id) => ResourceTable.Items("array", id).Select(x => int.Parse(ResourceTable.Text(x), CultureInfo.InvariantCulture)).ToArray();
         public TypedArray ObtainTypedArray(int id) => new TypedArray(ResourceTable.Items("array", id));
@@ -113,7 +99,6 @@ namespace Android.Content.Res
         public bool GetBoolean(int id) => ResourceTable.Text(ResourceTable.Value("bool", id)) == "true";
         public float GetDimension(int id) => ResourceTable.Dimension(ResourceTable.Value("dimen", id));
         public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
-        public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
         public Color GetColor(int id) => ResourceTable.ColorOf(ResourceTable.Value("color", id));
         public Color GetColor(int id, Theme theme) => GetColor(id);
         public Drawable GetDrawable(int id) => ResourceTable.DrawableOf(id);
@@ -514,10 +499,7 @@ namespace Android.Util
         public int WidthPixels { get; set; } = 1080;
         public int HeightPixels { get; set; } = 1920;
         public float Density { get; set; } = StandardDensity;
-        public float ScaledDensity { get; set; } = StandardDensity;
         public int DensityDpi { get; set; } = StandardDpi;
-        public float Xdpi { get; set; } = StandardDpi;
-        public float Ydpi { get; set; } = StandardDpi;
     }
 }
 

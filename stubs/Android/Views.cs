@@ -104,13 +104,10 @@ namespace Android.Views
         }
 
         public MotionEventActions Action { get; private set; }
-        public MotionEventActions ActionMasked => Action;
         public long DownTime { get; private set; }
         public long EventTime { get; private set; }
         float x;
         float y;
-        public float RawX => x;
-        public float RawY => y;
         public int PointerCount => 1;
         public int HistorySize => 0;
         public float GetX() => x;
@@ -118,15 +115,8 @@ namespace Android.Views
         public float GetX(int pointerIndex) => x;
         public float GetY(int pointerIndex) => y;
         public float GetHistoricalX(int pos) => x;
-        public float GetHistoricalY(int pos) => y;
         public void Recycle()
         {
-        }
-
-        public void OffsetLocation(float deltaX, float deltaY)
-        {
-            x += deltaX;
-            y += deltaY;
         }
 
         public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) =>
@@ -174,10 +164,6 @@ namespace Android.Views
         public int ScaledPagingTouchSlop => Dp(16);
         public int ScaledMinimumFlingVelocity => Dp(50);
         public int ScaledMaximumFlingVelocity => Dp(8000);
-        public int ScaledDoubleTapSlop => Dp(100);
-        public static int LongPressTimeout => 400;
-        public static int TapTimeout => 100;
-        public static int DoubleTapTimeout => 300;
     }
 
     public class ViewTreeObserver : Java.Lang.Object
@@ -190,10 +176,8 @@ namespace Android.Views
         }
 
         public bool IsAlive => true;
-        public event EventHandler GlobalLayout;
         public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => layout.Add(listener);
         public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => layout.Remove(listener);
-        public void RemoveGlobalOnLayoutListener(IOnGlobalLayoutListener listener) => layout.Remove(listener);
 
         public void DispatchOnGlobalLayout()
         {
@@ -201,7 +185,6 @@ namespace Android.Views
             {
                 l.OnGlobalLayout();
             }
-            GlobalLayout?.Invoke(this, EventArgs.Empty);
         }
     }
 
@@ -215,9 +198,7 @@ namespace Android.Views
         ViewPropertyAnimator animator;
         ViewTreeObserver observer;
         IOnClickListener clickListener;
-        IOnLongClickListener longClickListener;
         IOnTouchListener touchListener;
-        IOnFocusChangeListener focusListener;
         bool focused;
         internal int measuredWidth;
         internal int measuredHeight;
@@ -250,7 +231,6 @@ namespace Android.Views
         public IViewParent Parent { get; internal set; }
         public virtual bool Enabled { get; set; }
         public bool Clickable { get; set; }
-        public bool LongClickable { get; set; }
         public bool Focusable { get; set; }
         public bool FocusableInTouchMode { get; set; }
         public virtual bool Selected { get; set; }
@@ -259,28 +239,19 @@ namespace Android.Views
         public float Alpha { get; set; }
         public float TranslationX { get; set; }
         public float TranslationY { get; set; }
-        public float TranslationZ { get; set; }
         public float ScaleX { get; set; }
         public float ScaleY { get; set; }
         public float Rotation { get; set; }
-        public float Elevation { get; set; }
-        public float PivotX { get; set; }
-        public float PivotY { get; set; }
         public float X { get => Left + TranslationX; set => TranslationX = value - Left; }
         public float Y { get => Top + TranslationY; set => TranslationY = value - Top; }
         public int Left { get; set; }
         public int Top { get; set; }
         public int Right { get => Left + Width; set { } }
         public int Bottom { get => Top + Height; set { } }
-        public int ScrollX { get; set; }
-        public int ScrollY { get; set; }
         public int PaddingLeft { get; private set; }
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
         public int PaddingBottom { get; private set; }
-        public string ContentDescription { get; set; }
-        public bool SoundEffectsEnabled { get; set; }
-        public bool HapticFeedbackEnabled { get; set; }
         public Drawable Background { get; set; }
         public Android.Views.Animations.Animation Animation { get; private set; }
         public int MeasuredWidth => measuredWidth;
@@ -289,7 +260,6 @@ namespace Android.Views
         public bool HasFocus => FindFocus() != null;
         public bool IsAttachedToWindow => RootWindow != null;
         public IBinder WindowToken => IsAttachedToWindow ? RootWindow.Token : null;
-        public IBinder ApplicationWindowToken => WindowToken;
         public View RootView => Parent is View p ? p.RootView : this;
         internal Window RootWindow => (RootView as DecorView)?.Window;
 
@@ -323,32 +293,10 @@ namespace Android.Views
             return (measuredWidth, measuredHeight);
         }
 
-        public bool IsShown
-        {
-            get
-            {
-                View v = this;
-                while (v != null)
-                {
-                    if (v.Visibility != ViewStates.Visible)
-                    {
-                        return false;
-                    }
-                    if (v is DecorView d)
-                    {
-                        return d.Window.Showing;
-                    }
-                    v = v.Parent as View;
-                }
-                return false;
-            }
-        }
-
         public ViewTreeObserver ViewTreeObserver => observer ?? (observer = new ViewTreeObserver());
         internal ViewTreeObserver ObserverOrNull => observer;
 
         EventHandler click;
-        EventHandler<LongClickEventArgs> longClick;
 
         public event EventHandler Click
         {
@@ -360,19 +308,7 @@ namespace Android.Views
             remove => click -= value;
         }
 
-        public event EventHandler<LongClickEventArgs> LongClick
-        {
-            add
-            {
-                longClick += value;
-                LongClickable = true;
-            }
-            remove => longClick -= value;
-        }
-
-        public event EventHandler<TouchEventArgs> Touch;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
-        public event EventHandler<KeyEventArgs> KeyPress;
 
         public void SetOnClickListener(IOnClickListener l)
         {
@@ -383,19 +319,8 @@ namespace Android.Views
             }
         }
 
-        public void SetOnLongClickListener(IOnLongClickListener l)
-        {
-            longClickListener = l;
-            if (l != null)
-            {
-                LongClickable = true;
-            }
-        }
-
         public void SetOnTouchListener(IOnTouchListener l) => touchListener = l;
-        public void SetOnFocusChangeListener(IOnFocusChangeListener l) => focusListener = l;
-        public bool HasOnClickListeners => clickListener != null || click != null;
-        internal bool HasLongClick => longClickListener != null || longClick != null;
+        internal bool HasLongClick => false;
 
         public virtual bool PerformClick()
         {
@@ -413,23 +338,7 @@ namespace Android.Views
             return handled;
         }
 
-        public bool CallOnClick() => PerformClick();
-
-        public virtual bool PerformLongClick()
-        {
-            bool handled = false;
-            if (longClickListener != null)
-            {
-                handled = longClickListener.OnLongClick(this);
-            }
-            if (longClick != null)
-            {
-                var args = new LongClickEventArgs(true);
-                longClick(this, args);
-                handled |= args.Handled;
-            }
-            return handled;
-        }
+        public virtual bool PerformLongClick() => false;
 
         public virtual bool DispatchTouchEvent(MotionEvent e)
         {
@@ -437,21 +346,12 @@ namespace Android.Views
             {
                 return true;
             }
-            if (Touch != null && Enabled)
-            {
-                var args = new TouchEventArgs(true, e);
-                Touch(this, args);
-                if (args.Handled)
-                {
-                    return true;
-                }
-            }
             return OnTouchEvent(e);
         }
 
         public virtual bool OnTouchEvent(MotionEvent e)
         {
-            if (!Clickable && !LongClickable)
+            if (!Clickable)
             {
                 return false;
             }
@@ -476,17 +376,6 @@ namespace Android.Views
                 Pressed = false;
             }
             return true;
-        }
-
-        public virtual bool DispatchKeyEvent(KeyEvent e)
-        {
-            if (KeyPress != null)
-            {
-                var args = new KeyEventArgs(true, e.KeyCode, e);
-                KeyPress(this, args);
-                return args.Handled;
-            }
-            return false;
         }
 
         public bool RequestFocus()
@@ -514,7 +403,6 @@ namespace Android.Views
                 return;
             }
             focused = value;
-            focusListener?.OnFocusChange(this, value);
             FocusChange?.Invoke(this, new FocusChangeEventArgs(value));
         }
 
@@ -562,8 +450,6 @@ namespace Android.Views
             Animation = null;
         }
 
-        public void SetAnimation(Android.Views.Animations.Animation animation) => Animation = animation;
-
         public void Measure(int widthMeasureSpec, int heightMeasureSpec) => OnMeasure(widthMeasureSpec, heightMeasureSpec);
 
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
@@ -597,20 +483,10 @@ namespace Android.Views
             return (layoutParams != null && layoutParams.Width > 0 ? layoutParams.Width : n.w, layoutParams != null && layoutParams.Height > 0 ? layoutParams.Height : n.h);
         }
 
-        public static int GetDefaultSize(int size, int measureSpec) => MeasureSpec.GetMode(measureSpec) == MeasureSpecMode.Unspecified ? size : MeasureSpec.GetSize(measureSpec);
-
         public void Layout(int l, int t, int r, int b)
         {
             Left = l;
             Top = t;
-        }
-
-        protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom)
-        {
-        }
-
-        protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh)
-        {
         }
 
         protected virtual void OnDraw(Canvas canvas)
@@ -627,19 +503,7 @@ namespace Android.Views
             DispatchDraw(canvas);
         }
 
-        protected virtual void OnAttachedToWindow()
-        {
-        }
-
-        protected virtual void OnDetachedFromWindow()
-        {
-        }
-
         public void Invalidate()
-        {
-        }
-
-        public void PostInvalidate()
         {
         }
 
@@ -647,17 +511,7 @@ namespace Android.Views
         {
         }
 
-        public void ForceLayout()
-        {
-        }
-
         public void OffsetLeftAndRight(int offset) => Left += offset;
-        public void OffsetTopAndBottom(int offset) => Top += offset;
-        public void ScrollTo(int x, int y)
-        {
-            ScrollX = x;
-            ScrollY = y;
-        }
 
         public void BringToFront() => (Parent as ViewGroup)?.MoveToFront(this);
 
@@ -679,55 +533,14 @@ namespace Android.Views
             outRect.Set(0, 0, m.WidthPixels, m.HeightPixels - (StandIn.Host.KeyboardShown ? StandIn.Host.KeyboardHeight : 0));
         }
 
-        public void GetLocationOnScreen(int[] location)
-        {
-            location[0] = (int)X;
-            location[1] = (int)Y;
-        }
-
-        public void GetLocationInWindow(int[] location) => GetLocationOnScreen(location);
-        public void GetHitRect(Rect outRect) => outRect.Set(Left, Top, Right, Bottom);
-
         public interface IOnClickListener : Android.Runtime.IJavaObject
         {
             void OnClick(View v);
         }
 
-        public interface IOnLongClickListener : Android.Runtime.IJavaObject
-        {
-            bool OnLongClick(View v);
-        }
-
         public interface IOnTouchListener : Android.Runtime.IJavaObject
         {
             bool OnTouch(View v, MotionEvent e);
-        }
-
-        public interface IOnFocusChangeListener : Android.Runtime.IJavaObject
-        {
-            void OnFocusChange(View v, bool hasFocus);
-        }
-
-        public class LongClickEventArgs : EventArgs
-        {
-            public LongClickEventArgs(bool handled)
-            {
-                Handled = handled;
-            }
-
-            public bool Handled { get; set; }
-        }
-
-        public class TouchEventArgs : EventArgs
-        {
-            public TouchEventArgs(bool handled, MotionEvent e)
-            {
-                Handled = handled;
-                Event = e;
-            }
-
-            public bool Handled { get; set; }
-            public MotionEvent Event { get; }
         }
 
         public class FocusChangeEventArgs : EventArgs
@@ -740,23 +553,8 @@ namespace Android.Views
             public bool HasFocus { get; }
         }
 
-        public class KeyEventArgs : EventArgs
-        {
-            public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e)
-            {
-                Handled = handled;
-                KeyCode = keyCode;
-                Event = e;
-            }
-
-            public bool Handled { get; set; }
-            public Keycode KeyCode { get; }
-            public KeyEvent Event { get; }
-        }
-
         public static class MeasureSpec
         {
-            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & 0x3FFFFFFF) | (int)mode;
             public static int GetSize(int measureSpec) => measureSpec & 0x3FFFFFFF;
             public static MeasureSpecMode GetMode(int measureSpec) => (MeasureSpecMode)(measureSpec & unchecked((int)0xC0000000));
         }
@@ -781,8 +579,6 @@ namespace Android.Views
         IViewParent IViewParent.Parent => Parent;
         public int ChildCount => children.Count;
         public DescendantFocusability DescendantFocusability { get; set; } = DescendantFocusability.BeforeDescendants;
-        public bool ClipChildren { get; set; } = true;
-        public bool ClipToPadding { get; set; } = true;
         public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
         public int IndexOfChild(View child) => children.IndexOf(child);
         internal IReadOnlyList<View> Children => children;
@@ -816,8 +612,6 @@ namespace Android.Views
             OnViewAdded(child);
         }
 
-        public void AddViewInLayout(View child, int index, LayoutParams @params) => AddView(child, index, @params);
-
         public virtual void RemoveView(View view)
         {
             if (children.Remove(view))
@@ -831,21 +625,9 @@ namespace Android.Views
             }
         }
 
-        public void RemoveViewInLayout(View view) => RemoveView(view);
-        public virtual void RemoveViewAt(int index) => RemoveView(GetChildAt(index));
-
         public virtual void RemoveAllViews()
         {
             foreach (View v in children.ToList())
-            {
-                RemoveView(v);
-            }
-        }
-
-        public void RemoveAllViewsInLayout() => RemoveAllViews();
-        public void RemoveViews(int start, int count)
-        {
-            foreach (View v in children.Skip(start).Take(count).ToList())
             {
                 RemoveView(v);
             }
@@ -973,7 +755,6 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
 
             public LayoutParams(int width, int height)
@@ -1088,30 +869,12 @@ namespace Android.Views
         {
         }
 
-        public void SetLayout(int width, int height)
-        {
-            Attributes.Width = width;
-            Attributes.Height = height;
-        }
-
         public void SetBackgroundDrawable(Drawable drawable)
         {
         }
 
-        public void SetBackgroundDrawableResource(int resId)
-        {
-        }
-
         public void AddFlags(WindowManagerFlags flags) => Attributes.Flags |= flags;
-        public void ClearFlags(WindowManagerFlags flags) => Attributes.Flags &= ~flags;
         public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Attributes.Flags = (Attributes.Flags & ~mask) | (flags & mask);
-        public void SetWindowAnimations(int resId)
-        {
-        }
-
-        public void SetDimAmount(float amount)
-        {
-        }
 
         public void SetTitle(string title) => Title = title;
 
@@ -1176,10 +939,8 @@ namespace Android.Views
 
         public WindowManagerFlags Flags { get; set; }
         public GravityFlags Gravity { get; set; }
-        public float DimAmount { get; set; }
         public float Alpha { get; set; } = 1;
         public int X { get; set; }
         public int Y { get; set; }
-        public SoftInput SoftInputMode { get; set; }
     }
 }

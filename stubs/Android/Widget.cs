@@ -35,7 +35,6 @@ namespace Android.Widget
         string text = string.Empty;
         IInputFilter[] filters = new IInputFilter[0];
         IOnEditorActionListener editorListener;
-        readonly List<ITextWatcher> watchers = new List<ITextWatcher>();
 
         public TextView(Context context) : base(context)
         {
@@ -49,21 +48,10 @@ namespace Android.Widget
         {
         }
 
-        public event EventHandler<TextChangedEventArgs> TextChanged;
-        public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
-        public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
-        public event EventHandler<EditorActionEventArgs> EditorAction;
-
         public string Text
         {
             get => text;
             set => SetTextInternal(Filter(value ?? string.Empty));
-        }
-
-        public Java.Lang.ICharSequence TextFormatted
-        {
-            get => new Java.Lang.String(text);
-            set => Text = value?.ToString();
         }
 
         public string Hint { get; set; }
@@ -71,7 +59,6 @@ namespace Android.Widget
         public GravityFlags Gravity { get; set; }
         public PaintFlags PaintFlags { get; set; }
         public TextUtils.TruncateAt Ellipsize { get; set; }
-        public ImeAction ImeOptions { get; set; }
         public float TextSize { get; set; } = 14;
         internal Color? TextColor { get; private set; }
         internal int TextAppearance { get; private set; }
@@ -85,23 +72,7 @@ namespace Android.Widget
             {
                 return;
             }
-            BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(new Java.Lang.String(old), 0, old.Length, value.Length));
-            foreach (var w in watchers.ToList())
-            {
-                w.BeforeTextChanged(new Java.Lang.String(old), 0, old.Length, value.Length);
-            }
             text = value;
-            TextChanged?.Invoke(this, new TextChangedEventArgs(new Java.Lang.String(value), 0, old.Length, value.Length));
-            foreach (var w in watchers.ToList())
-            {
-                w.OnTextChanged(new Java.Lang.String(value), 0, old.Length, value.Length);
-            }
-            var editable = new SpannableStringBuilder(value);
-            AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(editable));
-            foreach (var w in watchers.ToList())
-            {
-                w.AfterTextChanged(editable);
-            }
         }
 
         string Filter(string value)
@@ -145,16 +116,12 @@ namespace Android.Widget
         public void SetText(int resid) => Text = Context.GetString(resid);
         public void SetText(string value, BufferType type) => Text = value;
         public void Append(string value) => Text = text + value;
-        public void SetHint(int resid) => Hint = Context.GetString(resid);
         public IInputFilter[] GetFilters() => filters;
         public void SetFilters(IInputFilter[] filters) => this.filters = filters ?? new IInputFilter[0];
         public void SetTextColor(Color color) => TextColor = color;
         public void SetTextAppearance(Context context, int resId) => TextAppearance = resId;
         public void SetTextAppearance(int resId) => TextAppearance = resId;
         public void SetMaxLines(int maxLines) => MaxLines = maxLines;
-        public void SetLines(int lines)
-        {
-        }
 
         public void SetSingleLine(bool singleLine)
         {
@@ -169,23 +136,12 @@ namespace Android.Widget
         }
 
         public void SetOnEditorActionListener(IOnEditorActionListener l) => editorListener = l;
-        public void AddTextChangedListener(ITextWatcher watcher) => watchers.Add(watcher);
-        public void RemoveTextChangedListener(ITextWatcher watcher) => watchers.Remove(watcher);
 
         public virtual void OnEditorAction(ImeAction actionCode)
         {
             if (editorListener != null && editorListener.OnEditorAction(this, actionCode, null))
             {
                 return;
-            }
-            if (EditorAction != null)
-            {
-                var args = new EditorActionEventArgs(false, actionCode, null);
-                EditorAction(this, args);
-                if (args.Handled)
-                {
-                    return;
-                }
             }
             if (actionCode == ImeAction.Done)
             {
@@ -207,20 +163,6 @@ namespace Android.Widget
         public interface IOnEditorActionListener : Android.Runtime.IJavaObject
         {
             bool OnEditorAction(TextView v, ImeAction actionId, KeyEvent e);
-        }
-
-        public class EditorActionEventArgs : EventArgs
-        {
-            public EditorActionEventArgs(bool handled, ImeAction actionId, KeyEvent e)
-            {
-                Handled = handled;
-                ActionId = actionId;
-                Event = e;
-            }
-
-            public bool Handled { get; set; }
-            public ImeAction ActionId { get; }
-            public KeyEvent Event { get; }
         }
     }
 
@@ -253,8 +195,6 @@ namespace Android.Widget
             SelectionStart = start;
             SelectionEnd = stop;
         }
-
-        public void SelectAll() => SetSelection(0, Text.Length);
     }
 
     public class Button : TextView
@@ -287,8 +227,6 @@ namespace Android.Widget
         {
         }
 
-        public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-
         public bool Checked
         {
             get => isChecked;
@@ -307,7 +245,6 @@ namespace Android.Widget
                 try
                 {
                     listener?.OnCheckedChanged(this, value);
-                    CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
                     (Parent as RadioGroup)?.ChildChecked(this);
                 }
                 finally
@@ -330,16 +267,6 @@ namespace Android.Widget
         public interface IOnCheckedChangeListener : Android.Runtime.IJavaObject
         {
             void OnCheckedChanged(CompoundButton buttonView, bool isChecked);
-        }
-
-        public class CheckedChangeEventArgs : EventArgs
-        {
-            public CheckedChangeEventArgs(bool isChecked)
-            {
-                IsChecked = isChecked;
-            }
-
-            public bool IsChecked { get; }
         }
     }
 
@@ -402,15 +329,6 @@ namespace Android.Widget
         public void ClearColorFilter()
         {
         }
-
-        public void SetScaleType(ScaleType scaleType)
-        {
-        }
-
-        public enum ScaleType
-        {
-            Matrix = 0, FitXy = 1, FitStart = 2, FitCenter = 3, FitEnd = 4, Center = 5, CenterCrop = 6, CenterInside = 7
-        }
     }
 
     public class ImageButton : ImageView
@@ -472,7 +390,6 @@ namespace Android.Widget
         {
         }
 
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
         internal override bool Vertical => true;
     }
 
@@ -492,7 +409,6 @@ namespace Android.Widget
 
         public Orientation Orientation { get; set; }
         public int DividerPadding { get; set; }
-        public float WeightSum { get; set; }
         public GravityFlags Gravity { get; private set; }
         public void SetGravity(GravityFlags gravity) => Gravity = gravity;
         internal override bool Vertical => Orientation == Orientation.Vertical;
@@ -539,26 +455,6 @@ namespace Android.Widget
         {
         }
 
-        public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-        public int CheckedRadioButtonId => Children.OfType<RadioButton>().FirstOrDefault(r => r.Checked)?.Id ?? -1;
-
-        public void Check(int id)
-        {
-            var r = FindViewById<RadioButton>(id);
-            if (r != null)
-            {
-                r.Checked = true;
-            }
-        }
-
-        public void ClearCheck()
-        {
-            foreach (RadioButton r in Children.OfType<RadioButton>())
-            {
-                r.Checked = false;
-            }
-        }
-
         internal void ChildChecked(CompoundButton button)
         {
             if (!button.Checked)
@@ -569,17 +465,6 @@ namespace Android.Widget
             {
                 r.Checked = false;
             }
-            CheckedChange?.Invoke(this, new CheckedChangeEventArgs(button.Id));
-        }
-
-        public class CheckedChangeEventArgs : EventArgs
-        {
-            public CheckedChangeEventArgs(int checkedId)
-            {
-                CheckedId = checkedId;
-            }
-
-            public int CheckedId { get; }
         }
     }
 
@@ -636,14 +521,6 @@ namespace Android.Widget
                 o.OnChanged();
             }
         }
-
-        public virtual void NotifyDataSetInvalidated()
-        {
-            foreach (var o in observers.ToList())
-            {
-                o.OnInvalidated();
-            }
-        }
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -680,7 +557,6 @@ namespace Android.Widget
         public override int Count => items.Count;
         public override T this[int position] => items[position];
         public override long GetItemId(int position) => position;
-        public T GetItem2(int position) => items[position];
         public void Add(T item)
         {
             items.Add(item);
@@ -691,10 +567,6 @@ namespace Android.Widget
         {
             items.Clear();
             NotifyDataSetChanged();
-        }
-
-        public void SetDropDownViewResource(int resource)
-        {
         }
 
         public override View GetView(int position, View convertView, ViewGroup parent)
@@ -729,8 +601,6 @@ namespace Android.Widget
         }
 
         public IListAdapter WrappedAdapter => adapter;
-        public int HeadersCount => headers.Count;
-        public int FootersCount => footers.Count;
         int Data => adapter?.Count ?? 0;
         public int Count => headers.Count + Data + footers.Count;
         public bool HasStableIds => adapter?.HasStableIds ?? false;
@@ -798,18 +668,12 @@ namespace Android.Widget
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
-        public event EventHandler<ItemSelectedEventArgs> ItemSelected;
         public IOnItemClickListener OnItemClickListener { get; set; }
         public IOnItemLongClickListener OnItemLongClickListener { get; set; }
-        public View EmptyView { get; set; }
         public int SelectedItemPosition { get; protected set; } = InvalidPosition;
         internal abstract IAdapter RawAdapter { get; }
         public int Count => RawAdapter?.Count ?? 0;
-        public int FirstVisiblePosition => 0;
-        public int LastVisiblePosition => Count - 1;
-        public Java.Lang.Object GetItemAtPosition(int position) => RawAdapter?.GetItem(position);
         public long GetItemIdAtPosition(int position) => RawAdapter?.GetItemId(position) ?? -1;
-        public Java.Lang.Object SelectedItem => SelectedItemPosition >= 0 ? GetItemAtPosition(SelectedItemPosition) : null;
 
         public virtual bool PerformItemClick(View view, int position, long id)
         {
@@ -846,7 +710,6 @@ namespace Android.Widget
         public virtual void SetSelection(int position)
         {
             SelectedItemPosition = position;
-            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, null, position, GetItemIdAtPosition(position)));
         }
 
         public interface IOnItemClickListener : Android.Runtime.IJavaObject
@@ -892,22 +755,6 @@ namespace Android.Widget
             public int Position { get; }
             public long Id { get; }
         }
-
-        public class ItemSelectedEventArgs : EventArgs
-        {
-            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id)
-            {
-                Parent = parent;
-                View = view;
-                Position = position;
-                Id = id;
-            }
-
-            public AdapterView Parent { get; }
-            public View View { get; }
-            public int Position { get; }
-            public long Id { get; }
-        }
     }
 
     public abstract class AdapterView<T> : AdapterView where T : class, IAdapter
@@ -946,7 +793,6 @@ namespace Android.Widget
             }
 
             public override void OnChanged() => list.RequestRows();
-            public override void OnInvalidated() => list.RequestRows();
         }
 
         protected AbsListView(Context context) : base(context)
@@ -997,26 +843,6 @@ namespace Android.Widget
         }
 
         public SparseBooleanArray CheckedItemPositions => choiceMode == ChoiceMode.None ? null : checkStates;
-        public int CheckedItemCount => checkStates?.CountTrue ?? 0;
-
-        public int CheckedItemPosition
-        {
-            get
-            {
-                if (choiceMode != ChoiceMode.Single || checkStates == null)
-                {
-                    return InvalidPosition;
-                }
-                for (int i = 0; i < checkStates.Size(); i++)
-                {
-                    if (checkStates.ValueAt(i))
-                    {
-                        return checkStates.KeyAt(i);
-                    }
-                }
-                return InvalidPosition;
-            }
-        }
 
         public bool IsItemChecked(int position) => checkStates != null && checkStates.Get(position);
 
@@ -1033,30 +859,10 @@ namespace Android.Widget
             checkStates.Put(position, value);
         }
 
-        public void ClearChoices() => checkStates?.Clear();
         public override void SetSelection(int position) => SelectedItemPosition = position;
         public void SmoothScrollToPosition(int position)
         {
         }
-
-        public void SmoothScrollToPositionFromTop(int position, int offset)
-        {
-        }
-
-        public void SetSelectionFromTop(int position, int y) => SetSelection(position);
-        public void SmoothScrollBy(int distance, int duration)
-        {
-        }
-
-        public void SetSelector(int resID)
-        {
-        }
-
-        public bool FastScrollEnabled { get; set; }
-        public bool SmoothScrollbarEnabled { get; set; }
-        public bool ScrollingCacheEnabled { get; set; }
-        public bool StackFromBottom { get; set; }
-        public int CacheColorHint { get; set; }
 
         internal void RequestRows()
         {
@@ -1191,10 +997,6 @@ namespace Android.Widget
         }
 
         public int HeaderViewsCount => Headers.Count;
-        public int FooterViewsCount => Footers.Count;
-        public Drawable Divider { get; set; }
-        public int DividerHeight { get; set; }
-        public bool ItemsCanFocus { get; set; }
 
         public void AddHeaderView(View v) => AddHeaderView(v, null, true);
 
@@ -1233,10 +1035,6 @@ namespace Android.Widget
         {
         }
 
-        public void SetHeaderDividersEnabled(bool headerDividersEnabled)
-        {
-        }
-
         public class FixedViewInfo : Java.Lang.Object
         {
             public FixedViewInfo(ListView outerInstance)
@@ -1261,14 +1059,6 @@ namespace Android.Widget
 
         public int NumColumns { get; private set; } = 1;
         public void SetNumColumns(int numColumns) => NumColumns = numColumns;
-
-        public void SetHorizontalSpacing(int horizontalSpacing)
-        {
-        }
-
-        public void SetVerticalSpacing(int verticalSpacing)
-        {
-        }
     }
 
     public class Toast : Java.Lang.Object
@@ -1314,8 +1104,6 @@ namespace Android.Widget
         internal View Anchor { get; }
         public IMenu Menu => menu;
         public MenuInflater MenuInflater => new MenuInflater(context);
-        public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
-        public event EventHandler<DismissEventArgs> DismissEvent;
         public void Inflate(int menuRes) => MenuInflater.Inflate(menuRes, menu);
         public void SetOnMenuItemClickListener(IOnMenuItemClickListener listener) => this.listener = listener;
 
@@ -1355,17 +1143,9 @@ namespace Android.Widget
                 window?.Remove();
             }
             bool handled = listener?.OnMenuItemClick(item) ?? false;
-            if (MenuItemClick != null)
-            {
-                MenuItemClick(this, new MenuItemClickEventArgs(true, item));
-            }
             if (opensSub)
             {
                 Show(item.Sub);
-            }
-            else
-            {
-                DismissEvent?.Invoke(this, new DismissEventArgs(this));
             }
         }
 
@@ -1374,35 +1154,12 @@ namespace Android.Widget
             if (window != null && window.Opened)
             {
                 window.Remove();
-                DismissEvent?.Invoke(this, new DismissEventArgs(this));
             }
         }
 
         public interface IOnMenuItemClickListener : Android.Runtime.IJavaObject
         {
             bool OnMenuItemClick(IMenuItem item);
-        }
-
-        public class MenuItemClickEventArgs : EventArgs
-        {
-            public MenuItemClickEventArgs(bool handled, IMenuItem item)
-            {
-                Handled = handled;
-                Item = item;
-            }
-
-            public bool Handled { get; set; }
-            public IMenuItem Item { get; }
-        }
-
-        public class DismissEventArgs : EventArgs
-        {
-            public DismissEventArgs(PopupMenu menu)
-            {
-                Menu = menu;
-            }
-
-            public PopupMenu Menu { get; }
         }
     }
 
@@ -1412,7 +1169,6 @@ namespace Android.Widget
         int max;
         int value;
         string[] displayed;
-        IOnValueChangeListener listener;
         readonly EditText input;
 
         public NumberPicker(Context context) : base(context)
@@ -1480,15 +1236,11 @@ namespace Android.Widget
             }
         }
 
-        public string[] GetDisplayedValues() => displayed;
-
         public void SetDisplayedValues(string[] displayedValues)
         {
             displayed = displayedValues;
             Show();
         }
-
-        public void SetOnValueChangedListener(IOnValueChangeListener onValueChangedListener) => listener = onValueChangedListener;
 
         internal bool Pick(string text)
         {
@@ -1502,15 +1254,9 @@ namespace Android.Widget
             Value = next;
             if (old != next)
             {
-                listener?.OnValueChange(this, old, next);
                 ValueChanged?.Invoke(this, new ValueChangeEventArgs(this, old, next));
             }
             return true;
-        }
-
-        public interface IOnValueChangeListener : Android.Runtime.IJavaObject
-        {
-            void OnValueChange(NumberPicker picker, int oldVal, int newVal);
         }
 
         public class ValueChangeEventArgs : EventArgs
@@ -1555,7 +1301,6 @@ namespace Android.Widget
         }
 
         internal bool SpinnerMode { get; set; }
-        public event EventHandler<TimeChangedEventArgs> TimeChanged;
 
         public int Hour
         {
@@ -1581,38 +1326,23 @@ namespace Android.Widget
             set => Minute = value.IntValue();
         }
 
-        public bool Is24HourView => is24;
         public void SetIs24HourView(Java.Lang.Boolean is24HourView) => is24 = is24HourView.BooleanValue();
         public void SetOnTimeChangedListener(IOnTimeChangedListener onTimeChangedListener) => listener = onTimeChangedListener;
 
         void Changed()
         {
             listener?.OnTimeChanged(this, Hour, Minute);
-            TimeChanged?.Invoke(this, new TimeChangedEventArgs(Hour, Minute));
         }
 
         public interface IOnTimeChangedListener : Android.Runtime.IJavaObject
         {
             void OnTimeChanged(TimePicker view, int hourOfDay, int minute);
         }
-
-        public class TimeChangedEventArgs : EventArgs
-        {
-            public TimeChangedEventArgs(int hourOfDay, int minute)
-            {
-                HourOfDay = hourOfDay;
-                Minute = minute;
-            }
-
-            public int HourOfDay { get; }
-            public int Minute { get; }
-        }
     }
 
     public class DatePicker : FrameLayout
     {
         DateTime date = DateTime.Today;
-        IOnDateChangedListener listener;
 
         public DatePicker(Context context) : base(context)
         {
@@ -1622,7 +1352,6 @@ namespace Android.Widget
         {
         }
 
-        public event EventHandler<DateChangedEventArgs> DateChanged;
         public bool CalendarViewShown { get; set; }
         public bool SpinnersShown { get; set; } = true;
         public long MinDate { get; set; }
@@ -1637,14 +1366,6 @@ namespace Android.Widget
             set => date = value.Date;
         }
 
-        public void UpdateDate(int year, int month, int dayOfMonth) => Pick(new DateTime(year, month + 1, dayOfMonth));
-
-        public void Init(int year, int monthOfYear, int dayOfMonth, IOnDateChangedListener onDateChangedListener)
-        {
-            date = new DateTime(year, monthOfYear + 1, dayOfMonth);
-            listener = onDateChangedListener;
-        }
-
         internal void Pick(DateTime value)
         {
             if (value.Date == date)
@@ -1652,27 +1373,6 @@ namespace Android.Widget
                 return;
             }
             date = value.Date;
-            listener?.OnDateChanged(this, Year, Month, DayOfMonth);
-            DateChanged?.Invoke(this, new DateChangedEventArgs(Year, Month, DayOfMonth));
-        }
-
-        public interface IOnDateChangedListener : Android.Runtime.IJavaObject
-        {
-            void OnDateChanged(DatePicker view, int year, int monthOfYear, int dayOfMonth);
-        }
-
-        public class DateChangedEventArgs : EventArgs
-        {
-            public DateChangedEventArgs(int year, int monthOfYear, int dayOfMonth)
-            {
-                Year = year;
-                MonthOfYear = monthOfYear;
-                DayOfMonth = dayOfMonth;
-            }
-
-            public int Year { get; }
-            public int MonthOfYear { get; }
-            public int DayOfMonth { get; }
         }
     }
 
@@ -1700,29 +1400,12 @@ namespace Android.Widget
 
         public void SetTextViewText(int viewId, string text) => On(viewId, v => ((TextView)v).Text = text);
         public void SetTextViewText(int viewId, Java.Lang.ICharSequence text) => SetTextViewText(viewId, text?.ToString());
-        public void SetViewVisibility(int viewId, ViewStates visibility) => On(viewId, v => v.Visibility = visibility);
-        public void SetImageViewResource(int viewId, int srcId) => On(viewId, v => ((ImageView)v).SetImageResource(srcId));
         public void SetTextColor(int viewId, Color color) => On(viewId, v => ((TextView)v).SetTextColor(color));
-        public void SetInt(int viewId, string methodName, int value)
-        {
-        }
 
         public void SetOnClickPendingIntent(int viewId, PendingIntent pendingIntent)
         {
             Clicks[viewId] = pendingIntent;
             On(viewId, v => v.Click += (s, e) => pendingIntent.Send());
-        }
-
-        public void SetOnClickFillInIntent(int viewId, Intent fillInIntent)
-        {
-        }
-
-        public void SetPendingIntentTemplate(int viewId, PendingIntent pendingIntentTemplate)
-        {
-        }
-
-        public void SetEmptyView(int viewId, int emptyViewId)
-        {
         }
 
         public void SetRemoteAdapter(int viewId, Intent intent) => Adapters[viewId] = new Intent(intent);
@@ -1774,10 +1457,6 @@ namespace Android.Database
         public virtual void OnChanged()
         {
         }
-
-        public virtual void OnInvalidated()
-        {
-        }
     }
 }
 
@@ -1795,7 +1474,5 @@ namespace Android.Util
         public int Size() => map.Count;
         public int KeyAt(int index) => map.Keys.ElementAt(index);
         public bool ValueAt(int index) => map.Values.ElementAt(index);
-        public int IndexOfKey(int key) => map.Keys.ToList().IndexOf(key);
-        internal int CountTrue => map.Values.Count(v => v);
     }
 }
