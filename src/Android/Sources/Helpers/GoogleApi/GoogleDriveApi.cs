@@ -130,30 +130,27 @@ namespace Org.Fenvivel.JwPlanner.sources.helpers.GoogleAPI
 
         #region Save and load
 
-        public async Task SaveToDriveAsync(GoogleCredential credential)
+        public Task SaveToDriveAsync(GoogleCredential credential)
         {
-            ShowProgress();
-            try
-            {
-                await OnSaveToDriveAsync(credential ?? await GetCredentialAsync());
-                ShowMessage(activity.Resources.GetString(Resource.String.backup_saved));
-            }
-            catch (Exception ex)
-            {
-                ShowMessage(ex.Message);
-            }
-            finally
-            {
-                CloseProgress();
-            }
+            return WithProgressAsync(async () => await OnSaveToDriveAsync(credential ?? await GetCredentialAsync()), Resource.String.backup_saved);
         }
 
-        public async Task LoadFromDriveAsync()
+        public Task LoadFromDriveAsync()
+        {
+            return WithProgressAsync(async () => await OnLoadListAsync(await GetCredentialAsync()), 0);
+        }
+
+        /// <summary>
+        /// Runs the work behind the progress dialog, then tells its message (or the error).
+        /// </summary>
+        private async Task WithProgressAsync(Func<Task> work, int doneMessage)
         {
             ShowProgress();
             try
             {
-                await OnLoadListAsync(await GetCredentialAsync());
+                await work();
+                if (doneMessage != 0)
+                    ShowMessage(activity.Resources.GetString(doneMessage));
             }
             catch (Exception ex)
             {
@@ -208,22 +205,7 @@ namespace Org.Fenvivel.JwPlanner.sources.helpers.GoogleAPI
                 {
                     builder.SetTitle(Resource.String.backup_choose);
                     builder.SetItems(files.Select(x => x.Name).ToArray(), async (sender, args) =>
-                    {
-                        ShowProgress();
-                        try
-                        {
-                            await DownloadAndReplaceAsync(credential, files[args.Which].Id);
-                            ShowMessage(activity.Resources.GetString(Resource.String.backup_loaded));
-                        }
-                        catch (Exception ex)
-                        {
-                            ShowMessage(ex.Message);
-                        }
-                        finally
-                        {
-                            CloseProgress();
-                        }
-                    });
+                        await WithProgressAsync(() => DownloadAndReplaceAsync(credential, files[args.Which].Id), Resource.String.backup_loaded));
                     builder.SetNegativeButton(activity.Resources.GetString(Resource.String.cancel), (sender, args) => { });
                     using (var dialog = builder.Create())
                         dialog.Show();
