@@ -218,6 +218,19 @@ namespace StandIn
             }
         }
 
+        /// <summary>
+        /// The thread-pool threads that are running a work item now (an item still running may post to the main thread).
+        /// </summary>
+        static int BusyPoolThreads
+        {
+            get
+            {
+                ThreadPool.GetMaxThreads(out int max, out _);
+                ThreadPool.GetAvailableThreads(out int available, out _);
+                return max - available;
+            }
+        }
+
         public static void Settle(int quietMilliseconds = 250)
         {
             var clock = System.Diagnostics.Stopwatch.StartNew();
@@ -228,7 +241,7 @@ namespace StandIn
                 {
                 }
                 long posted = Looper.MainLooper.Posted;
-                if (ThreadPool.PendingWorkItemCount > 0 || Volatile.Read(ref Pending) > 0)
+                if (ThreadPool.PendingWorkItemCount > 0 || BusyPoolThreads > 0 || Volatile.Read(ref Pending) > 0)
                 {
                     Thread.Sleep(5);
                     continue;

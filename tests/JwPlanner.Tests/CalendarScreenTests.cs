@@ -9,7 +9,7 @@ namespace JwPlanner.Tests
 {
     public class CalendarScreenTests
     {
-        static readonly DateTime Today = DateTime.Today;
+        static readonly DateTime Today = Phone.Today;
 
         // The week view's row of today (Monday first).
         internal static string TodayRow => "row listview " + (((int)Today.DayOfWeek + 6) % 7);

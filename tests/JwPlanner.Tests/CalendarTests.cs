@@ -20,7 +20,7 @@ namespace JwPlanner.Tests
         [Fact]
         public void WeekCalendarBrowsesWeeksAndOpensADay()
         {
-            DateTime monday = Monday(DateTime.Today);
+            DateTime monday = Monday(Phone.Today);
             string[] s = new Phone().Run("swipe left", "swipe right", "swipe right", "tap next", "row listview 0");
             Assert.True(ShowsWeek(s[0], monday), s[0]);
             Assert.True(ShowsWeek(s[1], monday.AddDays(7)), s[1]);
@@ -38,7 +38,7 @@ namespace JwPlanner.Tests
             Assert.Contains("#txtMonth", s[2]);
             Assert.Contains("#NavTextViewTitle", s[3]);
             Assert.Contains("#lstSetting", s[4]);
-            Assert.True(ShowsWeek(s[5], Monday(DateTime.Today)), s[5]);
+            Assert.True(ShowsWeek(s[5], Monday(Phone.Today)), s[5]);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace JwPlanner.Tests
 {
     public class EventTests
     {
-        static readonly DateTime Today = DateTime.Today;
+        static readonly DateTime Today = Phone.Today;
 
         static string[] Run(params object[] commands) =>
             new Phone().Run(commands.SelectMany(x => x as string[] ?? new[] { (string)x }).ToArray());

@@ -47,10 +47,10 @@ namespace JwPlanner.Tests
         [Fact]
         public void CallTheContact()
         {
-            string[] s = Run(NewVisit, "type timePickerEventDateTime 09:00", Contact(0), "tap btnAddEvent", "tap calendariActionItemVisit", Contact(2), "tap btnAddEvent",
+            string[] s = Run(NewVisit, "type timePickerEventDateTime 09:00", Contact(0), "tap btnAddEvent", "tap calendariActionItemVisit", "type timePickerEventDateTime 10:00", Contact(2), "tap btnAddEvent",
                 "row eventList 0", "tap calendariEditPanelItemCall", "row eventList 0", "row eventList 1", "tap calendariEditPanelItemCall");
-            Assert.Matches("row 0 \\[checked\\][^-]*\"Return visit John Smith\"", s[13]);
-            Assert.Contains("intent: action=android.intent.action.DIAL data=tel:+1 555 0101", s[14]);
+            Assert.Matches("row 0 \\[checked\\][^-]*\"Return visit John Smith\"", s[14]);
+            Assert.Contains("intent: action=android.intent.action.DIAL data=tel:+1 555 0101", s[15]);
             Assert.Matches("row 1 \\[checked\\][^-]*\"Return visit Peter Brown\"", s[^2]);
             Assert.Contains("[dialog \"Call\"]", s[^1]);
             Assert.Contains("The contact has no phone number", s[^1]);

@@ -47,12 +47,12 @@ namespace JwPlanner.Tests
         [Fact]
         public void RecordDeliveries()
         {
-            string year = DateTime.Today.Year.ToString();
+            string year = Phone.Today.Year.ToString();
             string[] s = Then("longrow personListView 0", "check chkMar", "check chkJan[1]", "check chkFeb[1]", "check chkFeb[1]", "swipe right", "back",
                 "row personListView 0", "tap delivery_button");
             Assert.Contains("#lbYear \"" + year + "\"", s[6]);
             Assert.DoesNotContain("#lbJul", s[6]);
-            Assert.Contains("#lbYear \"" + (DateTime.Today.Year - 1) + "\"", s[11]);
+            Assert.Contains("#lbYear \"" + (Phone.Today.Year - 1) + "\"", s[11]);
             Assert.DoesNotContain("[x]", s[11]);
             Assert.Contains("#personListView", s[12]);
             Assert.Matches("(?s)#lvWatchtower.*#chkMar \\[x\\].*#lvAwake.*#chkJan \\[x\\].*#chkFeb \\[ \\]", s[^1]);
@@ -65,7 +65,7 @@ namespace JwPlanner.Tests
         {
             string s = new Phone().Run("tap navDeliveries", "tap calendar_button")[2];
             Assert.Contains("[dialog ServiceDlgItemEdit]", s);
-            Assert.Contains("#tvDay \"" + DateTime.Today.Day + "\"", s);
+            Assert.Contains("#tvDay \"" + Phone.Today.Day + "\"", s);
         }
     }
 }

@@ -13,6 +13,17 @@ namespace JwPlanner.Tests
     /// </summary>
     public class Phone
     {
+        /// <summary>
+        /// The phone's zone lies west of UTC, at the whole-hour offset that puts its clock nearest eleven in the morning
+        /// (never near midnight), so that every test sees the same day whatever the hour and the zone of this machine.
+        /// </summary>
+        static readonly int Offset = Enumerable.Range(1, 12).Select(n => -n).OrderBy(o => Math.Abs((DateTime.UtcNow.Hour + o + 24) % 24 - 11)).First();
+
+        /// <summary>
+        /// The day on the phone's clock.
+        /// </summary>
+        public static DateTime Today => DateTime.UtcNow.AddHours(Offset).Date;
+
         public string Home { get; } = Directory.CreateTempSubdirectory("jwplanner-phone-").FullName;
 
         /// <summary>
@@ -28,6 +39,7 @@ namespace JwPlanner.Tests
                 RedirectStandardError = true,
             };
             start.Environment["HOME"] = Home;
+            start.Environment["TZ"] = "Etc/GMT+" + -Offset;
             using (var process = Process.Start(start))
             {
                 var error = process.StandardError.ReadToEndAsync();

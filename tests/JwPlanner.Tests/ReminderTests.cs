@@ -14,20 +14,18 @@ namespace JwPlanner.Tests
             string[] s = new Phone().Run(AddEventToday("Early", "0:00", "tap calendariActionItemBack", "tap navSettings",
                 "alarm", "alarm", "notifications", "open-notification 0", "notifications"));
             Assert.Contains("notification 0 (id 11001): channel=CHANNEL_ALERT title=\"Events now: 1\" text=\"Early\"", s[10]);
-            Assert.Contains("#textDayOfMonth \"" + DateTime.Today.Day + "\"", s[11]);
+            Assert.Contains("#textDayOfMonth \"" + Phone.Today.Day + "\"", s[11]);
             Assert.Contains("#titleView \"Early\"", s[11]);
             Assert.Contains("[notifications] 0", s[12]);
         }
 
-        // J10, J36: the alarm of a coming event is armed at its time less its reminder offset.
+        // J10, J36: the alarm of a coming event is armed at its time less its reminder offset (the phone's clock reads daytime).
         [Fact]
         public void AlarmIsArmedAtTheEventTimeLessItsReminder()
         {
-            if (DateTime.Now.TimeOfDay > new TimeSpan(23, 20, 0))
-                return;
             string[] s = new Phone().Run(OpenToday, "tap calendariActionItemActivity", "type timePickerEventDateTime 23:55", "tap btnNotification",
                 "type hour 0", "type minute 30", "back", "tap deleteButton", "type tbEventTitle Late", "tap btnAddEvent", "alarm", "alarms");
-            Assert.Contains(DateTime.Today.ToString("yyyy-MM-dd") + " 23:25:00", s[^1]);
+            Assert.Contains(Phone.Today.ToString("yyyy-MM-dd") + " 23:25:00", s[^1]);
         }
 
         // J37: after a reboot the alarm of today's event is armed again.
@@ -46,8 +44,8 @@ namespace JwPlanner.Tests
         {
             string[] s = new Phone().Run(new[] { "widget", OpenToday, "swipe left" }.Concat(AddEvent("Tomorrow", "10:00", "widget")).ToArray());
             Assert.DoesNotContain("- row", s[1]);
-            Assert.Contains("#actCurrDay \"" + DateTime.Today.Day + "\"", s[8]);
-            Assert.Matches("#actTitleEvent \"[A-Z]+, " + DateTime.Today.AddDays(1).ToString("dd") + " [A-Z]+\"\\s+- row 1\\s+TextView #actTitleEvent \"Tomorrow\"\\s+TextView #actSubTitleEvent \"10:00 \"", s[8]);
+            Assert.Contains("#actCurrDay \"" + Phone.Today.Day + "\"", s[8]);
+            Assert.Matches("#actTitleEvent \"[A-Z]+, " + Phone.Today.AddDays(1).ToString("dd") + " [A-Z]+\"\\s+- row 1\\s+TextView #actTitleEvent \"Tomorrow\"\\s+TextView #actSubTitleEvent \"10:00 \"", s[8]);
         }
     }
 }

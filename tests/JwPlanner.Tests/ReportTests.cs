@@ -18,7 +18,7 @@ namespace JwPlanner.Tests
                 "tap btnReports", "menu menu_report_send", "menu menu_report_email",
                 "tap btnReports", "menu menu_report_send", "menu menu_report_sms",
                 "tap btnReports", "menu menu_report_send", "menu menu_report_WhatsApp" ]);
-            string subject = "Field service report for " + DateTime.Today.ToString("Y", CultureInfo.GetCultureInfo("en-US"));
+            string subject = "Field service report for " + Phone.Today.ToString("Y", CultureInfo.GetCultureInfo("en-US"));
             string body = "\\tPublications\\t\\t\\t5\\n\\tVideos\\t\\t\\t1\\n\\tHours\\t\\t\\t2\\n\\tReturn visits\\t\\t\\t3\\n\\tBible studies\\t\\t\\t2\\n\\nAll well\\nAnna Publisher\"";
             Assert.DoesNotContain("Telegram", s[^2]);
             Assert.DoesNotContain("Viber", s[^2]);
@@ -33,14 +33,14 @@ namespace JwPlanner.Tests
         public void ServiceYearShowsTheMonthsAndTotals()
         {
             // another month of the same service year (September to August)
-            string other = DateTime.Today.Month == 9 ? "swipe left" : "swipe right";
-            string back = DateTime.Today.Month == 9 ? "swipe right" : "swipe left";
+            string other = Phone.Today.Month == 9 ? "swipe left" : "swipe right";
+            string back = Phone.Today.Month == 9 ? "swipe right" : "swipe left";
             string[] s = new Phone().Run([ "tap navReport", .. Day("etSecHours 2", "etSecMag 2"),
                 "type monthStudyEditText 3", "done monthStudyEditText", other, .. Day("etSecHours 2", "etSecMins 5", "etSecVis 1"),
                 "type monthStudyEditText 2", "done monthStudyEditText", back, "tap btnReports", "menu menu_report_view",
                 "swipe right", "swipe left", "row timelineListview 0", "tap btnReports", "menu menu_report_view", "tap month",
                 "tap btnReports", "menu menu_report_view", "back" ]);
-            int year = DateTime.Today.Month >= 9 ? DateTime.Today.Year : DateTime.Today.Year - 1;
+            int year = Phone.Today.Month >= 9 ? Phone.Today.Year : Phone.Today.Year - 1;
             string report = s[^10];
             Assert.Contains(Shows("month", "SERVICE YEAR " + year + "/" + (year + 1)), report);
             Assert.Contains("- row 1", report);

@@ -35,7 +35,7 @@ namespace JwPlanner.Tests
         [Fact]
         public void DayDialogRecordsAndEditsADay()
         {
-            int weekRow = ((int)DateTime.Today.DayOfWeek + 6) % 7;
+            int weekRow = ((int)Phone.Today.DayOfWeek + 6) % 7;
             string[] s = new Phone().Run("tap navReport", "tap Add", "tap btnSecPositive", "button positive",
                 "type etSecMag 3", "tap btnSecPositive", "button positive", "type etSecMins 70", "tap btnPlus[3]", "tap btnSecPositive",
                 "row listView 0", "tap btnEdit", "type etSecHours 2", "tap btnSecPositive",
@@ -124,9 +124,9 @@ namespace JwPlanner.Tests
         [Fact]
         public void CalendarPopupShowsTheMonth()
         {
-            int days = DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month);
+            int days = DateTime.DaysInMonth(Phone.Today.Year, Phone.Today.Month);
             string[] s = new Phone().Run("tap navReport", "tap btnCalendar", "tap btnCancel");
-            Assert.Contains(Shows("txtMonth", DateTime.Today.ToString("MMMM", CultureInfo.GetCultureInfo("en-US")).ToUpper()), s[2]);
+            Assert.Contains(Shows("txtMonth", Phone.Today.ToString("MMMM", CultureInfo.GetCultureInfo("en-US")).ToUpper()), s[2]);
             Assert.Contains("TextView \"" + days + "\"", s[2]);
             Assert.DoesNotContain("TextView \"" + (days + 1) + "\"", s[2]);
             Assert.Contains("#totalview", s[3]);

@@ -9,7 +9,7 @@ namespace JwPlanner.Tests
     public class SettingTests
     {
         // Opens today's day view from the week calendar (Monday first).
-        internal static readonly string OpenToday = "row listview " + ((int)DateTime.Today.DayOfWeek + 6) % 7;
+        internal static readonly string OpenToday = "row listview " + ((int)Phone.Today.DayOfWeek + 6) % 7;
 
         // Adds an event on the open day view, then the other commands.
         internal static string[] AddEvent(string title, string time, params string[] then) =>

@@ -113,7 +113,7 @@ namespace Org.Fenvivel.JwPlanner.App
                     var longDate = ToDate(dt.Day, dt.Month, dt.Year);
                     var title = new SimpleDateFormat("EE, dd MMM")
                     {
-
+                        TimeZone = Java.Util.TimeZone.GetTimeZone("UTC")
                     }.Format(longDate).ToUpper();
 
                     WidgetRec rec = new WidgetRec();
