@@ -52,11 +52,13 @@ WHERE ev.EventId = @eventid";
 SET
   Day = {0},
   WeekDay = {1},
-  Timestamp = {2}
+  Completed = {2},
+  Timestamp = {3}
 WHERE
   EventId = @eventid",
 					SQLiteHelper.ToSQLite(Day),
 					SQLiteHelper.ToSQLite(WeekDay),
+					SQLiteHelper.ToSQLite(Completed, true),
 					Timestamp
 				);
 				cmd.CommandType = CommandType.Text;
@@ -74,11 +76,12 @@ WHERE
 				cmd.CommandText = string.Format
 				(
 					@"INSERT INTO EveryMonth
-    (EventId, Day, WeekDay, Timestamp)
+    (EventId, Day, WeekDay, Completed, Timestamp)
 VALUES
-    (@eventid, {0}, {1}, {2})",
+    (@eventid, {0}, {1}, {2}, {3})",
 					SQLiteHelper.ToSQLite(Day),
 					SQLiteHelper.ToSQLite(WeekDay),
+					SQLiteHelper.ToSQLite(Completed, true),
 					Timestamp
 				);
 				cmd.CommandType = CommandType.Text;

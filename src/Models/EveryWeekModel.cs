@@ -98,7 +98,8 @@ SET
   Th = {4},
   Fr = {5},
   Sa = {6},
-  Timestamp = {7}
+  Timestamp = {7},
+  Completed = {8}
 WHERE
   EventId = @eventid",
 					SQLiteHelper.ToSQLite(WeekDays[0]),
@@ -108,7 +109,8 @@ WHERE
 					SQLiteHelper.ToSQLite(WeekDays[4]),
 					SQLiteHelper.ToSQLite(WeekDays[5]),
 					SQLiteHelper.ToSQLite(WeekDays[6]),
-					Timestamp
+					Timestamp,
+					SQLiteHelper.ToSQLite(Completed, true)
 				);
 				cmd.CommandType = CommandType.Text;
 				cmd.Parameters.AddWithValue("@eventid", EventId);
@@ -125,9 +127,9 @@ WHERE
 				cmd.CommandText = string.Format
 				(
 					@"INSERT INTO EveryWeek
-    (Su, Mo, Tu, We, Th, Fr, Sa, Timestamp, EventId)
+    (Su, Mo, Tu, We, Th, Fr, Sa, Timestamp, Completed, EventId)
 VALUES
-    ({0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}, @eventid)",
+    ({0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}, {8}, @eventid)",
 					SQLiteHelper.ToSQLite(WeekDays[0]),
 					SQLiteHelper.ToSQLite(WeekDays[1]),
 					SQLiteHelper.ToSQLite(WeekDays[2]),
@@ -135,7 +137,8 @@ VALUES
 					SQLiteHelper.ToSQLite(WeekDays[4]),
 					SQLiteHelper.ToSQLite(WeekDays[5]),
 					SQLiteHelper.ToSQLite(WeekDays[6]),
-					Timestamp
+					Timestamp,
+					SQLiteHelper.ToSQLite(Completed, true)
 				);
 				cmd.CommandType = CommandType.Text;
 				cmd.Parameters.AddWithValue("@eventid", EventId);

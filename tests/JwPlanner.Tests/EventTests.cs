@@ -11,8 +11,10 @@ namespace JwPlanner.Tests
     {
         static readonly DateTime Today = Phone.Today;
 
-        static string[] Run(params object[] commands) =>
-            new Phone().Run(commands.SelectMany(x => x as string[] ?? new[] { (string)x }).ToArray());
+        static string[] Run(params object[] commands) => Run(new Phone(), commands);
+
+        static string[] Run(Phone phone, params object[] commands) =>
+            phone.Run(commands.SelectMany(x => x as string[] ?? new[] { (string)x }).ToArray());
 
         static string[] Recurring(string kind, params string[] choices) =>
             new[] { "tap btnReccuring", "menu " + kind }.Concat(choices).Concat(new[] { "tap btn_ok" }).ToArray();
@@ -102,24 +104,37 @@ namespace JwPlanner.Tests
             Assert.Contains("\"Reminder: 1 Hours. 15 Minutes. before the event\"", s[13]);
         }
 
-        // J14: done and undone for a one-time event; a daily one done "all before" on one day and "only this" on the next.
+        // J14: done and undone for a one-time event; a daily one done "all before" on one day (the day before shows it at once) and "only this" on the next.
         [Fact]
         public void MarksEventsDoneAcrossDays()
         {
             string[] s = Run(TodayRow, "tap calendariActionItemActivity", "type timePickerEventDateTime 07:00", "type tbEventTitle Walk", "back", Recurring("Daily"), "tap btnAddEvent",
-                "swipe left", "swipe left", "row eventList 0", "tap calendariEditPanelItemActivate", "menu 1",
+                "swipe left", "swipe left", "row eventList 0", "tap calendariEditPanelItemActivate", "menu 1", "swipe right", "swipe left",
                 "swipe left", "row eventList 0", "tap calendariEditPanelItemActivate", "menu 0",
                 "swipe left", Add("calendariActionItemService", "09:00"), "row eventList 1", "tap calendariEditPanelItemActivate",
                 "row eventList 1", "tap calendariEditPanelItemActivate", "row eventList 1", "tap calendariEditPanelItemActivate",
                 "tap textCurrentDateLink", "swipe left", "swipe left", "swipe left", "swipe left");
             Assert.Contains("This one and all before it", s[13]);
-            Assert.Equal("07:00 Walk 09:00(done) Stand", Rows(s[24]));
-            Assert.Equal("07:00 Walk 09:00 Stand", Rows(s[26]));
+            Assert.Equal("07:00(done) Walk", Rows(s[15]));
+            Assert.Equal("07:00 Walk 09:00(done) Stand", Rows(s[26]));
+            Assert.Equal("07:00 Walk 09:00 Stand", Rows(s[28]));
             for (int day = 0; day < 4; day++)
             {
-                Assert.Equal("07:00(done) Walk", Rows(s[29 + day]));
+                Assert.Equal("07:00(done) Walk", Rows(s[31 + day]));
             }
-            Assert.Equal("07:00 Walk 09:00(done) Stand", Rows(s[33]));
+            Assert.Equal("07:00 Walk 09:00(done) Stand", Rows(s[35]));
+        }
+
+        // J14: a weekly event done "all before" on next week's day is done today too, also after a restart.
+        [Fact]
+        public void MarksAWeeklyEventDoneWithAllBefore()
+        {
+            var phone = new Phone();
+            string[] s = Run(phone, TodayRow, "tap calendariActionItemActivity", "type timePickerEventDateTime 07:00", "type tbEventTitle Walk", "back", Recurring("Weekly"), "tap btnAddEvent",
+                Enumerable.Repeat("swipe left", 7).ToArray(), "row eventList 0", "tap calendariEditPanelItemActivate", "menu 1", "tap textCurrentDateLink");
+            Assert.Equal("07:00 Walk", Rows(s[9]));
+            Assert.Equal("07:00(done) Walk", Rows(s[^1]));
+            Assert.Equal("07:00(done) Walk", Rows(phone.Run(TodayRow)[1]));
         }
 
         // J15: move by the moment menu and to another day through the custom dialog.

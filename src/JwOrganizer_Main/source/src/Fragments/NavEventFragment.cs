@@ -855,6 +855,7 @@ namespace Org.Fenvivel.JwPlanner
 
                 adapter.NotifyDataSetChanged();
             }
+            UpdateHiddenViews();
         }
 
         private void ChangeItem(EventModel item)
