@@ -13,20 +13,25 @@ namespace JwPlanner.Tests
 
         internal static string Shows(string id, string text) => "#" + id + " \"" + text + "\"";
 
-        // J17: the month sheet lists the days with their totals, swipes change the month, a selected row hides the navigation.
+        // J17: the month sheet lists the days with their totals, swipes change the month, a selected row shows Edit and Delete
+        // instead of the navigation, Back hides them again.
         [Fact]
         public void SheetShowsTheDaysAndTotalsOfTheMonth()
         {
             string[] s = new Phone().Run([ "tap navReport", "swipe right",
                 .. Day("etSecHours 1", "etSecMins 40", "etSecMag 2"), .. Day("npDay 1", "etSecHours 2", "etSecMins 30", "etSecVis 1"),
-                "row listView 1", "swipe left" ]);
-            string last = s[^3];
+                "row listView 1", "back", "swipe left" ]);
+            string last = s[^4];
+            Assert.DoesNotContain("#panelEdit", s[1]);
             Assert.Contains(Shows("service_day_t", "3"), last);
             Assert.Contains(Shows("txtTime", "4:10"), last);
             Assert.Contains(Shows("txtpublications", "2"), last);
             Assert.Contains(Shows("txtvisits", "1"), last);
-            Assert.Contains("- row 1 [checked]", s[^2]);
-            Assert.DoesNotContain("#navBar", s[^2]);
+            Assert.Contains("- row 1 [checked]", s[^3]);
+            Assert.Matches("#panelEdit\\s+TextView #btnEdit \"Edit\"\\s+TextView #btnDelete \"Delete\"", s[^3]);
+            Assert.DoesNotContain("#navBar", s[^3]);
+            Assert.DoesNotContain("#panelEdit", s[^2]);
+            Assert.Contains("#navBar", s[^2]);
             Assert.DoesNotContain("#totalPanel", s[^1]);
             Assert.Contains("#navBar", s[^1]);
         }
@@ -61,6 +66,7 @@ namespace JwPlanner.Tests
             Assert.DoesNotContain("- row 0", s[^1]);
             Assert.DoesNotContain("#btnReports", s[^1]);
             Assert.DoesNotContain("#totalPanel", s[^1]);
+            Assert.DoesNotContain("#panelEdit", s[^1]);
         }
 
         // J20: the Bible studies are saved on Done, on closing the keyboard and on leaving the month.

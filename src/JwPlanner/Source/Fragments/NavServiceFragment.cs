@@ -728,9 +728,29 @@ namespace Org.Fenvivel.JwPlanner
 		}
 		void ShowEditPanel (View view, int duration = 0, int delay = 0)
 		{
+			using (View panelEdit = view.FindViewById (Resource.Id.panelEdit))
+			{
+				panelEdit.ClearAnimation ();
+				if (panelEdit.TranslationY != 0)
+					panelEdit.Animate ().
+						SetDuration (duration).
+						SetInterpolator (Session.Instance.DecelerateInterpolator).
+						SetStartDelay (delay).
+						TranslationY (0);
+			}
 		}
 		void HideEditPanel (View view, int duration = 0, int delay = 0)
 		{
+			using (View panelEdit = view.FindViewById (Resource.Id.panelEdit))
+			{
+				panelEdit.ClearAnimation ();
+				if (panelEdit.TranslationY != PanelHeight)
+					panelEdit.Animate ().
+						SetDuration (duration).
+						SetInterpolator (Session.Instance.DecelerateInterpolator).
+						SetStartDelay (delay).
+						TranslationY (PanelHeight);
+			}
 		}
 		void UpdatePanels (View view, ListView listView = null)
 		{
