@@ -46,15 +46,7 @@ namespace Org.Fenvivel.JwPlanner
         {
             ApplyLocale(Locale_code_idx);
             sql = new DbHelper(DatabaseName);
-
-            ConfigIsAmericanCalendar = sql.GetSetting(SettingModel.FIRST_WEEK_DAY).AsBool;
-            ConfigTimePickerInterval = sql.GetSetting(SettingModel.TIME_INTERVAL).AsInt;
-            ConfigIsMoveMinutes = sql.GetSetting(SettingModel.MOVING_MINUTES).AsBool;
-            ConfigLuminodiodeIndex = sql.GetSetting(SettingModel.LUMINODIODE_INDEX).AsInt;
-            ConfigVibrateIndex = sql.GetSetting(SettingModel.VIBRETE_INDEX).AsInt;
-            ConfigRingtone = sql.GetSetting(SettingModel.RINGTONE).AsString;
-            ConfigScreenOrientationIndex = sql.GetSetting(SettingModel.SCREEN_ORIENTATION_INDEX).AsInt;
-            UpdateCalendarWeekDaysNames();
+            LoadConfig();
 
             if (sql.GetMagazinesToday() < 0)
             {
@@ -85,6 +77,21 @@ namespace Org.Fenvivel.JwPlanner
         #endregion
 
         #region Configuration
+
+        /// <summary>
+        /// Reads the configuration from the database: at a start, and after the database is restored from a backup.
+        /// </summary>
+        public void LoadConfig()
+        {
+            ConfigIsAmericanCalendar = sql.GetSetting(SettingModel.FIRST_WEEK_DAY).AsBool;
+            ConfigTimePickerInterval = sql.GetSetting(SettingModel.TIME_INTERVAL).AsInt;
+            ConfigIsMoveMinutes = sql.GetSetting(SettingModel.MOVING_MINUTES).AsBool;
+            ConfigLuminodiodeIndex = sql.GetSetting(SettingModel.LUMINODIODE_INDEX).AsInt;
+            ConfigVibrateIndex = sql.GetSetting(SettingModel.VIBRETE_INDEX).AsInt;
+            ConfigRingtone = sql.GetSetting(SettingModel.RINGTONE).AsString;
+            ConfigScreenOrientationIndex = sql.GetSetting(SettingModel.SCREEN_ORIENTATION_INDEX).AsInt;
+            UpdateCalendarWeekDaysNames();
+        }
 
         public static bool ConfigIsAmericanCalendar { get; set; }
         public bool ConfigIsMoveMinutes { get; set; }

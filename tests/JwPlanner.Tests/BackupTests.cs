@@ -7,20 +7,23 @@ namespace JwPlanner.Tests
 {
     public class BackupTests
     {
-        // J33, J34: an empty Drive has no backups; data saved to Drive, then changed, comes back when the copy is loaded.
+        // J33, J34: an empty Drive has no backups; data and settings saved to Drive, then changed, come back at once when the copy is loaded.
         [Fact]
         public void SavedDataComesBackFromDrive()
         {
             string[] s = new Phone().Run(AddEventToday("Alpha", "9:00", "tap calendariActionItemBack", "tap navSettings",
                 "row lstSetting 8", "menu Load from Google Drive", "row lstSetting 8", "menu Save to Google Drive", "tap navCalendar")
-                .Concat(AddEventToday("Beta", "10:00", "tap calendariActionItemBack", "tap navSettings",
+                .Concat(AddEventToday("Beta", "10:00", "tap calendariActionItemBack", "tap navSettings", "row lstSetting 1", "menu 0",
                 "row lstSetting 8", "menu Load from Google Drive", "menu 0", "tap navCalendar")).ToArray());
             Assert.Contains("toast: No backups on Google Drive", s[9]);
             Assert.Contains("toast: The backup was saved to Google Drive", s[11]);
             Assert.Contains("Beta", s[18]);
-            Assert.Contains("toast: The backup was loaded", s[22]);
-            Assert.Contains("Alpha", s[23]);
-            Assert.DoesNotContain("Beta", s[23]);
+            Assert.Contains("#textDescription \"Sunday\"", s[21]);
+            Assert.Contains("toast: The backup was loaded", s[24]);
+            Assert.Contains("#textDescription \"Monday\"", s[24]);
+            Assert.Contains("Alpha", s[25]);
+            Assert.DoesNotContain("Beta", s[25]);
+            Assert.Matches("row 0\\s+(ImageView #editedCircle\\s+)?TextView #weekDay \"MONDAY\"", s[25]);
         }
 
         // J35: automatic backup on leaving the app keeps the chosen number of copies; switching it off signs out.

@@ -505,10 +505,8 @@ namespace Org.Fenvivel.JwPlanner
         // UPDATE
         public override void UpdateView()
         {
-            var adapter = GetAdapter();
-            var item = Session.Instance.SQL.GetSetting(12);
-            adapter.Update(item);
-            adapter.NotifyDataSetChanged();
+            DisposeListView(rootView);
+            UpdateAdapter(rootView);
         }
     }
 }

@@ -226,9 +226,11 @@ namespace Org.Fenvivel.JwPlanner.sources.helpers.GoogleAPI
             sql.CloseConnection();
             File.WriteAllBytes(DbHelper.DbFileName, data);
             sql.DoMigration();
+            Session.Instance.LoadConfig();
 
             activity.RunOnUiThread(() =>
             {
+                YearAdapter.calendarView.DestroyMonthViews();
                 AlarmReceiver.UpdateAlert(activity, true);
                 MainActivity.FragmentUpdater?.UpdateFragment();
             });
