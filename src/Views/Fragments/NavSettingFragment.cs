@@ -308,8 +308,7 @@ namespace Org.Fenvivel.JwPlanner
                 dlgButton.SetPositiveButton(Resources.GetString(Resource.String.label_confirm), (sender, args) =>
                 {
                     Session.Instance.DeleteAllData();
-                    DisposeListView(rootView);
-                    UpdateAdapter(rootView);
+                    UpdateView();
                     AlarmReceiver.UpdateAlert(Activity, true);
                     (sender as IDialogInterface).Dismiss();
                     Toast.MakeText(Activity, Resource.String.toast_delete_database, ToastLength.Long).Show();
