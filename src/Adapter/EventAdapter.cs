@@ -207,7 +207,8 @@ namespace Org.Fenvivel.JwPlanner
 					transaction.Rollback();
 				}
 			}
-			adapter.items[result] = item;			
+			if (result >= 0)
+				adapter.items[result] = item;
 			AlarmReceiver.UpdateAlert(adapter.context, false);
 			return result;
 		}

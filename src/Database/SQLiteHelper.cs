@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Org.Fenvivel.JwPlanner
 {
@@ -11,23 +12,23 @@ namespace Org.Fenvivel.JwPlanner
         public static string ToSQLite(this DateTime dt, bool useTime = false)
         {
             if (useTime)
-                return string.Format("DATETIME(\"{0}\")", dt.ToString(SQLITE_DATE_TIME_FORMAT));
-            return string.Format("DATE(\"{0}\")", dt.Date.ToString(SQLITE_DATE_FORMAT));
+                return string.Format("DATETIME(\"{0}\")", dt.ToString(SQLITE_DATE_TIME_FORMAT, CultureInfo.InvariantCulture));
+            return string.Format("DATE(\"{0}\")", dt.Date.ToString(SQLITE_DATE_FORMAT, CultureInfo.InvariantCulture));
         }
 
         public static string ToSQLite(this DateTime dt, string param, bool useTime = false)
         {
             if (useTime)
-                return string.Format("DATETIME(\"{0}\", {1})", dt.ToString(SQLITE_DATE_TIME_FORMAT), param);
-            return string.Format("DATE(\"{0}\", {1})", dt.Date.ToString(SQLITE_DATE_FORMAT), param);
+                return string.Format("DATETIME(\"{0}\", {1})", dt.ToString(SQLITE_DATE_TIME_FORMAT, CultureInfo.InvariantCulture), param);
+            return string.Format("DATE(\"{0}\", {1})", dt.Date.ToString(SQLITE_DATE_FORMAT, CultureInfo.InvariantCulture), param);
         }
 
         public static string ToSQLite(this DateTime? dt, bool useTime = false)
         {
             if (useTime)
-                return dt.HasValue ? string.Format("DATETIME(\"{0}\")", dt.Value.ToString(SQLITE_DATE_TIME_FORMAT)) : "null";
+                return dt.HasValue ? string.Format("DATETIME(\"{0}\")", dt.Value.ToString(SQLITE_DATE_TIME_FORMAT, CultureInfo.InvariantCulture)) : "null";
             else
-                return dt.HasValue ? string.Format("DATE(\"{0}\")", dt.Value.Date.ToString(SQLITE_DATE_FORMAT)) : "null";
+                return dt.HasValue ? string.Format("DATE(\"{0}\")", dt.Value.Date.ToString(SQLITE_DATE_FORMAT, CultureInfo.InvariantCulture)) : "null";
         }
         #endregion
 

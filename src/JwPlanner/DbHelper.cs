@@ -904,7 +904,7 @@ namespace Org.Fenvivel.JwPlanner
 
             if (! File.Exists(dbFileName))
             {
-				Stream inStream = ctx.Assets.Open (string.Format ("db/{0}", databaseName));
+				using (Stream inStream = ctx.Assets.Open (string.Format ("db/{0}", databaseName)))
                 using (Stream outStream = File.Create(dbFileName))
                 {
                     inStream.CopyTo(outStream);

@@ -24,16 +24,26 @@ namespace Org.Fenvivel.JwPlanner
 		int[] checkbox_week_days_id = { Resource.Id.week_checkbox_0, Resource.Id.week_checkbox_1, Resource.Id.week_checkbox_2, Resource.Id.week_checkbox_3, Resource.Id.week_checkbox_4, Resource.Id.week_checkbox_5, Resource.Id.week_checkbox_6 };
 
 		readonly Recurring recurring;
+		readonly RecurringType prevRecurringType;
+		readonly DateTime? prevFinishDate;
 		EventHandler<RecurringArgs> eventPositive;
 
 		public EventDlgRecurring(Recurring recurring, EventHandler<RecurringArgs> eventPositive)
 		{
 			isDateChecked = recurring.FinishDate.HasValue;
+			prevRecurringType = recurring.RecurringType;
+			prevFinishDate = recurring.FinishDate;
 			this.recurring = recurring;
 			this.eventPositive = eventPositive;
 
 			if (!recurring.FinishDate.HasValue)
 				recurring.FinishDate = DateTime.Today;
+		}
+		public override void OnCancel(Android.Content.IDialogInterface dialog)
+		{
+			recurring.RecurringType = prevRecurringType;
+			recurring.FinishDate = prevFinishDate;
+			base.OnCancel(dialog);
 		}
 		public override void OnDestroy()
 		{
@@ -183,7 +193,7 @@ namespace Org.Fenvivel.JwPlanner
 				{
 					lb.Alpha = 0.4f;
 					using (Drawable d = Resources.GetDrawable(ExpDateDisabledBackground))
-						lb.Background = null;
+						lb.Background = d;
 				}
 				if (isDateChecked)
 					lb.Text = recurring.FinishDate.Value.Date.ToString(Session.DateFormat);

@@ -207,8 +207,9 @@ namespace Org.Fenvivel.JwPlanner
                     {
                         Thread.Sleep(200);
                         if (rootView != null && rootView.Handle != IntPtr.Zero) { 
-                            Activity.RunOnUiThread(() =>
+                            Activity?.RunOnUiThread(() =>
                             {
+                                if (rootView == null) return;
                                 rootView.ViewTreeObserver.AddOnGlobalLayoutListener(this);
 
                                 OnGlobalLayout();
@@ -624,7 +625,7 @@ namespace Org.Fenvivel.JwPlanner
 
             if ((resultCode == -1) && requestCode == 1001)
             {
-                ICursor cursor = Activity.ContentResolver.Query(data.Data, null, null, null, null);
+                using (ICursor cursor = Activity.ContentResolver.Query(data.Data, null, null, null, null))
                 if (cursor.MoveToFirst())
                 {
 
@@ -679,13 +680,13 @@ namespace Org.Fenvivel.JwPlanner
         {
             using (FragmentTransaction fragment = Activity.SupportFragmentManager.BeginTransaction())
             {
-                recurring.RecurringType = RecurringType.EveryDay;
                 EventDlgRecurring dlgRec = new EventDlgRecurring(recurring, delegate (object sender, RecurringArgs args)
                 {
                     recurring = args.Recurring;
 
                     UpdateRecurring(args.Recurring);
                 });
+                recurring.RecurringType = RecurringType.EveryDay;
                 dlgRec.Show(fragment, null);
             }
         }
@@ -693,13 +694,13 @@ namespace Org.Fenvivel.JwPlanner
         {
             using (FragmentTransaction fragment = Activity.SupportFragmentManager.BeginTransaction())
             {
-                recurring.RecurringType = RecurringType.EveryWeek;
                 EventDlgRecurring dlgRec = new EventDlgRecurring(recurring, delegate (object sender, RecurringArgs args)
                 {
                     recurring = args.Recurring;
 
                     UpdateRecurring(args.Recurring);
                 });
+                recurring.RecurringType = RecurringType.EveryWeek;
                 dlgRec.Show(fragment, null);
             }
         }
@@ -708,13 +709,13 @@ namespace Org.Fenvivel.JwPlanner
         {
             using (FragmentTransaction fragment = Activity.SupportFragmentManager.BeginTransaction())
             {
-                recurring.RecurringType = RecurringType.EveryMonth;
                 EventDlgRecurring dlgRec = new EventDlgRecurring(recurring, delegate (object sender, RecurringArgs args)
                 {
                     recurring = args.Recurring;
 
                     UpdateRecurring(args.Recurring);
                 });
+                recurring.RecurringType = RecurringType.EveryMonth;
                 dlgRec.Show(fragment, null);
             }
         }

@@ -38,18 +38,20 @@ namespace JwPlanner.Tests
             Assert.Matches("#day \"" + Today.AddDays(1).Day + "\"[^-]+\"08:00\"\n\\s+TextView \" Meeting\"", s[20]);
         }
 
-        // J08: edit a one-time event; a recurring one edited on a later date changes from that date on.
+        // J08: edit a one-time event; a recurring one edited on a later date changes from that date on; a cancelled recurrence dialog changes nothing.
         [Fact]
         public void EditsOneTimeAndRecurringEvents()
         {
             string[] s = Run(TodayRow, Add("calendariActionItemService", "09:00"), "row eventList 0", "tap calendariEditPanelItemEdit",
                 "type tbEventTitle Cart", "back", "tap btnAddEvent",
                 "tap calendariActionItemActivity", "type timePickerEventDateTime 07:00", "type tbEventTitle Walk", "back", Recurring("Daily"), "tap btnAddEvent",
-                "swipe left", "row eventList 0", "tap calendariEditPanelItemEdit", "type timePickerEventDateTime 17:00", "tap btnAddEvent", "menu 0", "swipe right");
+                "swipe left", "row eventList 0", "tap calendariEditPanelItemEdit", "type timePickerEventDateTime 17:00", "tap btnAddEvent", "menu 0", "swipe right",
+                "swipe left", "row eventList 0", "tap calendariEditPanelItemEdit", "tap btnReccuring", "menu Daily", "tap btn_cancel", "tap btnAddEvent");
             Assert.Equal("09:00 Cart", Rows(s[9]));
             Assert.Contains("The whole series", s[22]);
             Assert.Equal("17:00 Walk", Rows(s[23]));
             Assert.Equal("07:00 Walk 09:00 Cart", Rows(s[24]));
+            Assert.Equal("17:00 Walk", Rows(s[^1]));
         }
 
         // J09: weekly on chosen days (boxes Monday first) until an end date.

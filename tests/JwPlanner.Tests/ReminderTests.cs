@@ -28,14 +28,16 @@ namespace JwPlanner.Tests
             Assert.Contains(Phone.Today.ToString("yyyy-MM-dd") + " 23:25:00", s[^1]);
         }
 
-        // J37: after a reboot the alarm of today's event is armed again.
+        // J37: after a reboot the alarm of today's event is armed again; a day without events, or its last event, arms the next day's check.
         [Fact]
         public void BootArmsTheAlarmAgain()
         {
-            string[] s = new Phone().Run(AddEventToday("Early", "0:00", "alarm", "alarm", "alarms", "boot", "alarms"));
-            Assert.Contains("[alarms] 0", s[8]);
-            Assert.Contains("[alarms] 1", s[10]);
-            Assert.Contains("extra.alarm_text=\"Early\"", s[10]);
+            string next = "[alarms] 1\nalarm 0: " + Phone.Today.AddDays(1).ToString("yyyy-MM-dd") + " 00:00:01";
+            string[] s = new Phone().Run(new[] { "boot", "alarm", "alarms" }.Concat(AddEventToday("Early", "0:00", "alarm", "alarm", "alarms", "boot", "alarms")).ToArray());
+            Assert.Contains(next, s[3]);
+            Assert.Contains(next, s[11]);
+            Assert.Contains("[alarms] 1", s[13]);
+            Assert.Contains("extra.alarm_text=\"Early\"", s[13]);
         }
 
         // J39: the widget shows today's date and follows the coming events.

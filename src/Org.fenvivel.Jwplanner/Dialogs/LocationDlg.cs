@@ -47,9 +47,9 @@ namespace Org.Fenvivel.JwPlanner
                 if (null != listView && null != listView.Adapter)
                 {
                     listView.ItemClick -= OnListItemClick;
+                    RemoveFooter(listView);
                     listView.Adapter.Dispose();
                     listView.Adapter = null;
-                    RemoveFooter(listView);
                 }
             }
         }

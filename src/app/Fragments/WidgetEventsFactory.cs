@@ -90,6 +90,7 @@ namespace Org.Fenvivel.JwPlanner.App
                 var wr = new WidgetRec();
                 wr.WidgetType = WidgetType.Title;
                 wr.Title = ex.Message;
+                data.Clear();
                 data.Add(wr);
             }
 

@@ -180,6 +180,7 @@ namespace Org.Fenvivel.JwPlanner.App
             else
             {
                 RemoveNotify(context);
+                DoUpdateAlert(context.ApplicationContext, DateTime.Today.Date.AddDays(1).AddSeconds(01), false, false, null, null, null);
             }
         }
 
@@ -268,6 +269,7 @@ namespace Org.Fenvivel.JwPlanner.App
                     Toast.MakeText(context, string.Format("The error occurred: {0}", ex.Message), ToastLength.Long)
                         .Show();
                 }
+                DoUpdateAlert(context.ApplicationContext, DateTime.Today.Date.AddDays(1).AddSeconds(01), false, false, null, null, null);
                 CheckNextEvent(context);
             }
             else
