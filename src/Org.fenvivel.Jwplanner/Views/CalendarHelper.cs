@@ -151,6 +151,7 @@ namespace Org.Fenvivel.JwPlanner.Views
                 var day = calendar.Get(CalendarField.DayOfWeek);
                 if (Session.ConfigIsAmericanCalendar)
                 {
+                    calendar.FirstDayOfWeek = Calendar.Sunday;
                     calendar.Set(CalendarField.DayOfWeek, 1);
                 }
                 else
@@ -165,6 +166,9 @@ namespace Org.Fenvivel.JwPlanner.Views
                     }
                 }
                 calendar.Set(CalendarField.HourOfDay, 0);
+                calendar.Clear(CalendarField.Minute);
+                calendar.Clear(CalendarField.Second);
+                calendar.Clear(CalendarField.Millisecond);
                 return calendar.Time.Time;
             }
         }
@@ -314,8 +318,7 @@ namespace Org.Fenvivel.JwPlanner.Views
             {
                 using (var date = new Java.Util.Date())
                 {
-                    var days = date.Time / millisInDay;
-                    return days * millisInDay;
+                    return CalendarHelper.StrToTime(CalendarHelper.getDateString(date.Time, FORMAT_DATE));
                 }
             }
         }

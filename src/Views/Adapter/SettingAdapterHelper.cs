@@ -33,6 +33,9 @@ namespace Org.Fenvivel.JwPlanner
         public static void Load(this SettingAdapter adapter)
         {
             LoadItems(adapter.items);
+            // Removed Option, as the adapter's constructor does
+            for (int i = 0; i < 4; i++)
+                adapter.items.RemoveAt(5);
         }
 
         public static int Update(this SettingAdapter adapter, SettingModel item)

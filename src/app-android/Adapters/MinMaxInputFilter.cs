@@ -21,7 +21,7 @@ namespace Org.Fenvivel.JwPlanner
 		{
 			try
 			{
-				var input = dest.ToString().Insert(dstart, source.ToString());
+				var input = dest.ToString().Remove(dstart, dend - dstart).Insert(dstart, source.ToString().Substring(start, end - start));
 				if (string.IsNullOrEmpty(input)) return null;
 				
 				var value = int.Parse(input);

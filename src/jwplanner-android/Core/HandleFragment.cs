@@ -14,7 +14,7 @@ namespace Org.Fenvivel.JwPlanner
                 v.Alpha = 0.1f;
                 v.OnTouchEvent(e);
             }
-            if (e.Action == MotionEventActions.Up)
+            if (e.Action == MotionEventActions.Up || e.Action == MotionEventActions.Cancel)
             {
                 v.Animate()
                     .SetInterpolator(Session.Instance.DecelerateInterpolator)

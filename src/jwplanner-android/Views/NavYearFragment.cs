@@ -82,6 +82,14 @@ namespace Org.Fenvivel.JwPlanner
                 }
             }
 
+            using (var nextPageView = view.FindViewById(Resource.Id.frameMonthBtnNxet))
+            {
+                if (nextPageView != null)
+                {
+                    nextPageView.SetOnClickListener(null);
+                }
+            }
+
             using (var pickDateView = view.FindViewById(Resource.Id.frameMonthPickDate))
             {
                 if (pickDateView != null)

@@ -402,7 +402,7 @@ namespace Org.Fenvivel.JwPlanner
 				stateBeforeTracking = opened;
 				return false;
 			} 
-			if (ev.Action == MotionEventActions.Up)
+			if (ev.Action == MotionEventActions.Up || ev.Action == MotionEventActions.Cancel)
 			{
 				preTracking = isTracking = false;
 			}
@@ -474,7 +474,7 @@ namespace Org.Fenvivel.JwPlanner
 				int newOffset = (int)Math.Round((double)((ev.HistorySize > 0 ? ev.GetHistoricalX(0) : ev.GetX()) - startX));
 				showLeftRight(newOffset);
 				SetNewOffset(newOffset);
-			} else if (ev.Action == MotionEventActions.Up && stateBeforeTracking == opened) {
+			} else if ((ev.Action == MotionEventActions.Up || ev.Action == MotionEventActions.Cancel) && stateBeforeTracking == opened) {
 				velocityTracker.ComputeCurrentVelocity(1000, (float)maxFlingVelocity);
 				float xVel = velocityTracker.XVelocity;
 				bool isMoveToRight = MoveDirectionToRightTest(ev);

@@ -1001,7 +1001,7 @@ namespace Org.Fenvivel.JwPlanner
 					var uri = Android.Net.Uri.Parse ("smsto:");
 					using (Intent it = new Intent (Intent.ActionSendto, uri))
 					{
-						if (it == null) 
+						if (it.ResolveActivity (Activity.PackageManager) == null) 
 						{
 							IMenuItem item = popupMenu.Menu.FindItem (Resource.Id.menu_report_send);
 							item.SubMenu.RemoveItem (Resource.Id.menu_report_sms);

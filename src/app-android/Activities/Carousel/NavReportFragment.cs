@@ -47,12 +47,14 @@ namespace Org.Fenvivel.JwPlanner
 				var ticks = savedInstanceState.GetLong("currentDate");
 				var _date = DateTime.FromBinary(ticks);
 				currentPeriod = new ReportPeriod(_date);
+				startDate = DateTime.FromBinary(savedInstanceState.GetLong("startDate"));
 			}
 		}
 
 		public override void OnSaveInstanceState (Bundle outState)
 		{
 			outState.PutLong("currentDate", currentPeriod.CurrentDate.ToBinary());
+			outState.PutLong("startDate", startDate.ToBinary());
 			base.OnSaveInstanceState (outState);
 		}
 

@@ -270,6 +270,8 @@ namespace Org.Fenvivel.JwPlanner
                 NotificationsRemove(view);
             }
 
+            monthImageArray?.Recycle();
+            seasonImageArray?.Recycle();
             monthImageArray = null;
             seasonImageArray = null;
 

@@ -125,9 +125,9 @@ namespace Org.Fenvivel.JwPlanner
                 animationEnter.Cancel();
             }
 
-            if (animationEnter != null)
+            if (animationExit != null)
             {
-                animationEnter.Cancel();
+                animationExit.Cancel();
             }
 
            

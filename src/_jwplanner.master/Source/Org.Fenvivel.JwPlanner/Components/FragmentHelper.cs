@@ -138,7 +138,9 @@ namespace Org.Fenvivel.JwPlanner
                 {
                     customFragment = customFragments.FirstOrDefault() as CustomFragment;
                 }
-                
+                if (customFragment == null)
+                    return;
+
                 CustomFragment fragmentClone = customFragment.CloneClass();
 
                 using (FragmentTransaction transaction = fragmentManager.BeginTransaction())
