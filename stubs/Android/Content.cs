@@ -298,9 +298,8 @@ namespace Android.Content
             return this;
         }
 
-        // The phone answers every implicit intent; one for a package resolves when that package is installed.
         public ComponentName ResolveActivity(Android.Content.PM.PackageManager packageManager) =>
-            Package == null || Package == StandIn.Host.PackageName || StandIn.Host.InstalledPackages.Contains(Package) ? new ComponentName(Package ?? string.Empty, Action ?? string.Empty) : null;
+            StandIn.Host.Resolves(this) ? new ComponentName(Package ?? string.Empty, Action ?? string.Empty) : null;
 
         public Intent SetFlags(ActivityFlags flags)
         {

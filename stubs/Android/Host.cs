@@ -291,10 +291,14 @@ namespace StandIn
             External(source, intent, requestCode, fragment);
         }
 
+        // The phone answers every implicit intent; one for a package resolves when that package is installed.
+        internal static bool Resolves(Intent target) =>
+            target.Package == null || target.Package == PackageName || InstalledPackages.Contains(target.Package);
+
         static void External(Context source, Intent intent, int requestCode, Fragment fragment)
         {
             Intent target = intent.Action == Intent.ActionChooser ? intent.GetParcelableExtra(Intent.ExtraIntent) as Intent ?? intent : intent;
-            if (target.Package != null && target.Package != PackageName && !InstalledPackages.Contains(target.Package))
+            if (!Resolves(target))
             {
                 throw new ActivityNotFoundException("No Activity found to handle " + Describe(target));
             }
