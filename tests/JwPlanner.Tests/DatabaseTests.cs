@@ -9,7 +9,7 @@ namespace JwPlanner.Tests
 {
     public class DatabaseTests
     {
-        // J02: the first start copies the revision-1 asset and migrates it to 8; a second start keeps the data.
+        // The first start copies the revision-1 asset and migrates it to 8; a second start keeps the data.
         [Fact]
         public void FirstStartMigratesTheAssetAndASecondStartKeepsTheData()
         {

@@ -22,7 +22,7 @@ namespace JwPlanner.Tests
         static string Rows(string screen) => string.Join(" ", Regex.Matches(screen, "#timeView \"([^\"]+)\"( \\[struck\\])?[^\n]*\n\\s+TextView #titleView \"([^\"]+)\"")
             .Select(m => m.Groups[1].Value + (m.Groups[2].Success ? "(done)" : string.Empty) + " " + m.Groups[3].Value));
 
-        // J07: an event of each type, one-time; an empty title is refused; the alarm is re-armed.
+        // An event of each type, one-time; an empty title is refused; the alarm is re-armed.
         [Fact]
         public void AddsAnEventOfEachType()
         {
@@ -38,7 +38,7 @@ namespace JwPlanner.Tests
             Assert.Matches("#day \"" + Today.AddDays(1).Day + "\"[^-]+\"08:00\"\n\\s+TextView \" Meeting\"", s[20]);
         }
 
-        // J08: edit a one-time event; a recurring one edited on a later date changes from that date on; a cancelled recurrence dialog changes nothing.
+        // Edit a one-time event; a recurring one edited on a later date changes from that date on; a cancelled recurrence dialog changes nothing.
         [Fact]
         public void EditsOneTimeAndRecurringEvents()
         {
@@ -54,7 +54,7 @@ namespace JwPlanner.Tests
             Assert.Equal("17:00 Walk", Rows(s[^1]));
         }
 
-        // J09: weekly on chosen days (boxes Monday first) until an end date.
+        // Weekly on chosen days (boxes Monday first) until an end date.
         [Fact]
         public void WeeklyEventFallsOnItsDaysUntilTheEndDate()
         {
@@ -76,7 +76,7 @@ namespace JwPlanner.Tests
             }
         }
 
-        // J09: monthly on the same day number, or on the same week day in the first week of the month.
+        // Monthly on the same day number, or on the same week day in the first week of the month.
         [Fact]
         public void MonthlyEventFallsOnTheSameDayOrWeekDay()
         {
@@ -93,7 +93,7 @@ namespace JwPlanner.Tests
             }
         }
 
-        // J10: the reminder offset, with the field limits and the plus button; the button that saves reads "Save".
+        // The reminder offset, with the field limits and the plus button; the button that saves reads "Save".
         [Fact]
         public void SetsTheReminderOffset()
         {
@@ -106,7 +106,7 @@ namespace JwPlanner.Tests
             Assert.Contains("\"Reminder: 1 Hours. 15 Minutes. before the event\"", s[13]);
         }
 
-        // J14: done and undone for a one-time event; a daily one done "all before" on one day (the day before shows it at once) and "only this" on the next.
+        // Done and undone for a one-time event; a daily one done "all before" on one day (the day before shows it at once) and "only this" on the next.
         [Fact]
         public void MarksEventsDoneAcrossDays()
         {
@@ -127,7 +127,7 @@ namespace JwPlanner.Tests
             Assert.Equal("07:00 Walk 09:00(done) Stand", Rows(s[35]));
         }
 
-        // J14: a weekly event done "all before" on next week's day is done today too, also after a restart.
+        // A weekly event done "all before" on next week's day is done today too, also after a restart.
         [Fact]
         public void MarksAWeeklyEventDoneWithAllBefore()
         {
@@ -139,7 +139,7 @@ namespace JwPlanner.Tests
             Assert.Equal("07:00(done) Walk", Rows(phone.Run(TodayRow)[1]));
         }
 
-        // J15: move by the moment menu and to another day through the custom dialog.
+        // Move by the moment menu and to another day through the custom dialog.
         [Fact]
         public void MovesAnEvent()
         {
@@ -152,7 +152,7 @@ namespace JwPlanner.Tests
             Assert.Equal("09:10 Stand", Rows(s[15]));
         }
 
-        // J16: Cancel keeps the events; Delete removes them, a recurring one as a whole series.
+        // Cancel keeps the events; Delete removes them, a recurring one as a whole series.
         [Fact]
         public void DeletesEvents()
         {

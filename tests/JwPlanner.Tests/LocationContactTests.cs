@@ -10,7 +10,7 @@ namespace JwPlanner.Tests
 
         static string Contact(int n) => "tap btnSelectContact\nmenu action_choose_contact\ncontact " + n;
 
-        // J13: add (an empty name is refused), edit, remove and select locations; a typed new name is offered for the list; the day view shows it.
+        // Add (an empty name is refused), edit, remove and select locations; a typed new name is offered for the list; the day view shows it.
         [Fact]
         public void ManageAndChooseLocations()
         {
@@ -28,7 +28,7 @@ namespace JwPlanner.Tests
             Assert.Matches("(?s)#dialog_edittext \"Market\".*\"Hall\".*\"Market\" *\\n *ImageView #imageView1 img=ellipsis", s[^1]);
         }
 
-        // J11: a picked contact goes into the title (a second replaces it, Back from the picker changes nothing) and can be removed.
+        // A picked contact goes into the title (a second replaces it, Back from the picker changes nothing) and can be removed.
         [Fact]
         public void AttachAndRemoveContact()
         {
@@ -43,7 +43,7 @@ namespace JwPlanner.Tests
             Assert.DoesNotContain("#calendariEditPanelItemCall", s[^1]);
         }
 
-        // J12: Call dials the contact's number, or says that the contact has none.
+        // Call dials the contact's number, or says that the contact has none.
         [Fact]
         public void CallTheContact()
         {

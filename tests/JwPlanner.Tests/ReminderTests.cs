@@ -7,7 +7,7 @@ namespace JwPlanner.Tests
 {
     public class ReminderTests
     {
-        // J36, J38: an event due today fires its alarm, the notification shows it and opens today's day view, cleared.
+        // An event due today fires its alarm, the notification shows it and opens today's day view, cleared.
         [Fact]
         public void ReminderNotifiesAndOpensToday()
         {
@@ -19,7 +19,7 @@ namespace JwPlanner.Tests
             Assert.Contains("[notifications] 0", s[12]);
         }
 
-        // J10, J36: the alarm of a coming event is armed at its time less its reminder offset (the phone's clock reads daytime).
+        // The alarm of a coming event is armed at its time less its reminder offset (the phone's clock reads daytime).
         [Fact]
         public void AlarmIsArmedAtTheEventTimeLessItsReminder()
         {
@@ -28,7 +28,7 @@ namespace JwPlanner.Tests
             Assert.Contains(Phone.Today.ToString("yyyy-MM-dd") + " 23:25:00", s[^1]);
         }
 
-        // J37: after a reboot the alarm of today's event is armed again; a day without events, or its last event, arms the next day's check.
+        // After a reboot the alarm of today's event is armed again; a day without events, or its last event, arms the next day's check.
         [Fact]
         public void BootArmsTheAlarmAgain()
         {
@@ -40,7 +40,7 @@ namespace JwPlanner.Tests
             Assert.Contains("extra.alarm_text=\"Early\"", s[13]);
         }
 
-        // J39: the widget shows today's date and follows the coming events.
+        // The widget shows today's date and follows the coming events.
         [Fact]
         public void WidgetListsTheComingEvents()
         {
