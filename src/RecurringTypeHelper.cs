@@ -18,13 +18,13 @@ namespace Org.Fenvivel.JwPlanner
 			switch (recurringType)
 			{
 			case RecurringType.EventOnce:
-				return context.Resources.GetString(2131558563);
+				return context.Resources.GetString(Resource.String.recurring_once);
 			case RecurringType.EveryDay:
-				return context.Resources.GetString(2131558553);
+				return context.Resources.GetString(Resource.String.recurring_daily);
 			case RecurringType.EveryWeek:
-				return context.Resources.GetString(2131558567);
+				return context.Resources.GetString(Resource.String.recurring_weekly);
 			case RecurringType.EveryMonth:
-				return context.Resources.GetString(2131558561);
+				return context.Resources.GetString(Resource.String.recurring_monthly);
 			default:
 				return "";
 			}
