@@ -623,7 +623,7 @@ namespace Org.Fenvivel.JwPlanner
                 return;
             }
 
-            if ((resultCode == -1) && requestCode == 1001)
+            if ((resultCode == (int)Result.Ok) && requestCode == DeviceAction.CONTACT_PICKER_RESULT)
             {
                 using (ICursor cursor = Activity.ContentResolver.Query(data.Data, null, null, null, null))
                 if (cursor.MoveToFirst())
