@@ -15,8 +15,8 @@ namespace Org.Fenvivel.JwPlanner
 {
 	public class EventDlgRecurring : DialogLockFragment, View.IOnClickListener, CheckBox.IOnCheckedChangeListener
 	{
-		const int ExpDateEnabledBackground = 17301529;
-		const int ExpDateDisabledBackground = 17301531;
+		const int ExpDateEnabledBackground = Android.Resource.Drawable.EditboxBackgroundNormal;
+		const int ExpDateDisabledBackground = Android.Resource.Drawable.EditboxDropdownLightFrame;
 
 		ViewGroup rootView;
 		bool isDateChecked;
