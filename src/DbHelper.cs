@@ -2631,14 +2631,14 @@ namespace Org.Fenvivel.JwPlanner
 
         public void DeleteAllData()
         {
-            UpdateSetting(2, (int)Session.Instance.ConfigTimePickerInterval);
-            UpdateSetting(1, Convert.ToInt32(Session.ConfigIsAmericanCalendar));
-            UpdateSetting(3, Convert.ToInt32(Session.Instance.ConfigIsMoveMinutes));
-            UpdateSetting(4, null);
-            UpdateSetting(5, (int)Session.Instance.ConfigLuminodiodeIndex);
-            UpdateSetting(6, (int)Session.Instance.ConfigVibrateIndex);
-            UpdateSetting(9, (int)Session.Instance.ConfigScreenOrientationIndex);
-            UpdateSetting(11, null);
+            UpdateSetting(SettingModel.TIME_INTERVAL, Session.Instance.ConfigTimePickerInterval);
+            UpdateSetting(SettingModel.FIRST_WEEK_DAY, Convert.ToInt32(Session.ConfigIsAmericanCalendar));
+            UpdateSetting(SettingModel.MOVING_MINUTES, Convert.ToInt32(Session.Instance.ConfigIsMoveMinutes));
+            UpdateSetting(SettingModel.RECEPIENT_REPORTS, null);
+            UpdateSetting(SettingModel.LUMINODIODE_INDEX, Session.Instance.ConfigLuminodiodeIndex);
+            UpdateSetting(SettingModel.VIBRETE_INDEX, Session.Instance.ConfigVibrateIndex);
+            UpdateSetting(SettingModel.SCREEN_ORIENTATION_INDEX, Session.Instance.ConfigScreenOrientationIndex);
+            UpdateSetting(SettingModel.REMOVE_DATA, null);
             
             using (SqliteCommand cmd = DbHelper.Db.CreateCommand())
             {
