@@ -50,8 +50,8 @@ namespace Org.Fenvivel.JwPlanner
 
         void SetLocationName()
         {
-            using (var txtServiceAvailableError = rootView.FindViewById<global::Android.Widget.EditText>(Resource.Id.LocationName))
-                txtServiceAvailableError.Text = item.LocationName;
+            using (var txtLocationName = rootView.FindViewById<global::Android.Widget.EditText>(Resource.Id.LocationName))
+                txtLocationName.Text = item.LocationName;
         }
 
         void UpdateView()
@@ -109,8 +109,8 @@ namespace Org.Fenvivel.JwPlanner
         {
             if (v.Id == Resource.Id.deleteButton)
             {
-                using (var txtServiceAvailableError = rootView.FindViewById<global::Android.Widget.EditText>(Resource.Id.LocationName))
-                    item.LocationName = txtServiceAvailableError.Text;
+                using (var txtLocationName = rootView.FindViewById<global::Android.Widget.EditText>(Resource.Id.LocationName))
+                    item.LocationName = txtLocationName.Text;
 
                 if (string.IsNullOrEmpty(item.LocationName))
                 {
@@ -130,8 +130,8 @@ namespace Org.Fenvivel.JwPlanner
 
                     if (string.IsNullOrEmpty(item.LocationName))
                     {
-                        using (var txtServiceAvailableError = rootView.FindViewById<global::Android.Widget.EditText>(Resource.Id.LocationName))
-                            txtServiceAvailableError.RequestFocus();
+                        using (var txtLocationName = rootView.FindViewById<global::Android.Widget.EditText>(Resource.Id.LocationName))
+                            txtLocationName.RequestFocus();
                         return;
                     }
                     return;
