@@ -84,13 +84,13 @@ namespace Org.Fenvivel.JwPlanner
 
             if (v.Id == Resource.Id.deleteButton)
             {
-                using (var txtBegin = rootView.FindViewById<global::Android.Widget.EditText>(Resource.Id.hour))
+                using (var txtHour = rootView.FindViewById<global::Android.Widget.EditText>(Resource.Id.hour))
                 {
-                    Int16 n = txtBegin.Text.Length > 0 ? Convert.ToInt16(txtBegin.Text) : (Int16)0;
+                    Int16 n = txtHour.Text.Length > 0 ? Convert.ToInt16(txtHour.Text) : (Int16)0;
                     minutes = 60 * n;
                 }
-                using (var txtBegin = rootView.FindViewById<global::Android.Widget.EditText>(Resource.Id.minute))
-                    minutes += txtBegin.Text.Length == 0 ? 0 : Convert.ToInt16(txtBegin.Text);
+                using (var txtMinute = rootView.FindViewById<global::Android.Widget.EditText>(Resource.Id.minute))
+                    minutes += txtMinute.Text.Length == 0 ? 0 : Convert.ToInt16(txtMinute.Text);
 
                 listener(minutes);
 
