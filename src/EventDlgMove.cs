@@ -65,9 +65,9 @@ namespace Org.Fenvivel.JwPlanner
                 {
                     pickerTime.CurrentMinute = minute;
                 }
-                using (Java.Lang.Boolean trueValue = new Java.Lang.Boolean(Session.Instance.Is24HourFormat))
+                using (Java.Lang.Boolean is24Hour = new Java.Lang.Boolean(Session.Instance.Is24HourFormat))
                 {
-                    pickerTime.SetIs24HourView(trueValue);
+                    pickerTime.SetIs24HourView(is24Hour);
                 }
                 
                 if (Session.Instance.Is24HourFormat)
