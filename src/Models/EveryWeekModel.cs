@@ -43,10 +43,10 @@ namespace Org.Fenvivel.JwPlanner.Models
 
 		public EveryWeekModel Build(DateTime dt)
 		{
-			var weekDaysEmpty = false;
-			for (int i = 0; i < 7; i++) weekDaysEmpty |= WeekDays[i];
+			var hasWeekDay = false;
+			for (int i = 0; i < 7; i++) hasWeekDay |= WeekDays[i];
 
-			if (!weekDaysEmpty)
+			if (!hasWeekDay)
 			{
 				WeekDays[Convert.ToInt32(dt.DayOfWeek)] = true;
 			}
