@@ -93,9 +93,9 @@ namespace Org.Fenvivel.JwPlanner.App
             IList<EventModel> model = new List<EventModel>();
             var evDate = now.Date;
 
-            var maxDaysAGo = 93;
+            var maxDaysAhead = 93;
             List<DateTime> dates = new List<DateTime>();
-            while (dates.Count < 7 && maxDaysAGo > 0)
+            while (dates.Count < 7 && maxDaysAhead > 0)
             {
                 Session.Instance.SQL.LoadEventList(evDate, model);
                 model = model.Where(x => x.Activated && x.AddTime(evDate, false) >= now).ToList();
@@ -103,7 +103,7 @@ namespace Org.Fenvivel.JwPlanner.App
                 {
                     dates.Add(evDate);
                 }
-                maxDaysAGo--;
+                maxDaysAhead--;
                 evDate = evDate.AddDays(1);
             }
             foreach (var dt in dates)
@@ -208,10 +208,10 @@ namespace Org.Fenvivel.JwPlanner.App
                     var eventWithSameTime = events.LastOrDefault();
                     if (eventWithSameTime != null)
                     {
-                        var dtSwitch = nextEvent.AddTime(dt, true);
-                        if (dtSwitch > dt)
+                        var notificationTime = nextEvent.AddTime(dt, true);
+                        if (notificationTime > dt)
                         {
-                            nextTimeAlarm = dtSwitch;
+                            nextTimeAlarm = notificationTime;
                         }
                     }
                     if (eventWithSameTime != null)
