@@ -58,18 +58,18 @@ namespace Org.Fenvivel.JwPlanner.App
 
         public RemoteViews GetViewAt(int position)
         {
-            var dt = data[position];
-            if (dt.WidgetType == WidgetType.Line)
+            var rec = data[position];
+            if (rec.WidgetType == WidgetType.Line)
             {
                 RemoteViews rv = new RemoteViews(ctx.PackageName, Resource.Layout.item_widget_events);
-                rv.SetTextViewText(Resource.Id.actTitleEvent, dt.Title);
-                rv.SetTextViewText(Resource.Id.actSubTitleEvent, dt.SubTitle);
+                rv.SetTextViewText(Resource.Id.actTitleEvent, rec.Title);
+                rv.SetTextViewText(Resource.Id.actSubTitleEvent, rec.SubTitle);
                 return rv;
 
-            }else if (dt.WidgetType == WidgetType.Title)
+            }else if (rec.WidgetType == WidgetType.Title)
             {
                 RemoteViews rv = new RemoteViews(ctx.PackageName, Resource.Layout.item_widget_events_title);
-                rv.SetTextViewText(Resource.Id.actTitleEvent, dt.Title);
+                rv.SetTextViewText(Resource.Id.actTitleEvent, rec.Title);
                 return rv;
             }
             return null;
