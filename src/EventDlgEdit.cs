@@ -26,7 +26,7 @@ namespace Org.Fenvivel.JwPlanner
         private readonly EventHandler<RecurringArgs> eventPositive;
         private Recurring recurring;
         private MinuteIntervals minuteIntervals;
-        private Thread doRun;
+        private Thread layoutThread;
 
         /// <summary>
         /// Создает <see cref="Dialog"/> по умолчанию
@@ -55,10 +55,10 @@ namespace Org.Fenvivel.JwPlanner
             {
                 try
                 {
-                    if (doRun != null && doRun.IsAlive)
+                    if (layoutThread != null && layoutThread.IsAlive)
                     {
-                        doRun.Abort();
-                        doRun = null;
+                        layoutThread.Abort();
+                        layoutThread = null;
                     }
                 }
                 catch { }
@@ -190,8 +190,8 @@ namespace Org.Fenvivel.JwPlanner
             {
                 child.SetOnClickListener(this);
 
-                using (View dateViewParent = child.FindViewById<TextView>(Resource.Id.tvStatusRecurring)) { dateViewParent.Visibility = ViewStates.Invisible; }
-                using (View dateViewParent = child.FindViewById<TextView>(Resource.Id.tvDateRangeOfRecurring)) { dateViewParent.Visibility = ViewStates.Invisible; }
+                using (View statusView = child.FindViewById<TextView>(Resource.Id.tvStatusRecurring)) { statusView.Visibility = ViewStates.Invisible; }
+                using (View dateView = child.FindViewById<TextView>(Resource.Id.tvDateRangeOfRecurring)) { dateView.Visibility = ViewStates.Invisible; }
             }
 
             using (View child = rootView.FindViewById(Resource.Id.btnSelectContact))
@@ -222,8 +222,8 @@ namespace Org.Fenvivel.JwPlanner
                     }
                 });
 
-                doRun = new System.Threading.Thread(threadStart);
-                doRun.Start();
+                layoutThread = new System.Threading.Thread(threadStart);
+                layoutThread.Start();
             }
 
             return rootView;
@@ -552,11 +552,11 @@ namespace Org.Fenvivel.JwPlanner
 
                     if (recurring.RecurringType == RecurringType.NotFound)
                     {
-                        List<string> itemsBate = Resources.GetStringArray(Resource.Array.recurringVariantEvent).ToList();
-                        itemsBate.RemoveAt(0);
+                        List<string> variants = Resources.GetStringArray(Resource.Array.recurringVariantEvent).ToList();
+                        variants.RemoveAt(0);
 
                         alert.SetSingleChoiceItems(
-                            itemsBate.ToArray(),
+                            variants.ToArray(),
                             -1,
                             (sender, args) =>
                             {
@@ -678,7 +678,7 @@ namespace Org.Fenvivel.JwPlanner
 
         private void ApplyRecurrentingDaily()
         {
-            using (FragmentTransaction fragment = Activity.SupportFragmentManager.BeginTransaction())
+            using (FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction())
             {
                 EventDlgRecurring dlgRec = new EventDlgRecurring(recurring, delegate (object sender, RecurringArgs args)
                 {
@@ -687,12 +687,12 @@ namespace Org.Fenvivel.JwPlanner
                     UpdateRecurring(args.Recurring);
                 });
                 recurring.RecurringType = RecurringType.EveryDay;
-                dlgRec.Show(fragment, null);
+                dlgRec.Show(transaction, null);
             }
         }
         private void ApplyRecurrentingWeekly()
         {
-            using (FragmentTransaction fragment = Activity.SupportFragmentManager.BeginTransaction())
+            using (FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction())
             {
                 EventDlgRecurring dlgRec = new EventDlgRecurring(recurring, delegate (object sender, RecurringArgs args)
                 {
@@ -701,13 +701,13 @@ namespace Org.Fenvivel.JwPlanner
                     UpdateRecurring(args.Recurring);
                 });
                 recurring.RecurringType = RecurringType.EveryWeek;
-                dlgRec.Show(fragment, null);
+                dlgRec.Show(transaction, null);
             }
         }
 
         private void ApplyRecurrentingMonthly()
         {
-            using (FragmentTransaction fragment = Activity.SupportFragmentManager.BeginTransaction())
+            using (FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction())
             {
                 EventDlgRecurring dlgRec = new EventDlgRecurring(recurring, delegate (object sender, RecurringArgs args)
                 {
@@ -716,13 +716,13 @@ namespace Org.Fenvivel.JwPlanner
                     UpdateRecurring(args.Recurring);
                 });
                 recurring.RecurringType = RecurringType.EveryMonth;
-                dlgRec.Show(fragment, null);
+                dlgRec.Show(transaction, null);
             }
         }
 
         private void DoLocation()
         {
-            using (FragmentTransaction fragment = Activity.SupportFragmentManager.BeginTransaction())
+            using (FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction())
             {
                 LocationDlg dlgLoc = new LocationDlg(
                     location: item.Location,
@@ -732,13 +732,13 @@ namespace Org.Fenvivel.JwPlanner
                         UpdateLocationView(item.Location);
                     }
                 );
-                dlgLoc.Show(fragment, null);
+                dlgLoc.Show(transaction, null);
             }
         }
 
         private void DoNotification()
         {
-            using (FragmentTransaction fragment = Activity.SupportFragmentManager.BeginTransaction())
+            using (FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction())
             {
                 EventDlgNotification dlgNotify = new EventDlgNotification(item.Notification,
                     delegate (int minutes)
@@ -746,7 +746,7 @@ namespace Org.Fenvivel.JwPlanner
                         item.Notification = minutes;
                         UpdateNotificationString();
                     });
-                dlgNotify.Show(fragment, null);
+                dlgNotify.Show(transaction, null);
             }
         }
     }
