@@ -33,7 +33,7 @@ namespace Org.Fenvivel.JwPlanner
         #endregion
 
         #region bool
-        public static int ToSQLite(this bool valu) => valu ? 1 : 0;
+        public static int ToSQLite(this bool value) => value ? 1 : 0;
         #endregion
 
         #region Nullable types
