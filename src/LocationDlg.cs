@@ -40,9 +40,9 @@ namespace Org.Fenvivel.JwPlanner
             this.item.LocationName = location;
         }
 
-        private void DisposeListView(ViewGroup View)
+        private void DisposeListView(ViewGroup view)
         {
-            using (var listView = View.FindViewById<ListView>(Resource.Id.dialog_list_view))
+            using (var listView = view.FindViewById<ListView>(Resource.Id.dialog_list_view))
             {
                 if (null != listView && null != listView.Adapter)
                 {
@@ -243,11 +243,11 @@ namespace Org.Fenvivel.JwPlanner
 
             width = rootView.MeasuredWidth;
 
-            int height_ = height * DensityExtensions.DisplayWidth(Activity) / DensityExtensions.DisplayHeight(Activity);
-            width = width > height_ ? width : height_;
+            int scaledWidth = height * DensityExtensions.DisplayWidth(Activity) / DensityExtensions.DisplayHeight(Activity);
+            width = width > scaledWidth ? width : scaledWidth;
 
-            height_ = height * DensityExtensions.DisplayHeight(Activity) / DensityExtensions.DisplayWidth(Activity);
-            width = width > height_ ? width : height_;
+            scaledWidth = height * DensityExtensions.DisplayHeight(Activity) / DensityExtensions.DisplayWidth(Activity);
+            width = width > scaledWidth ? width : scaledWidth;
 
             width = width > DensityExtensions.DisplayWidth(Activity) ? DensityExtensions.DisplayWidth(Activity) : width;
         }
@@ -271,7 +271,7 @@ namespace Org.Fenvivel.JwPlanner
         {
             using (AndroidX.Fragment.App.FragmentTransaction fragmentTransaction = Activity.SupportFragmentManager.BeginTransaction())
             {
-                LocationDlgItemEdit dx = new LocationDlgItemEdit(item, (sender, args) =>
+                LocationDlgItemEdit dlgEdit = new LocationDlgItemEdit(item, (sender, args) =>
                 {
                     if (item.Checked)
                     {
@@ -283,7 +283,7 @@ namespace Org.Fenvivel.JwPlanner
 
                 });
 
-                dx.Show(fragmentTransaction, null);
+                dlgEdit.Show(fragmentTransaction, null);
             }
         }
 
