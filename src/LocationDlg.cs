@@ -566,7 +566,7 @@ namespace Org.Fenvivel.JwPlanner
 
             if (null == view)
             {
-                view = ((Activity)context).LayoutInflater.Inflate(Resource.Layout.location_item, parent, false);
+                view = context.LayoutInflater.Inflate(Resource.Layout.location_item, parent, false);
             }
 
             using (TextView textView = view.FindViewById<TextView>(Resource.Id.textView1))
