@@ -95,14 +95,14 @@ namespace Org.Fenvivel.JwPlanner
 		
 		private static void UpdateEventOnce(EventModel item, DateTime dt)
 		{
-			var es = new EventOnceModel(){ EventId=item.EventId, Date=dt, Activated=item.Activated};
-			Session.Instance.SQL.UpdateEventOnce(es);
+			var eo = new EventOnceModel(){ EventId=item.EventId, Date=dt, Activated=item.Activated};
+			Session.Instance.SQL.UpdateEventOnce(eo);
 		}
 		
 		private static void UpdateEveryDay(EventModel item)
 		{
-			var es = new EveryDayModel(){ EventId=item.EventId, Completed=null};
-			Session.Instance.SQL.UpdateEveryDay(es);
+			var ed = new EveryDayModel(){ EventId=item.EventId, Completed=null};
+			Session.Instance.SQL.UpdateEveryDay(ed);
 		}
 		
 		private static void CompleteEveryDay(EventModel item, DateTime currentDate, bool activated)
