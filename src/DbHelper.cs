@@ -2367,7 +2367,7 @@ namespace Org.Fenvivel.JwPlanner
 
         public void UpdateStorage(int storageId, int value)
         {
-            int data = 0;
+            int itemCount = 0;
             using (SqliteCommand cmd = DbHelper.Db.CreateCommand())
             {
                 cmd.CommandText = string.Format(
@@ -2381,12 +2381,12 @@ namespace Org.Fenvivel.JwPlanner
                 {
                     while (reader.Read())
                     {
-                        data = reader.GetInt32(0);
+                        itemCount = reader.GetInt32(0);
                     }
                 }
             }
 
-            if (data == 0)
+            if (itemCount == 0)
             {
                 using (SqliteCommand cmd = DbHelper.Db.CreateCommand())
                 {
