@@ -306,8 +306,8 @@ namespace StandIn.Device
                 case TimePicker tp:
                     {
                         string[] hm = text.Split(':');
-                        NumberPicker hour = tp.FindViewById<NumberPicker>(ResourceTable("hour"));
-                        NumberPicker minute = tp.FindViewById<NumberPicker>(ResourceTable("minute"));
+                        NumberPicker hour = tp.FindViewById<NumberPicker>(SystemId("hour"));
+                        NumberPicker minute = tp.FindViewById<NumberPicker>(SystemId("minute"));
                         if (hm.Length != 2 || !hour.Pick(int.Parse(hm[0]).ToString()) || !minute.Pick(hm[1]) && !minute.Pick(int.Parse(hm[1]).ToString()))
                         {
                             throw new ArgumentException("the time picker does not offer " + text);
@@ -342,7 +342,7 @@ namespace StandIn.Device
             throw new ArgumentException("cannot type into " + Screen.Describe(v));
         }
 
-        static int ResourceTable(string name) => Android.App.Application.Context.Resources.GetIdentifier(name, "id", "android");
+        static int SystemId(string name) => Android.App.Application.Context.Resources.GetIdentifier(name, "id", "android");
 
         static void Menu(string key)
         {

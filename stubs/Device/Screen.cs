@@ -144,7 +144,7 @@ namespace StandIn.Device
             }
         }
 
-        static string Q(string s) => "\"" + (s ?? string.Empty).Replace("\n", "\\n") + "\"";
+        static string Quote(string s) => "\"" + (s ?? string.Empty).Replace("\n", "\\n") + "\"";
 
         internal static string Describe(View v)
         {
@@ -156,14 +156,14 @@ namespace StandIn.Device
                     parts.Add(cb.Checked ? "[x]" : "[ ]");
                     if (cb.Text.Length > 0)
                     {
-                        parts.Add(Q(cb.Text));
+                        parts.Add(Quote(cb.Text));
                     }
                     break;
                 case EditText et:
-                    parts.Add(Q(et.Text));
+                    parts.Add(Quote(et.Text));
                     if (et.Text.Length == 0 && !string.IsNullOrEmpty(et.Hint))
                     {
-                        parts.Add("hint=" + Q(et.Hint));
+                        parts.Add("hint=" + Quote(et.Hint));
                     }
                     if (et.IsFocused)
                     {
@@ -173,7 +173,7 @@ namespace StandIn.Device
                 case TextView tv:
                     if (tv.Text.Length > 0 || id == null)
                     {
-                        parts.Add(Q(tv.Text));
+                        parts.Add(Quote(tv.Text));
                     }
                     if ((tv.PaintFlags & Android.Graphics.PaintFlags.StrikeThruText) != 0)
                     {
@@ -191,13 +191,13 @@ namespace StandIn.Device
                     }
                     break;
                 case NumberPicker np:
-                    parts.Add(Q(np.DisplayText));
+                    parts.Add(Quote(np.DisplayText));
                     break;
                 case TimePicker tp:
-                    parts.Add(Q(string.Join(":", ((ViewGroup)((ViewGroup)tp).GetChildAt(0)).Children.OfType<NumberPicker>().Select(n => n.DisplayText.PadLeft(2, '0')))));
+                    parts.Add(Quote(string.Join(":", ((ViewGroup)((ViewGroup)tp).GetChildAt(0)).Children.OfType<NumberPicker>().Select(n => n.DisplayText.PadLeft(2, '0')))));
                     break;
                 case DatePicker dp:
-                    parts.Add(Q(dp.DateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                    parts.Add(Quote(dp.DateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)));
                     break;
             }
             if (v.Background is Android.Graphics.Drawables.ColorDrawable bg && bg.ResourceName == null)
