@@ -270,7 +270,7 @@ namespace Android.Content
         public Bundle Extras { get; private set; }
         public ICollection<string> Categories => categories;
 
-        Bundle E => Extras ?? (Extras = new Bundle());
+        Bundle ExtrasOrNew => Extras ?? (Extras = new Bundle());
 
         public Intent SetAction(string action)
         {
@@ -327,7 +327,7 @@ namespace Android.Content
 
         Intent Put(string name, object value)
         {
-            E.Put(name, value);
+            ExtrasOrNew.Put(name, value);
             return this;
         }
 

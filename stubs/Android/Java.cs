@@ -475,13 +475,13 @@ namespace Java.Text
 
         public DateFormatSymbols(Locale locale)
         {
-            info = Invariantish(locale).DateTimeFormat;
+            info = CultureOf(locale).DateTimeFormat;
         }
 
         public static DateFormatSymbols Instance => new DateFormatSymbols();
         public static DateFormatSymbols GetInstance(Locale locale) => new DateFormatSymbols(locale);
 
-        static CultureInfo Invariantish(Locale locale)
+        static CultureInfo CultureOf(Locale locale)
         {
             CultureInfo culture = locale.Culture;
             return culture.Name.Length == 0 || locale.Language == "en" ? CultureInfo.GetCultureInfo("en-US") : culture;

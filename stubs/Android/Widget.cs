@@ -601,10 +601,10 @@ namespace Android.Widget
         }
 
         public IListAdapter WrappedAdapter => adapter;
-        int Data => adapter?.Count ?? 0;
-        public int Count => headers.Count + Data + footers.Count;
+        int DataCount => adapter?.Count ?? 0;
+        public int Count => headers.Count + DataCount + footers.Count;
         public bool HasStableIds => adapter?.HasStableIds ?? false;
-        public bool IsEmpty => Data == 0;
+        public bool IsEmpty => DataCount == 0;
         public int ViewTypeCount => adapter?.ViewTypeCount ?? 1;
         public bool AreAllItemsEnabled() => adapter?.AreAllItemsEnabled() ?? true;
 
@@ -615,7 +615,7 @@ namespace Android.Widget
                 return headers[position].IsSelectable;
             }
             int p = position - headers.Count;
-            return p < Data ? adapter.IsEnabled(p) : footers[p - Data].IsSelectable;
+            return p < DataCount ? adapter.IsEnabled(p) : footers[p - DataCount].IsSelectable;
         }
 
         public Java.Lang.Object GetItem(int position)
@@ -625,19 +625,19 @@ namespace Android.Widget
                 return headers[position].Data;
             }
             int p = position - headers.Count;
-            return p < Data ? adapter.GetItem(p) : footers[p - Data].Data;
+            return p < DataCount ? adapter.GetItem(p) : footers[p - DataCount].Data;
         }
 
         public long GetItemId(int position)
         {
             int p = position - headers.Count;
-            return p >= 0 && p < Data ? adapter.GetItemId(p) : -1;
+            return p >= 0 && p < DataCount ? adapter.GetItemId(p) : -1;
         }
 
         public int GetItemViewType(int position)
         {
             int p = position - headers.Count;
-            return p >= 0 && p < Data ? adapter.GetItemViewType(p) : -2;
+            return p >= 0 && p < DataCount ? adapter.GetItemViewType(p) : -2;
         }
 
         public View GetView(int position, View convertView, ViewGroup parent)
@@ -647,7 +647,7 @@ namespace Android.Widget
                 return headers[position].View;
             }
             int p = position - headers.Count;
-            return p < Data ? adapter.GetView(p, convertView, parent) : footers[p - Data].View;
+            return p < DataCount ? adapter.GetView(p, convertView, parent) : footers[p - DataCount].View;
         }
 
         public void RegisterDataSetObserver(DataSetObserver observer) => adapter?.RegisterDataSetObserver(observer);
