@@ -547,8 +547,7 @@ namespace StandIn
             get
             {
                 Activity top = TopActivity;
-                Window w = Windows.LastOrDefault(x => x.Showing && (x.Owner == top || x.Owner == null));
-                return w ?? top?.Window;
+                return Windows.LastOrDefault(x => x.Showing && (x.Owner == top || x.Owner == null)) ?? top?.Window;
             }
         }
 

@@ -306,8 +306,7 @@ namespace Android.Content.Res
 
         static string Raw(XElement e)
         {
-            string s = string.Concat(e.Nodes().Select(n => n is XText t ? t.Value : n.ToString()));
-            return s;
+            return string.Concat(e.Nodes().Select(n => n is XText t ? t.Value : n.ToString()));
         }
 
         internal static string Unescape(string s)
@@ -426,14 +425,13 @@ namespace Android.Content.Res
                 return 0;
             }
             float v = float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture);
-            float density = DisplayMetrics.StandardDensity;
             switch (m.Groups[2].Value)
             {
                 case "px": return v;
                 case "pt": return v * DisplayMetrics.StandardDpi / 72f;
                 case "in": return v * DisplayMetrics.StandardDpi;
                 case "mm": return v * DisplayMetrics.StandardDpi / 25.4f;
-                default: return v * density;
+                default: return v * DisplayMetrics.StandardDensity;
             }
         }
 

@@ -739,8 +739,7 @@ namespace Android.Views
                 }
             }
             LayoutParams lp = LayoutParameters;
-            int width = Resources.App.DisplayMetrics.WidthPixels;
-            return (lp != null && lp.Width > 0 ? lp.Width : Math.Min(Math.Max(w, 1), width), lp != null && lp.Height > 0 ? lp.Height : Math.Min(h, Resources.App.DisplayMetrics.HeightPixels));
+            return (lp != null && lp.Width > 0 ? lp.Width : Math.Min(Math.Max(w, 1), Resources.App.DisplayMetrics.WidthPixels), lp != null && lp.Height > 0 ? lp.Height : Math.Min(h, Resources.App.DisplayMetrics.HeightPixels));
         }
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)

@@ -67,8 +67,7 @@ namespace Android.Widget
 
         void SetTextInternal(string value)
         {
-            string old = text;
-            if (old == value)
+            if (text == value)
             {
                 return;
             }
@@ -1142,7 +1141,7 @@ namespace Android.Widget
             {
                 window?.Remove();
             }
-            bool handled = listener?.OnMenuItemClick(item) ?? false;
+            listener?.OnMenuItemClick(item);
             if (opensSub)
             {
                 Show(item.Sub);

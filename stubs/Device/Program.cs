@@ -368,8 +368,7 @@ namespace StandIn.Device
         static void Button(string which)
         {
             int code = which == "positive" ? DialogInterface.ButtonPositive : which == "negative" ? DialogInterface.ButtonNegative : which == "neutral" ? DialogInterface.ButtonNeutral : throw new ArgumentException("button positive|negative|neutral");
-            Window w = Host.TopWindow;
-            var dialog = w?.Dialog as AlertDialog;
+            var dialog = Host.TopWindow?.Dialog as AlertDialog;
             Button b = dialog?.GetButton(code) ?? throw new ArgumentException("no " + which + " button on the screen");
             Tap(b);
         }

@@ -62,8 +62,7 @@ namespace StandIn.Device
         static string DialogName(Window w)
         {
             var fm = (w.Owner as AndroidX.Fragment.App.FragmentActivity)?.SupportFragmentManager;
-            var df = fm?.Fragments.OfType<AndroidX.Fragment.App.DialogFragment>().FirstOrDefault(f => f.Dialog?.Window == w);
-            return df?.GetType().Name;
+            return fm?.Fragments.OfType<AndroidX.Fragment.App.DialogFragment>().FirstOrDefault(f => f.Dialog?.Window == w)?.GetType().Name;
         }
 
         internal static string Print(Window w)
@@ -194,7 +193,7 @@ namespace StandIn.Device
                     parts.Add(Quote(np.DisplayText));
                     break;
                 case TimePicker tp:
-                    parts.Add(Quote(string.Join(":", ((ViewGroup)((ViewGroup)tp).GetChildAt(0)).Children.OfType<NumberPicker>().Select(n => n.DisplayText.PadLeft(2, '0')))));
+                    parts.Add(Quote(string.Join(":", ((ViewGroup)tp.GetChildAt(0)).Children.OfType<NumberPicker>().Select(n => n.DisplayText.PadLeft(2, '0')))));
                     break;
                 case DatePicker dp:
                     parts.Add(Quote(dp.DateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)));
