@@ -131,7 +131,7 @@ namespace Android.Animation
 
         public void SetInterpolator(ITimeInterpolator value) => interpolator = value;
 
-        Java.Lang.Object Box(object v) => v is int i ? new Java.Lang.Integer(i) : (Java.Lang.Object)new Java.Lang.Float((float)v);
+        Java.Lang.Object Box(object v) => v is int i ? new Java.Lang.Integer(i) : new Java.Lang.Float((float)v);
 
         void Emit(object v, float fraction)
         {

@@ -343,7 +343,7 @@ namespace Android.Content.Res
         internal static int? Find(string kind, string name)
         {
             Load();
-            return byName.TryGetValue(kind + "/" + name.Replace('.', '_'), out int id) ? id : (int?)null;
+            return byName.TryGetValue(kind + "/" + name.Replace('.', '_'), out int id) ? id : null;
         }
 
         internal static int FindOrThrow(string kind, string name) => Find(kind, name) ?? throw new Resources.NotFoundException("Resource " + kind + "/" + name + " is not in the app's Resource class");
