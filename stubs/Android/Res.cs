@@ -361,7 +361,7 @@ namespace Android.Content.Res
             return byName.FirstOrDefault(kv => kv.Value == id && kv.Key.StartsWith(prefix, StringComparison.Ordinal)).Key?.Substring(prefix.Length);
         }
 
-        internal static string IdName(int id) => id == 0 || id == -1 ? null : NameOf("id", id);
+        internal static string IdName(int id) => id == 0 || id == Android.Views.View.NoId ? null : NameOf("id", id);
 
         internal static object Get(string kind, int id)
         {
