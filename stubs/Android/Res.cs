@@ -469,7 +469,7 @@ namespace Android.Content.Res
 
         internal static XElement Xml(string folder, int id)
         {
-            string name = NameOf(folder == "anim" ? "anim" : folder, id) ?? throw new Resources.NotFoundException(folder + " resource ID #0x" + id.ToString("x"));
+            string name = NameOf(folder, id) ?? throw new Resources.NotFoundException(folder + " resource ID #0x" + id.ToString("x"));
             string file = System.IO.Path.Combine(Root, folder, name + ".xml");
             if (!File.Exists(file))
             {
@@ -499,8 +499,4 @@ namespace Android.Util
         public float Density { get; set; } = StandardDensity;
         public int DensityDpi { get; set; } = StandardDpi;
     }
-}
-
-namespace Android.OS
-{
 }
