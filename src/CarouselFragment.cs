@@ -40,21 +40,21 @@ namespace Org.Fenvivel.JwPlanner
 
             ctxPrev = new LinearLayout(Android.App.Application.Context) as LinearLayout;
             (ctxPrev as LinearLayout).Orientation = Orientation.Vertical;
-            ctxPrev.Id = 1005;
+            ctxPrev.Id = prevViewID;
             ctxPrev.LayoutParameters = carouselLayout.LayoutParameters;
             ctxPrev.Alpha = 0.0f;
             carouselLayout.AddView(ctxPrev);
 
             ctxNext = new LinearLayout(Android.App.Application.Context) as LinearLayout;
             (ctxNext as LinearLayout).Orientation = Orientation.Vertical;
-            ctxNext.Id = 1007;
+            ctxNext.Id = nextViewID;
             ctxNext.LayoutParameters = carouselLayout.LayoutParameters;
             ctxNext.Alpha = 0.0f;
             carouselLayout.AddView(ctxNext);
 
             ctxCurr = new LinearLayout(Android.App.Application.Context) as LinearLayout;
             (ctxCurr as LinearLayout).Orientation = Orientation.Vertical;
-            ctxCurr.Id = 1006;
+            ctxCurr.Id = currViewID;
             ctxCurr.LayoutParameters = carouselLayout.LayoutParameters;
             ctxCurr.Alpha = 1f; 
             

@@ -224,7 +224,7 @@ namespace Org.Fenvivel.JwPlanner
 		{
 			get {
 				if (contentPrev == null) {
-					contentPrev = FindViewById<ViewGroup>(1005);
+					contentPrev = FindViewById<ViewGroup>(CarouselFragment.prevViewID);
 				}
 				return contentPrev;
 			}
@@ -234,7 +234,7 @@ namespace Org.Fenvivel.JwPlanner
 		{
 			get {
 				if (contentCurr == null) {
-					contentCurr = FindViewById<ViewGroup>(1006);
+					contentCurr = FindViewById<ViewGroup>(CarouselFragment.currViewID);
 				}
 				return contentCurr;
 			}
@@ -244,7 +244,7 @@ namespace Org.Fenvivel.JwPlanner
 		{
 			get {
 				if (contentNext == null) {
-					contentNext = FindViewById<ViewGroup>(1007);
+					contentNext = FindViewById<ViewGroup>(CarouselFragment.nextViewID);
 				}
 				return contentNext;
 			}

@@ -99,16 +99,16 @@ namespace Org.Fenvivel.JwPlanner
 
         public override void OnDestroy()
         {
-            using (var prevPage = carouselLayout.FindViewById(1005) as ViewGroup)
+            using (var prevPage = carouselLayout.FindViewById(CarouselFragment.prevViewID) as ViewGroup)
             { DestroyListView(prevPage); }
 
-            using (var currPage = carouselLayout.FindViewById(1006) as ViewGroup)
+            using (var currPage = carouselLayout.FindViewById(CarouselFragment.currViewID) as ViewGroup)
             { DestroyListView(currPage); }
 
-            using (var nextPage = carouselLayout.FindViewById(1007) as ViewGroup)
+            using (var nextPage = carouselLayout.FindViewById(CarouselFragment.nextViewID) as ViewGroup)
             { DestroyListView(nextPage); }
 
-            using (var prevPage = carouselLayout.FindViewById(1005))
+            using (var prevPage = carouselLayout.FindViewById(CarouselFragment.prevViewID))
             {
                 using (var control = prevPage.FindViewById(Resource.Id.next))
                 {
@@ -129,7 +129,7 @@ namespace Org.Fenvivel.JwPlanner
                 }
             }
 
-            using (var currView = carouselLayout.FindViewById(1006))
+            using (var currView = carouselLayout.FindViewById(CarouselFragment.currViewID))
             {
                 using (var control = currView.FindViewById(Resource.Id.next))
                 {
@@ -150,7 +150,7 @@ namespace Org.Fenvivel.JwPlanner
                 }
             }
 
-            using (var nextPage = carouselLayout.FindViewById(1007))
+            using (var nextPage = carouselLayout.FindViewById(CarouselFragment.nextViewID))
             {
                 using (var control = nextPage.FindViewById(Resource.Id.next))
                 {
@@ -176,7 +176,7 @@ namespace Org.Fenvivel.JwPlanner
 
         protected override void OnFragmentOpened()
         {
-            using (var prevPage = carouselLayout.FindViewById<ViewGroup>(1005))
+            using (var prevPage = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.prevViewID))
             using (var view = CreatePage(0))
             {
                 if (view != null)
@@ -185,7 +185,7 @@ namespace Org.Fenvivel.JwPlanner
                 }
             }
 
-            using (var nextPage = carouselLayout.FindViewById<ViewGroup>(1007))
+            using (var nextPage = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.nextViewID))
             using (var view = CreatePage(2))
             {
                 if (view != null)

@@ -50,9 +50,9 @@ namespace Org.Fenvivel.JwPlanner
 
         #region Private properties
 
-        private const int ViewEventPrevId = 1005;
-        private const int ViewEventId = 1006;
-        private const int ViewEventNextId = 1007;
+        private const int ViewEventPrevId = CarouselFragment.prevViewID;
+        private const int ViewEventId = CarouselFragment.currViewID;
+        private const int ViewEventNextId = CarouselFragment.nextViewID;
 
         private TypedArray monthImageArray;
         private TypedArray seasonImageArray;
