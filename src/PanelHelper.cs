@@ -24,7 +24,7 @@ namespace Org.Fenvivel.JwPlanner
 		}
 
 		public void UpdateNav(View view, string title) {
-			using (var titleView = view.FindViewById<TextView>(2131296259)) {
+			using (var titleView = view.FindViewById<TextView>(Resource.Id.Text)) {
 				titleView.Text = title;
 			}
 		}
