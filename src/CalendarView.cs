@@ -48,8 +48,8 @@ namespace Org.Fenvivel.JwPlanner
 		private ViewGroup CreateLineView(ViewGroup.LayoutParams layoutParams)
 		{
 			var result = new LinearLayout(Application.Context);
-			(result as LinearLayout).Orientation = Orientation.Horizontal;
-			(result as View).LayoutParameters = layoutParams;
+			result.Orientation = Orientation.Horizontal;
+			result.LayoutParameters = layoutParams;
 			return result;
 		}
 		

@@ -38,21 +38,21 @@ namespace Org.Fenvivel.JwPlanner
             base.OnCreate(savedInstanceState);
             carouselLayout = CreateCarouselLayout();
 
-            ctxPrev = new LinearLayout(Android.App.Application.Context) as LinearLayout;
+            ctxPrev = new LinearLayout(Android.App.Application.Context);
             (ctxPrev as LinearLayout).Orientation = Orientation.Vertical;
             ctxPrev.Id = prevViewID;
             ctxPrev.LayoutParameters = carouselLayout.LayoutParameters;
             ctxPrev.Alpha = 0.0f;
             carouselLayout.AddView(ctxPrev);
 
-            ctxNext = new LinearLayout(Android.App.Application.Context) as LinearLayout;
+            ctxNext = new LinearLayout(Android.App.Application.Context);
             (ctxNext as LinearLayout).Orientation = Orientation.Vertical;
             ctxNext.Id = nextViewID;
             ctxNext.LayoutParameters = carouselLayout.LayoutParameters;
             ctxNext.Alpha = 0.0f;
             carouselLayout.AddView(ctxNext);
 
-            ctxCurr = new LinearLayout(Android.App.Application.Context) as LinearLayout;
+            ctxCurr = new LinearLayout(Android.App.Application.Context);
             (ctxCurr as LinearLayout).Orientation = Orientation.Vertical;
             ctxCurr.Id = currViewID;
             ctxCurr.LayoutParameters = carouselLayout.LayoutParameters;

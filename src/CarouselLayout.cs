@@ -471,11 +471,11 @@ namespace Org.Fenvivel.JwPlanner
 			}
 			if (ev.Action == MotionEventActions.Move)
 			{
-				int newOffset = (int)Math.Round((double)((ev.HistorySize > 0 ? ev.GetHistoricalX(0) : ev.GetX()) - startX));
+				int newOffset = (int)Math.Round((ev.HistorySize > 0 ? ev.GetHistoricalX(0) : ev.GetX()) - startX);
 				showLeftRight(newOffset);
 				SetNewOffset(newOffset);
 			} else if ((ev.Action == MotionEventActions.Up || ev.Action == MotionEventActions.Cancel) && stateBeforeTracking == opened) {
-				velocityTracker.ComputeCurrentVelocity(1000, (float)maxFlingVelocity);
+				velocityTracker.ComputeCurrentVelocity(1000, maxFlingVelocity);
 				float xVel = velocityTracker.XVelocity;
 				bool isMoveToRight = MoveDirectionToRightTest(ev);
 				bool isMoveToLeft = MoveDirectionToLeftTest(ev);

@@ -98,7 +98,7 @@ namespace Org.Fenvivel.JwPlanner
             
             maxWidth = DensityExtensions.DisplayWidth(Activity);
             width = maxWidth + sliderSize;
-            rootView = new LinearLayout(Android.App.Application.Context) as LinearLayout;
+            rootView = new LinearLayout(Android.App.Application.Context);
             (rootView as LinearLayout).Orientation = Orientation.Horizontal;
 
             smoothInterpolator = new DecelerateInterpolator();

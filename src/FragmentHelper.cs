@@ -60,11 +60,11 @@ namespace Org.Fenvivel.JwPlanner
 
             using (ViewGroup.LayoutParams lp = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent))
             {
-                ctx1 = new LinearLayout(Android.App.Application.Context) as LinearLayout;
+                ctx1 = new LinearLayout(Android.App.Application.Context);
                 (ctx1 as LinearLayout).Orientation = Orientation.Vertical;
                 ctx1.LayoutParameters = lp;
                 ctx1.Id = 1001;
-                ctx2 = new LinearLayout(Android.App.Application.Context) as LinearLayout;
+                ctx2 = new LinearLayout(Android.App.Application.Context);
                 (ctx2 as LinearLayout).Orientation = Orientation.Vertical;
                 ctx2.LayoutParameters = lp;
                 ctx2.Id = 1002;

@@ -368,7 +368,7 @@ namespace Org.Fenvivel.JwPlanner
                 {
                     listView.Animate().SetInterpolator(smoothInterpolator)
                         .SetDuration(duration)
-                        .SetStartDelay((long)(delay * 1))
+                        .SetStartDelay(delay * 1)
                         .TranslationY(0)
                         .Start();
                 }
@@ -389,7 +389,7 @@ namespace Org.Fenvivel.JwPlanner
             }
 
             var calendar = adapter.items[position];
-            FenvivelFragment.Apply(new NavEventFragment((CalendarDay)calendar));
+            FenvivelFragment.Apply(new NavEventFragment(calendar));
         }
 
         public void OnClick(View v)
@@ -535,14 +535,14 @@ namespace Org.Fenvivel.JwPlanner
             {
                 using (var drawable = Android.App.Application.Context.Resources.GetDrawable(Resource.Drawable.border_today_indicator)) 
                 { 
-                    (view as ViewGroup).Background = drawable;
+                    view.Background = drawable;
                 }
             }
             else
             {
                 using (var drawable = Android.App.Application.Context.Resources.GetDrawable(Resource.Drawable.border_indicator)) 
                 { 
-                (view as ViewGroup).Background = drawable; 
+                view.Background = drawable; 
                 }
             }
 

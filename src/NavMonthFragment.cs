@@ -189,7 +189,7 @@ namespace Org.Fenvivel.JwPlanner
                 }
                 else
                 {
-                    var adapter = MonthAdapterHelper.ToMonthAdapter( gridView.Adapter as MonthAdapter);
+                    var adapter = MonthAdapterHelper.ToMonthAdapter(gridView.Adapter);
                     MonthAdapterHelper.Update(adapter, dt);
                     adapter.NotifyDataSetChanged();
                 }           
