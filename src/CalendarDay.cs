@@ -81,8 +81,7 @@ namespace Org.Fenvivel.JwPlanner
         /// </summary>
         public override string ToString()
         {
-            object obj = this;
-            return JsonConvert.SerializeObject(obj);
+            return JsonConvert.SerializeObject(this);
         }
     }
 }

@@ -523,8 +523,7 @@ namespace Org.Fenvivel.JwPlanner
                 if (view.LayoutParameters != null)
                 {
                     view.LayoutParameters.Dispose();
-                    int i = GetItemHeight(view);
-                    using (var newLayoutParams = new AbsListView.LayoutParams(ViewGroup.LayoutParams.MatchParent, i))
+                    using (var newLayoutParams = new AbsListView.LayoutParams(ViewGroup.LayoutParams.MatchParent, GetItemHeight(view)))
                     {
                         view.LayoutParameters = newLayoutParams;
                     }

@@ -798,8 +798,7 @@ namespace Org.Fenvivel.JwPlanner
                     builder.SetTitle(this.Resources.GetString(Resource.String.call_message_box_title)).SetMessage(e.Message)
                         .SetPositiveButton(this.Resources.GetString(Resource.String.button_text_ok), (sender, args) =>
                         {
-                            var d = sender as IDialogInterface;
-                            d.Dismiss();
+                            (sender as IDialogInterface).Dismiss();
                         });
                     using (var dlg = builder.Create())
                     {
@@ -955,13 +954,11 @@ namespace Org.Fenvivel.JwPlanner
                             DeleteItems(currentView);
                             UpdatePanels(currentView);
 
-                            var d = sender as IDialogInterface;
-                            d.Dismiss();
+                            (sender as IDialogInterface).Dismiss();
                         }).SetNegativeButton(this.Resources.GetString(Resource.String.button_text_cancel),
                         (sender, args) =>
                         {
-                            var d = sender as IDialogInterface;
-                            d.Cancel();
+                            (sender as IDialogInterface).Cancel();
                         });
                     using (var dlg = builder.Create())
                     {
@@ -983,8 +980,7 @@ namespace Org.Fenvivel.JwPlanner
                     builder.SetTitle(Resource.String.message_activate_select_level)
                         .SetNegativeButton(this.Resources.GetString(Resource.String.dialog_text_cancel), (sender, args) =>
                         {
-                            var d = sender as IDialogInterface;
-                            d.Cancel();
+                            (sender as IDialogInterface).Cancel();
                         })
                         .SetSingleChoiceItems(Resource.Array.message_activate_choose_items, -1, (sender, args) =>
                         {
@@ -1000,8 +996,7 @@ namespace Org.Fenvivel.JwPlanner
                                     break;
                             }
 
-                            var d = sender as IDialogInterface;
-                            d.Dismiss();
+                            (sender as IDialogInterface).Dismiss();
                         });
                     using (var dlg = builder.Create())
                     {
@@ -1164,10 +1159,8 @@ namespace Org.Fenvivel.JwPlanner
                 //New?
                 if (item.EventId == (-1).ToString())
                 {
-                    EventModel newitem = item;
-
-                    newitem.Activated = true;
-                    adapter.Add(newitem, recurring, DoUpdateHiddenViews);
+                    item.Activated = true;
+                    adapter.Add(item, recurring, DoUpdateHiddenViews);
                     adapter.NotifyDataSetChanged();
                 }
                 else

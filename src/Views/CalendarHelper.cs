@@ -30,8 +30,7 @@ namespace Org.Fenvivel.JwPlanner.Views
             {
                 using (var date = format.Parse(dt))
                 {
-                    var time = date.Time;
-                    return time;
+                    return date.Time;
                 }
             }
         }
@@ -40,8 +39,7 @@ namespace Org.Fenvivel.JwPlanner.Views
         {
             using (var format = new Java.Text.SimpleDateFormat(FORMAT_DATE))
             {
-                var date = format.Parse(dt);
-                return date;
+                return format.Parse(dt);
             }
         }
 
@@ -67,17 +65,14 @@ namespace Org.Fenvivel.JwPlanner.Views
 
         public static string GetMonthName(int month, bool genetive = false)
         {
-            string result;
             if (genetive)
             {
                 using (var dateFormatSymbols = Java.Text.DateFormatSymbols.Instance)
                 {
-                    result = dateFormatSymbols.GetMonths()[month];
-                    return result;
+                    return dateFormatSymbols.GetMonths()[month];
                 }
             }
-            result = Session.GetMonthName(month);
-            return result;
+            return Session.GetMonthName(month);
         }
 
         public static string GetShortMonthName(int month)
@@ -325,8 +320,7 @@ namespace Org.Fenvivel.JwPlanner.Views
 
         public static long SubDays(long time1, long time2)
         {
-            var delta = (time1 - time2) / millisInDay;
-            return delta;
+            return (time1 - time2) / millisInDay;
         }
     }
 }
