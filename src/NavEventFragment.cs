@@ -122,9 +122,9 @@ namespace Org.Fenvivel.JwPlanner
 
             base.OnSaveInstanceState(outState);
         }
-        private void DisposeListView(ViewGroup View)
+        private void DisposeListView(ViewGroup view)
         {
-            using (var list = View.FindViewById<ListView>(Resource.Id.eventList))
+            using (var list = view.FindViewById<ListView>(Resource.Id.eventList))
             {
                 if (list != null)
                 {
@@ -292,21 +292,21 @@ namespace Org.Fenvivel.JwPlanner
         {
             using (var eventPrev = carouselLayout.FindViewById<ViewGroup>(ViewEventPrevId))
             {
-                using (View PageOne = CreatePage(0))
+                using (View prevPage = CreatePage(0))
                 {
-                    if (PageOne != null)
+                    if (prevPage != null)
                     {
-                        eventPrev.AddView(PageOne);
+                        eventPrev.AddView(prevPage);
                     }
                 }
             }
             using (var eventNext = carouselLayout.FindViewById<ViewGroup>(ViewEventNextId))
             {
-                using (View PageTwo = CreatePage(2))
+                using (View nextPage = CreatePage(2))
                 {
-                    if (PageTwo != null)
+                    if (nextPage != null)
                     {
-                        eventNext.AddView(PageTwo);
+                        eventNext.AddView(nextPage);
                     }
                 }
             }
@@ -365,21 +365,21 @@ namespace Org.Fenvivel.JwPlanner
 
         private int getSeason(DateTime date)
         {
-            int year = date.Month;
+            int month = date.Month;
 
-            if ((year == 12) || ((year >= 1) && (year <= 2)))
+            if ((month == 12) || ((month >= 1) && (month <= 2)))
             {
                 return 0;
             }
-            else if ((year >= 3) && (year <= 5))
+            else if ((month >= 3) && (month <= 5))
             {
                 return 1;
             }
-            else if ((year >= 6) && (year <= 8))
+            else if ((month >= 6) && (month <= 8))
             {
                 return 2;
             }
-            else if ((year >= 9) && (year <= 11))
+            else if ((month >= 9) && (month <= 11))
             {
                 return 3;
             }
@@ -925,8 +925,8 @@ namespace Org.Fenvivel.JwPlanner
                     menu.MenuInflater.Inflate(Resource.Menu.menu_event_moment, (menu.Menu));
                     menu.SetOnMenuItemClickListener(this);
 
-                    DateTime tijd = System.DateTime.Now;
-                    if (tijd > tijd.Date.AddHours(18))
+                    DateTime now = System.DateTime.Now;
+                    if (now > now.Date.AddHours(18))
                     {
                         menu.Menu.RemoveItem(Resource.Id.action_eventmomentAM6PM);
                     }
@@ -937,9 +937,9 @@ namespace Org.Fenvivel.JwPlanner
                         menu.Menu.FindItem(Resource.Id.action_eventmomentAM6PM).SetTitle(text);
                     }
 
-                    string text10 = this.Resources.GetString(Resource.String.action_eventmoment10);
-                    text10 = String.Format(text10, new DateTime(2000, 1, 1, 10, 0, 1).ToString(Session.Instance.TimeFormat));
-                    menu.Menu.FindItem(Resource.Id.action_eventmoment10).SetTitle(text10);
+                    string tomorrowText = this.Resources.GetString(Resource.String.action_eventmoment10);
+                    tomorrowText = String.Format(tomorrowText, new DateTime(2000, 1, 1, 10, 0, 1).ToString(Session.Instance.TimeFormat));
+                    menu.Menu.FindItem(Resource.Id.action_eventmoment10).SetTitle(tomorrowText);
                     menu.Show();
                 }
             }
@@ -1036,13 +1036,13 @@ namespace Org.Fenvivel.JwPlanner
             {
                 using (FragmentTransaction ft = this.Activity.SupportFragmentManager.BeginTransaction())
                 {
-                    var x = Session.Instance.SQL.GetServiceItemModel(currentDate);
-                    if (x == null)
+                    var serviceItem = Session.Instance.SQL.GetServiceItemModel(currentDate);
+                    if (serviceItem == null)
                     {
-                        x = new ServiceItemModel { ServiceId = (-1).ToString(), ServiceItemId = (-1).ToString(), Day = (short)currentDate.Day };
+                        serviceItem = new ServiceItemModel { ServiceId = (-1).ToString(), ServiceItemId = (-1).ToString(), Day = (short)currentDate.Day };
                     }
 
-                    ServiceDlgItemEdit dialog = new ServiceDlgItemEdit(currentDate, x, (sender, args) => UpdateServiceItem(args.Item), null);
+                    ServiceDlgItemEdit dialog = new ServiceDlgItemEdit(currentDate, serviceItem, (sender, args) => UpdateServiceItem(args.Item), null);
                     dialog.Show(ft, null);
                 }
             }
