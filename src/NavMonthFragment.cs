@@ -46,9 +46,9 @@ namespace Org.Fenvivel.JwPlanner
             base.OnSaveInstanceState(outState);
         }
 
-        private void DestroyListView(ViewGroup View)
+        private void DestroyListView(ViewGroup view)
         {
-            using (var listView = View.FindViewById<GridView>(Resource.Id.frameMonthGridView))
+            using (var listView = view.FindViewById<GridView>(Resource.Id.frameMonthGridView))
             {
                 if (listView != null && listView.Adapter != null)
                 {
@@ -136,12 +136,12 @@ namespace Org.Fenvivel.JwPlanner
 
         private View CreateFooterView()
         {
-            ViewGroup view0 = new LinearLayout(Android.App.Application.Context);
+            ViewGroup footerView = new LinearLayout(Android.App.Application.Context);
 
-            (view0 as LinearLayout).Orientation = Orientation.Horizontal;
+            (footerView as LinearLayout).Orientation = Orientation.Horizontal;
             using (var layoutParams = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent)) //width, height
             {
-                view0.LayoutParameters = layoutParams;
+                footerView.LayoutParameters = layoutParams;
             }
 
             for (int i = 0; i < 7; i++)
@@ -155,12 +155,12 @@ namespace Org.Fenvivel.JwPlanner
                         textView.Gravity = GravityFlags.Center;
                         textView.LayoutParameters = layoutParams;
 
-                        view0.AddView(textView);
+                        footerView.AddView(textView);
                     }
                 }
             }
 
-            return view0;
+            return footerView;
         }
 
         private void UpdateMonth(View view,DateTime dt)
@@ -334,18 +334,18 @@ namespace Org.Fenvivel.JwPlanner
 
         private void OnListItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var listView = (e.Parent as GridView).Adapter as MonthAdapter;
-            MonthItemModel dt = listView.items[e.Position];
+            var adapter = (e.Parent as GridView).Adapter as MonthAdapter;
+            MonthItemModel item = adapter.items[e.Position];
 
-            FenvivelFragment.Back(new NavCalendarFragment(dt.Date));
+            FenvivelFragment.Back(new NavCalendarFragment(item.Date));
         }
               
         void OnItemLongClick(object sender, AdapterView.ItemLongClickEventArgs e)
         {
-            var listView = (e.Parent as GridView).Adapter as MonthAdapter;
-            MonthItemModel dt = listView.items[e.Position];
+            var adapter = (e.Parent as GridView).Adapter as MonthAdapter;
+            MonthItemModel item = adapter.items[e.Position];
             
-            FenvivelFragment.Apply(new NavEventFragment(new CalendarItemModel(dt.Date)));            
+            FenvivelFragment.Apply(new NavEventFragment(new CalendarItemModel(item.Date)));            
         }
 
         public override bool Back()
@@ -452,7 +452,7 @@ namespace Org.Fenvivel.JwPlanner
         }
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            MonthItemModel dt = items[position];
+            MonthItemModel item = items[position];
 
             View view = convertView;
             if (view == null)
@@ -464,12 +464,12 @@ namespace Org.Fenvivel.JwPlanner
             using (var eventsCount = view.FindViewById<ViewGroup>(Resource.Id.eventsCount))
             {
                 eventsCount.RemoveAllViews();
-                ShowDots(eventsCount, dt);
+                ShowDots(eventsCount, item);
             }
 
             using (var label = view.FindViewById<TextView>(Resource.Id.dayNumberTextView))
             {
-                if (dt.Day == 0)
+                if (item.Day == 0)
                 {
                     view.Visibility = ViewStates.Gone;
                 }
@@ -477,8 +477,8 @@ namespace Org.Fenvivel.JwPlanner
                 {
                     view.Visibility = ViewStates.Visible;
 
-                    label.Text = dt.Day.ToString();
-                    if (dt.IsWeekEnd)
+                    label.Text = item.Day.ToString();
+                    if (item.IsWeekEnd)
                     {
                         label.SetTextColor(this.markBackground);
                     }
@@ -489,7 +489,7 @@ namespace Org.Fenvivel.JwPlanner
 
                     using (var img = view.FindViewById<ImageView>(Resource.Id.cycle))
                     {
-                        if (dt.IsToday)
+                        if (item.IsToday)
                         {
                             img.Visibility = ViewStates.Visible;                        
                             label.SetTextColor(this.markColor);                       

@@ -281,10 +281,10 @@ namespace Org.Fenvivel.JwPlanner
 
         private void OnListItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var listView = (e.Parent as GridView).Adapter as YearAdapter;
+            var adapter = (e.Parent as GridView).Adapter as YearAdapter;
 
-            YearItemModel dt = listView.items[e.Position];
-            DateTime date = new DateTime(dt.Date.Year, dt.Date.Month, 1);        
+            YearItemModel item = adapter.items[e.Position];
+            DateTime date = new DateTime(item.Date.Year, item.Date.Month, 1);        
 
             FenvivelFragment.Apply(new NavMonthFragment(date));
         }
@@ -348,12 +348,12 @@ namespace Org.Fenvivel.JwPlanner
         public static CalendarView calendarView = new CalendarView();
         private View CreateFooterView()
         {
-            ViewGroup view0 = new LinearLayout(Android.App.Application.Context);
+            ViewGroup footerView = new LinearLayout(Android.App.Application.Context);
 
-            (view0 as LinearLayout).Orientation = Orientation.Horizontal;
+            (footerView as LinearLayout).Orientation = Orientation.Horizontal;
             using (var layoutParams = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent)) //width, height
             {
-                view0.LayoutParameters = layoutParams;
+                footerView.LayoutParameters = layoutParams;
             }
 
             for (int i = 0; i < 7; i++)
@@ -367,16 +367,16 @@ namespace Org.Fenvivel.JwPlanner
                         textView.Gravity = GravityFlags.Center;
                         textView.LayoutParameters = layoutParams;
 
-                        view0.AddView(textView);
+                        footerView.AddView(textView);
                     }
                 }
             }
 
-            return view0;
+            return footerView;
         }
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            YearItemModel dt = items[position];
+            YearItemModel item = items[position];
             View view = convertView;
 
             if (view == null)
@@ -397,13 +397,13 @@ namespace Org.Fenvivel.JwPlanner
             using (var label = view.FindViewById<TextView>(Resource.Id.frameMonthDate))
             {
 
-                label.Text = dt.Date.ToString("MMMM").ToUpper();
+                label.Text = item.Date.ToString("MMMM").ToUpper();
             }
 
             using (var content = view.FindViewById<LinearLayout>(Resource.Id.content))
             {            
                 content.RemoveAllViews();
-                calendarView.AddMonthView(content, dt.Date);
+                calendarView.AddMonthView(content, item.Date);
             }
 
             if (!views.Contains(view))
