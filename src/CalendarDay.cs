@@ -55,12 +55,12 @@ namespace Org.Fenvivel.JwPlanner
         /// <param name="json">Сериализованный объект.</param>
         public CalendarDay(string json)
         {
-            var time = JsonConvert.DeserializeObject<CalendarDay>(json);
-            WeekDay = time.WeekDay;
-            Day = time.Day;
-            Month = time.Month;
-            Date = time.Date;
-            time = null;
+            var day = JsonConvert.DeserializeObject<CalendarDay>(json);
+            WeekDay = day.WeekDay;
+            Day = day.Day;
+            Month = day.Month;
+            Date = day.Date;
+            day = null;
         }
 
         /// <summary>

@@ -68,13 +68,13 @@ namespace Org.Fenvivel.JwPlanner
 			int dayIdx = Session.ConfigIsAmericanCalendar ? (int)dtStart.DayOfWeek : dtStart.DayOfWeek == DayOfWeek.Sunday ? 6 : (int)dtStart.DayOfWeek - 1;
 			
 			using (var layoutParams = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent))
-			using (var layoutParams1 = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent, 1))
+			using (var cellLayoutParams = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent, 1))
 			{
 				var lView = CreateLineView(layoutParams);
 					
 				for (int i = 0, sum = dayIdx + daysInMonth; i < sum; i++)
 				{
-					using (var textView = CreateTextView(layoutParams1))
+					using (var textView = CreateTextView(cellLayoutParams))
 					{
 						if (i >= dayIdx)
 						{
@@ -112,7 +112,7 @@ namespace Org.Fenvivel.JwPlanner
 				{
 					while (lView.ChildCount < 7)
 					{
-						using (var textView = CreateTextView(layoutParams1))
+						using (var textView = CreateTextView(cellLayoutParams))
 						{
 							textView.Text = "";
 							textView.SetTextAppearance(Application.Context, Resource.Style.MonthViewStyle);

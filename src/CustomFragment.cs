@@ -232,15 +232,15 @@ namespace Org.Fenvivel.JwPlanner
             
         }
 
-        WaitCallback wb;
+        WaitCallback waitCallback;
         // Interface Animator.IAnimatorListener
         public void OnAnimationEnd(Animator animation)
         {
             
             if (IsResumed)
             {
-                wb = new WaitCallback(DoFragmentLoaded);
-                ThreadPool.QueueUserWorkItem(wb);
+                waitCallback = new WaitCallback(DoFragmentLoaded);
+                ThreadPool.QueueUserWorkItem(waitCallback);
             }
             else
             {
@@ -344,7 +344,7 @@ namespace Org.Fenvivel.JwPlanner
 
         private void DoFragmentLoaded(object state)
         {
-            wb = null;
+            waitCallback = null;
 
             FragmentHelper.Unlock();
 

@@ -30,17 +30,17 @@ namespace Org.Fenvivel.JwPlanner
             string where = "display_name like ?";
             string[] whereArgs = { "%" + contactName + "%" };
             string[] phoneProjection = { ContactsContract.CommonDataKinds.Phone.Number };
-            var phone = fragment.Activity.ContentResolver.Query(ContactsContract.CommonDataKinds.Phone.ContentUri, phoneProjection, where, whereArgs, null);
+            var cursor = fragment.Activity.ContentResolver.Query(ContactsContract.CommonDataKinds.Phone.ContentUri, phoneProjection, where, whereArgs, null);
             try
             {
-                if (phone.MoveToFirst())
+                if (cursor.MoveToFirst())
                 {
-                    phoneNumber = phone.GetString(0);
+                    phoneNumber = cursor.GetString(0);
                 }
             }
             finally
             {
-                phone?.Close();
+                cursor?.Close();
             }
             return phoneNumber;
         }

@@ -84,9 +84,9 @@ namespace Org.Fenvivel.JwPlanner
             base.OnSaveInstanceState(outState);
         }
 
-        private void DestroyListView(ViewGroup View)
+        private void DestroyListView(ViewGroup view)
         {
-            using (var listView = View.FindViewById<ListView>(Resource.Id.listview))
+            using (var listView = view.FindViewById<ListView>(Resource.Id.listview))
             {
                 if (listView != null && listView.Adapter != null)
                 {
@@ -616,12 +616,12 @@ namespace Org.Fenvivel.JwPlanner
                         {
                             detail.Orientation = Orientation.Horizontal;
 
-                            using (var time = new TextView(context))
+                            using (var timeView = new TextView(context))
                             {
-                                time.SetTextAppearance(context, Resource.Style.eventTime);
-                                time.Text = string.Format("{0}", ev.Time);
-                                TextStyleApply(item, ev, time);
-                                detail.AddView(time);
+                                timeView.SetTextAppearance(context, Resource.Style.eventTime);
+                                timeView.Text = string.Format("{0}", ev.Time);
+                                TextStyleApply(item, ev, timeView);
+                                detail.AddView(timeView);
                             }
 
                             using (var titleView = new TextView(context))
