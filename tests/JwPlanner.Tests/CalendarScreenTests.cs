@@ -26,7 +26,7 @@ namespace JwPlanner.Tests
 
         static string Month(DateTime d) => CultureInfo.CurrentCulture.TextInfo.ToTitleCase(d.ToString("MMMM")) + " " + d.Year;
 
-        // J04: dots for expired, planned and completed events; arrows; a long tap opens the day, a tap its week.
+        // Dots for expired, planned and completed events; arrows; a long tap opens the day, a tap its week.
         [Fact]
         public void MonthViewShowsTheDotsAndOpensDays()
         {
@@ -51,7 +51,7 @@ namespace JwPlanner.Tests
             Assert.Matches("ImageView #editedCircle\n\\s+TextView #weekDay \"[^\"]+\"\n\\s+TextView #day \"" + yesterday.Day + "\"", s[month + 6]);
         }
 
-        // J05: twelve mini months with today marked; swipes change the year; a month tap opens it.
+        // Twelve mini months with today marked; swipes change the year; a month tap opens it.
         [Fact]
         public void YearViewBrowsesYearsAndOpensAMonth()
         {
@@ -65,7 +65,7 @@ namespace JwPlanner.Tests
             Assert.Contains("#frameMonthDate \"" + Month(new DateTime(Today.Year - 1, 3, 1)) + "\"", s[6]);
         }
 
-        // J06: the day's date and pictures and its events; a row tap swaps in the edit panel; Back, swipes, the today link.
+        // The day's date and pictures and its events; a row tap swaps in the edit panel; Back, swipes, the today link.
         [Fact]
         public void DayViewShowsTheDayAndItsEvents()
         {

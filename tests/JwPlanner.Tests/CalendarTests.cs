@@ -16,7 +16,7 @@ namespace JwPlanner.Tests
             return Enumerable.Range(0, 7).All(i => screen.Contains("#day \"" + monday.AddDays(i).Day + "\""));
         }
 
-        // J01, J03: the app starts on this week; swipes move a week, the top bar returns to today, a row opens its day.
+        // The app starts on this week; swipes move a week, the top bar returns to today, a row opens its day.
         [Fact]
         public void WeekCalendarBrowsesWeeksAndOpensADay()
         {
@@ -29,7 +29,7 @@ namespace JwPlanner.Tests
             Assert.Contains("#textDayOfMonth \"" + monday.Day + "\"", s[5]);
         }
 
-        // J01, J42: the navigation panel opens each screen; a rotation keeps the screen that is open.
+        // The navigation panel opens each screen; a rotation keeps the screen that is open.
         [Fact]
         public void NavigationPanelOpensEachScreenAndRotationKeepsIt()
         {
