@@ -177,7 +177,7 @@ namespace Org.Fenvivel.JwPlanner
         protected override void OnFragmentOpened()
         {
             using (var prevPage = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.prevViewID))
-            using (var view = CreatePage(0))
+            using (var view = CreatePage(Page.prev))
             {
                 if (view != null)
                 {
@@ -186,7 +186,7 @@ namespace Org.Fenvivel.JwPlanner
             }
 
             using (var nextPage = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.nextViewID))
-            using (var view = CreatePage(2))
+            using (var view = CreatePage(Page.next))
             {
                 if (view != null)
                 {
@@ -278,13 +278,13 @@ namespace Org.Fenvivel.JwPlanner
 
             switch (page)
             {
-                case 0: // Prev page
+                case Page.prev: // Prev page
                     UpdateAdapter(pageView, currentDate.AddDays(-7));
                     break;
-                case 1: // Curr page
+                case Page.curr: // Curr page
                     UpdateAdapter(pageView, currentDate);
                     break;
-                case 2: // Next page
+                case Page.next: // Next page
                     UpdateAdapter(pageView, currentDate.AddDays(7));
                     break;
             }

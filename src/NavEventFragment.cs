@@ -292,7 +292,7 @@ namespace Org.Fenvivel.JwPlanner
         {
             using (var eventPrev = carouselLayout.FindViewById<ViewGroup>(ViewEventPrevId))
             {
-                using (View prevPage = CreatePage(0))
+                using (View prevPage = CreatePage(Page.prev))
                 {
                     if (prevPage != null)
                     {
@@ -302,7 +302,7 @@ namespace Org.Fenvivel.JwPlanner
             }
             using (var eventNext = carouselLayout.FindViewById<ViewGroup>(ViewEventNextId))
             {
-                using (View nextPage = CreatePage(2))
+                using (View nextPage = CreatePage(Page.next))
                 {
                     if (nextPage != null)
                     {
@@ -587,17 +587,17 @@ namespace Org.Fenvivel.JwPlanner
 
             switch (page)
             {
-                case 0:
+                case Page.prev:
                     UpdateAdapter(view, this.currentDate.AddDays(-1));
                     break;
-                case 1:
+                case Page.curr:
                     UpdateAdapter(view, this.currentDate);
                     if (this.currentDate == DateTime.Today)
                     {
                         AlarmReceiver.RemoveNotify(Activity.Application); //Remove Old Notitie if exist
                     }
                     break;
-                case 2:
+                case Page.next:
                     UpdateAdapter(view, this.currentDate.AddDays(+1));
                     break;
             }

@@ -261,13 +261,13 @@ namespace Org.Fenvivel.JwPlanner
 
             switch (page)
             {
-                case 0:
+                case Page.prev:
                     UpdateAdapter(view, this.currentDate.AddMonths(-1));
                     break;
-                case 1:
+                case Page.curr:
                     UpdateAdapter(view, this.currentDate);
                     break;
-                case 2:
+                case Page.next:
                     UpdateAdapter(view, this.currentDate.AddMonths(1));
                     break;
             }
@@ -280,7 +280,7 @@ namespace Org.Fenvivel.JwPlanner
         {
             using (ViewGroup viewGroupPrev = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.prevViewID))
             {
-                using (View viewPrev = CreatePage(0))
+                using (View viewPrev = CreatePage(Page.prev))
                 {
                     if (viewPrev != null)
                     {
@@ -290,7 +290,7 @@ namespace Org.Fenvivel.JwPlanner
             }
             using (ViewGroup viewGroupNext = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.nextViewID))
             {
-                using (View viewNext = CreatePage(2))
+                using (View viewNext = CreatePage(Page.next))
                 {
                     if (viewNext != null)
                     {

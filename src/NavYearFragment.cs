@@ -208,13 +208,13 @@ namespace Org.Fenvivel.JwPlanner
 
             switch (page)
             {
-                case 0:
+                case Page.prev:
                     UpdateAdapter(view, this.currentDate.AddYears(-1));
                     break;
-                case 1:
+                case Page.curr:
                     UpdateAdapter(view, this.currentDate);
                     break;
-                case 2:
+                case Page.next:
                     UpdateAdapter(view, this.currentDate.AddYears(1));
                     break;
             }
@@ -225,7 +225,7 @@ namespace Org.Fenvivel.JwPlanner
 
         private void CreateHiddenViews()
         {
-            using (View viewPrev = CreatePage(0))
+            using (View viewPrev = CreatePage(Page.prev))
             {
                 if (viewPrev != null)
                 {
@@ -239,7 +239,7 @@ namespace Org.Fenvivel.JwPlanner
                 }
             }
 
-            using (View viewNext = CreatePage(2))
+            using (View viewNext = CreatePage(Page.next))
             {
                 if (viewNext != null)
                 {
