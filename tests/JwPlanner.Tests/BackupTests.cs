@@ -7,7 +7,7 @@ namespace JwPlanner.Tests
 {
     public class BackupTests
     {
-        // J33, J34: an empty Drive has no backups; data and settings saved to Drive, then changed, come back at once when the copy is loaded.
+        // An empty Drive has no backups; data and settings saved to Drive, then changed, come back at once when the copy is loaded.
         [Fact]
         public void SavedDataComesBackFromDrive()
         {
@@ -26,7 +26,7 @@ namespace JwPlanner.Tests
             Assert.Matches("row 0\\s+(ImageView #editedCircle\\s+)?TextView #weekDay \"MONDAY\"", s[25]);
         }
 
-        // J35: automatic backup on leaving the app keeps the chosen number of copies; switching it off signs out.
+        // Automatic backup on leaving the app keeps the chosen number of copies; switching it off signs out.
         [Fact]
         public void AutomaticBackupKeepsTheNumberOfCopies()
         {

@@ -15,7 +15,7 @@ namespace JwPlanner.Tests
             return new Phone().Run(all);
         }
 
-        // J27: add from typing and from a contact (name and postal address), sorted by name; edit; empty and double names refused.
+        // Add from typing and from a contact (name and postal address), sorted by name; edit; empty and double names refused.
         [Fact]
         public void AddEditAndImportPersons()
         {
@@ -33,7 +33,7 @@ namespace JwPlanner.Tests
             Assert.DoesNotContain("personEditPanel", s[^1]);
         }
 
-        // J28: removing asks first; Cancel keeps the person, OK removes it.
+        // Removing asks first; Cancel keeps the person, OK removes it.
         [Fact]
         public void RemovePersonsAfterConfirmation()
         {
@@ -43,7 +43,7 @@ namespace JwPlanner.Tests
             Assert.DoesNotContain("\"Zed\"", s[^1]);
         }
 
-        // J29: ticks per issue and year are kept; an untick removes the delivery; Back returns to the persons.
+        // Ticks per issue and year are kept; an untick removes the delivery; Back returns to the persons.
         [Fact]
         public void RecordDeliveries()
         {
@@ -59,7 +59,7 @@ namespace JwPlanner.Tests
             Assert.Equal(2, s[^1].Split("[x]").Length - 1);
         }
 
-        // J18 from the persons: the calendar button opens today's service entry.
+        // From the persons: the calendar button opens today's service entry.
         [Fact]
         public void CalendarButtonOpensTodaysServiceEntry()
         {

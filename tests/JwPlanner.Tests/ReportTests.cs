@@ -7,7 +7,7 @@ namespace JwPlanner.Tests
 {
     public class ReportTests
     {
-        // J24: the month report goes to the recipient by e-mail, SMS and WhatsApp (installed); Telegram and Viber are not offered.
+        // The month report goes to the recipient by e-mail, SMS and WhatsApp (installed); Telegram and Viber are not offered.
         [Fact]
         public void MonthReportIsSent()
         {
@@ -27,7 +27,7 @@ namespace JwPlanner.Tests
             Assert.Contains("type=text/plain package=com.whatsapp extra.android.intent.extra.TEXT=\"" + subject + "\\n" + body + " (chooser)", s[^1]);
         }
 
-        // J25: the service year lists its months with the totals and the average of studies; swipes change the year,
+        // The service year lists its months with the totals and the average of studies; swipes change the year,
         // a month opens its sheet, the header and Back return to the sheet.
         [Fact]
         public void ServiceYearShowsTheMonthsAndTotals()

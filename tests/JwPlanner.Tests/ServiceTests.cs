@@ -13,7 +13,7 @@ namespace JwPlanner.Tests
 
         internal static string Shows(string id, string text) => "#" + id + " \"" + text + "\"";
 
-        // J17: the month sheet lists the days with their totals, swipes change the month, a selected row shows Edit and Delete
+        // The month sheet lists the days with their totals, swipes change the month, a selected row shows Edit and Delete
         // instead of the navigation, Back hides them again.
         [Fact]
         public void SheetShowsTheDaysAndTotalsOfTheMonth()
@@ -36,7 +36,7 @@ namespace JwPlanner.Tests
             Assert.Contains("#navBar", s[^1]);
         }
 
-        // J18: the day dialog's checks and counters, then a new day and its edit; the day view opens the same day.
+        // The day dialog's checks and counters, then a new day and its edit; the day view opens the same day.
         [Fact]
         public void DayDialogRecordsAndEditsADay()
         {
@@ -56,7 +56,7 @@ namespace JwPlanner.Tests
             Assert.Contains(Shows("txtpublications", "3"), s[21]);
         }
 
-        // J19: Cancel keeps the day; deleting the month's last day removes the month (no report button, no totals).
+        // Cancel keeps the day; deleting the month's last day removes the month (no report button, no totals).
         [Fact]
         public void DeletingTheLastDayRemovesTheMonth()
         {
@@ -69,7 +69,7 @@ namespace JwPlanner.Tests
             Assert.DoesNotContain("#panelEdit", s[^1]);
         }
 
-        // J20: the Bible studies are saved on Done, on closing the keyboard and on leaving the month.
+        // The Bible studies are saved on Done, on closing the keyboard and on leaving the month.
         [Fact]
         public void StudiesAreSavedOnDoneKeyboardCloseAndSwipe()
         {
@@ -80,7 +80,7 @@ namespace JwPlanner.Tests
             Assert.Contains(Shows("monthStudyEditText", "4"), phone.Run("tap navReport")[1]);
         }
 
-        // J21: the month comment is added from the options menu, edited from the header and cleared.
+        // The month comment is added from the options menu, edited from the header and cleared.
         [Fact]
         public void MonthCommentIsAddedEditedAndCleared()
         {
@@ -94,7 +94,7 @@ namespace JwPlanner.Tests
             Assert.DoesNotContain("#txtHeader", s[^1]);
         }
 
-        // J22: the leftover minutes of last month move to this one on a new entry and from the options menu;
+        // The leftover minutes of last month move to this one on a new entry and from the options menu;
         // the totals of both months follow.
         [Fact]
         public void LeftoverMinutesMoveToTheNextMonth()
@@ -113,7 +113,7 @@ namespace JwPlanner.Tests
             Assert.Contains(Shows("txtTime", "2:40"), s[^1]);
         }
 
-        // J23: magazines delivered since the last day recorded are offered as "+N" publications, once.
+        // Magazines delivered since the last day recorded are offered as "+N" publications, once.
         [Fact]
         public void NewDeliveriesAddToThePublications()
         {
@@ -126,7 +126,7 @@ namespace JwPlanner.Tests
             Assert.DoesNotContain("#tvMagContent", s[15]);
         }
 
-        // J26: the calendar popup shows this month's days and closes.
+        // The calendar popup shows this month's days and closes.
         [Fact]
         public void CalendarPopupShowsTheMonth()
         {

@@ -18,7 +18,7 @@ namespace JwPlanner.Tests
         internal static string[] AddEventToday(string title, string time, params string[] then) =>
             new[] { OpenToday }.Concat(AddEvent(title, time, then)).ToArray();
 
-        // J30: each chooser stores its value, the row shows it, and the app follows it (day names, first day, orientation).
+        // Each chooser stores its value, the row shows it, and the app follows it (day names, first day, orientation).
         [Fact]
         public void SettingsAreStoredShownAndFollowed()
         {
@@ -35,7 +35,7 @@ namespace JwPlanner.Tests
             Assert.Matches("row 0\\s+TextView #weekDay \"DOMINGO\"", s[2]);
         }
 
-        // J31: feedback sends the e-mail Intent built from the feedback setting.
+        // Feedback sends the e-mail Intent built from the feedback setting.
         [Fact]
         public void FeedbackSendsAnEmail()
         {
@@ -43,7 +43,7 @@ namespace JwPlanner.Tests
             Assert.Contains("action=android.intent.action.SEND type=message/rfc822 extra.android.intent.extra.EMAIL=[\"feedback@example.org\"]", s[2]);
         }
 
-        // J32: Cancel keeps the data; Delete empties it and the settings list keeps its rows.
+        // Cancel keeps the data; Delete empties it and the settings list keeps its rows.
         [Fact]
         public void RemoveAllDataAfterConfirmation()
         {
@@ -58,7 +58,7 @@ namespace JwPlanner.Tests
             Assert.DoesNotContain("Alpha", s[8]);
         }
 
-        // J40: leaving the app after 45 days with events and service months asks once: yes opens the market, no the feedback.
+        // Leaving the app after 45 days with events and service months asks once: yes opens the market, no the feedback.
         [Fact]
         public void RatingIsAskedOnceOnExit()
         {
