@@ -145,17 +145,17 @@ namespace Org.Fenvivel.JwPlanner
 
 		public override void OnDestroy()
 		{
-			using (View view = carouselLayout.FindViewById(1005))
+			using (View prevView = carouselLayout.FindViewById(CarouselFragment.prevViewID))
 			{
-				NotificationsRemove(view);
+				NotificationsRemove(prevView);
 			}
-			using (View view2 = carouselLayout.FindViewById(1006))
+			using (View currView = carouselLayout.FindViewById(CarouselFragment.currViewID))
 			{
-				NotificationsRemove(view2);
+				NotificationsRemove(currView);
 			}
-			using (View view3 = carouselLayout.FindViewById(1007))
+			using (View nextView = carouselLayout.FindViewById(CarouselFragment.nextViewID))
 			{
-				NotificationsRemove(view3);
+				NotificationsRemove(nextView);
 			}
 			base.OnDestroy();
 		}
@@ -167,19 +167,19 @@ namespace Org.Fenvivel.JwPlanner
 
 		private void AddHiddenViews()
 		{
-			using (ViewGroup viewGroup = carouselLayout.FindViewById<ViewGroup>(1005))
+			using (ViewGroup viewGroupPrev = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.prevViewID))
 			{
-				using View child = CreatePage(0);
-				if (child != null)
+				using View viewPrev = CreatePage(0);
+				if (viewPrev != null)
 				{
-					viewGroup.AddView(child);
+					viewGroupPrev.AddView(viewPrev);
 				}
 			}
-			using ViewGroup viewGroup2 = carouselLayout.FindViewById<ViewGroup>(1007);
-			using View child2 = CreatePage(2);
-			if (child2 != null)
+			using ViewGroup viewGroupNext = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.nextViewID);
+			using View viewNext = CreatePage(2);
+			if (viewNext != null)
 			{
-				viewGroup2.AddView(child2);
+				viewGroupNext.AddView(viewNext);
 			}
 		}
 

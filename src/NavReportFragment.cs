@@ -81,23 +81,23 @@ namespace Org.Fenvivel.JwPlanner
 
 		public override void OnDestroy()
 		{
-			using (var vfl_report = carouselLayout.FindViewById(1005) as ViewGroup) {
-				DisposeListView(vfl_report);
+			using (var prevView = carouselLayout.FindViewById(CarouselFragment.prevViewID) as ViewGroup) {
+				DisposeListView(prevView);
 			}
-			using (var vfl_report = carouselLayout.FindViewById(1006) as ViewGroup) {
-				DisposeListView(vfl_report);
+			using (var currView = carouselLayout.FindViewById(CarouselFragment.currViewID) as ViewGroup) {
+				DisposeListView(currView);
 			}
-			using (var vfl_report = carouselLayout.FindViewById(1007) as ViewGroup) {
-				DisposeListView(vfl_report);
+			using (var nextView = carouselLayout.FindViewById(CarouselFragment.nextViewID) as ViewGroup) {
+				DisposeListView(nextView);
 			}
-			using (var vReport = carouselLayout.FindViewById(1005)) {
-				NotificationsRemove(vReport);
+			using (var prevView = carouselLayout.FindViewById(CarouselFragment.prevViewID)) {
+				NotificationsRemove(prevView);
 			}
-			using (var vReport = carouselLayout.FindViewById(1006)) {
-				NotificationsRemove(vReport);
+			using (var currView = carouselLayout.FindViewById(CarouselFragment.currViewID)) {
+				NotificationsRemove(currView);
 			}
-			using (var vReport = carouselLayout.FindViewById(1007)) {
-				NotificationsRemove(vReport);
+			using (var nextView = carouselLayout.FindViewById(CarouselFragment.nextViewID)) {
+				NotificationsRemove(nextView);
 			}
 			base.OnDestroy();
 			base.Dispose();
@@ -110,16 +110,16 @@ namespace Org.Fenvivel.JwPlanner
 
 		void AddHiddenViews()
 		{
-			using (var vfl_report = carouselLayout.FindViewById<ViewGroup>(1005)) {
-				using (var view1 = CreatePage(0)) {
-					if (view1 != null)
-						vfl_report.AddView(view1);
+			using (var viewGroupPrev = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.prevViewID)) {
+				using (var viewPrev = CreatePage(0)) {
+					if (viewPrev != null)
+						viewGroupPrev.AddView(viewPrev);
 				}
 			}
-			using (var vfl_report = carouselLayout.FindViewById<ViewGroup>(1007)) {
-				using (var view2 = CreatePage(2)) {
-					if (view2 != null)
-						vfl_report.AddView(view2);
+			using (var viewGroupNext = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.nextViewID)) {
+				using (var viewNext = CreatePage(2)) {
+					if (viewNext != null)
+						viewGroupNext.AddView(viewNext);
 				}
 			}
 		}

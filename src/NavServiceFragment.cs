@@ -156,29 +156,29 @@ namespace Org.Fenvivel.JwPlanner
 
 		public override void OnDestroy ()
 		{
-			using (ViewGroup View1005 = carouselLayout.FindViewById (1005) as ViewGroup)
+			using (ViewGroup prevView = carouselLayout.FindViewById (CarouselFragment.prevViewID) as ViewGroup)
 			{
-				DisposeListView (View1005);
+				DisposeListView (prevView);
 			}
-			using (ViewGroup View1006 = carouselLayout.FindViewById (1006) as ViewGroup)
+			using (ViewGroup currView = carouselLayout.FindViewById (CarouselFragment.currViewID) as ViewGroup)
 			{
-				DisposeListView (View1006);
+				DisposeListView (currView);
 			}
-			using (ViewGroup View1007 = carouselLayout.FindViewById (1007) as ViewGroup)
+			using (ViewGroup nextView = carouselLayout.FindViewById (CarouselFragment.nextViewID) as ViewGroup)
 			{
-				DisposeListView (View1007);
+				DisposeListView (nextView);
 			}
-			using (View fragment1005 = carouselLayout.FindViewById (1005))
+			using (View prevView = carouselLayout.FindViewById (CarouselFragment.prevViewID))
 			{
-				NotificationsRemove(fragment1005);
+				NotificationsRemove(prevView);
 			}
-			using (View fragment1006 = carouselLayout.FindViewById (1006))
+			using (View currView = carouselLayout.FindViewById (CarouselFragment.currViewID))
 			{
-				NotificationsRemove(fragment1006);
+				NotificationsRemove(currView);
 			}
-			using (View fragment1007 = carouselLayout.FindViewById (1007))
+			using (View nextView = carouselLayout.FindViewById (CarouselFragment.nextViewID))
 			{
-				NotificationsRemove(fragment1007);
+				NotificationsRemove(nextView);
 			}
 			base.OnDestroy ();
 			Dispose ();
@@ -191,23 +191,23 @@ namespace Org.Fenvivel.JwPlanner
 
 		void AddHiddenViews()
 		{
-			using (ViewGroup viewGroup1005 = carouselLayout.FindViewById<ViewGroup> (1005))
+			using (ViewGroup viewGroupPrev = carouselLayout.FindViewById<ViewGroup> (CarouselFragment.prevViewID))
 			{
 				using (View prevPage = CreatePage (0))
 				{
 					if (prevPage != null) 
 					{
-						viewGroup1005.AddView (prevPage);
+						viewGroupPrev.AddView (prevPage);
 					}
 				}
 			}
-			using (ViewGroup viewGroup1007 = carouselLayout.FindViewById<ViewGroup> (1007))
+			using (ViewGroup viewGroupNext = carouselLayout.FindViewById<ViewGroup> (CarouselFragment.nextViewID))
 			{
 				using (View nextPage = CreatePage (2)) 
 				{
 					if (nextPage != null) 
 					{
-						viewGroup1007.AddView (nextPage);
+						viewGroupNext.AddView (nextPage);
 					}
 				}
 			}
