@@ -17,34 +17,34 @@ namespace Org.Fenvivel.JwPlanner
 
 		private int[] label_month_id = new int[12]
 		{
-			2131296430,
-			2131296427,
-			2131296434,
-			2131296419,
-			2131296435,
-			2131296432,
-			2131296431,
-			2131296421,
-			2131296448,
-			2131296442,
-			2131296441,
-			2131296426
+			Resource.Id.lbJan,
+			Resource.Id.lbFeb,
+			Resource.Id.lbMar,
+			Resource.Id.lbApr,
+			Resource.Id.lbMay,
+			Resource.Id.lbJun,
+			Resource.Id.lbJul,
+			Resource.Id.lbAug,
+			Resource.Id.lbSep,
+			Resource.Id.lbOct,
+			Resource.Id.lbNov,
+			Resource.Id.lbDec
 		};
 
 		private int[] checkbox_month_id = new int[12]
 		{
-			2131296353,
-			2131296352,
-			2131296356,
-			2131296349,
-			2131296357,
-			2131296355,
-			2131296354,
-			2131296350,
-			2131296360,
-			2131296359,
-			2131296358,
-			2131296351
+			Resource.Id.chkJan,
+			Resource.Id.chkFeb,
+			Resource.Id.chkMar,
+			Resource.Id.chkApr,
+			Resource.Id.chkMay,
+			Resource.Id.chkJun,
+			Resource.Id.chkJul,
+			Resource.Id.chkAug,
+			Resource.Id.chkSep,
+			Resource.Id.chkOct,
+			Resource.Id.chkNov,
+			Resource.Id.chkDec
 		};
 
 		private PersonModel person;
@@ -57,7 +57,7 @@ namespace Org.Fenvivel.JwPlanner
 			{
 				if (panelHeight == 0)
 				{
-					panelHeight = (int)base.Resources.GetDimension(2131165230);
+					panelHeight = (int)base.Resources.GetDimension(Resource.Dimension.nav_height);
 				}
 				return panelHeight;
 			}
@@ -109,7 +109,7 @@ namespace Org.Fenvivel.JwPlanner
 
 		private void NotificationsRemove(View view)
 		{
-			using (View view2 = view.FindViewById(2131296306))
+			using (View view2 = view.FindViewById(Resource.Id.bBack))
 			{
 				if (view2 != null)
 				{
@@ -119,7 +119,7 @@ namespace Org.Fenvivel.JwPlanner
 			}
 			_ = GetMonthCount(view, currentDate);
 			byte monthCount = 12;
-			using (View view3 = view.FindViewById(2131296503))
+			using (View view3 = view.FindViewById(Resource.Id.lvWatchtower))
 			{
 				if (view3 != null)
 				{
@@ -130,7 +130,7 @@ namespace Org.Fenvivel.JwPlanner
 					}
 				}
 			}
-			using (View view4 = view.FindViewById(2131296477))
+			using (View view4 = view.FindViewById(Resource.Id.lvAwake))
 			{
 				if (view4 != null)
 				{
@@ -197,15 +197,15 @@ namespace Org.Fenvivel.JwPlanner
 
 		protected override View CreatePage(int page)
 		{
-			View rootView = LayoutInflater.From(this.Activity).Inflate(2131427331, (ViewGroup)null);
-			using (View view = rootView.FindViewById(2131296306))
+			View rootView = LayoutInflater.From(this.Activity).Inflate(Resource.Layout.DeliveryLayout, (ViewGroup)null);
+			using (View view = rootView.FindViewById(Resource.Id.bBack))
 			{
 				view.SetOnTouchListener(this);
 				view.SetOnClickListener(this);
 			}
 			_ = GetMonthCount(rootView, currentDate);
 			byte monthCount = 12;
-			using (View view2 = rootView.FindViewById(2131296503))
+			using (View view2 = rootView.FindViewById(Resource.Id.lvWatchtower))
 			{
 				for (int i = 0; i < monthCount; i++)
 				{
@@ -218,7 +218,7 @@ namespace Org.Fenvivel.JwPlanner
 					checkBox.SetOnCheckedChangeListener(this);
 				}
 			}
-			using (View view3 = rootView.FindViewById(2131296477))
+			using (View view3 = rootView.FindViewById(Resource.Id.lvAwake))
 			{
 				for (int j = 0; j < monthCount; j++)
 				{
@@ -252,15 +252,15 @@ namespace Org.Fenvivel.JwPlanner
 			if (dt.Year < 2016)
 			{
 				result = 12;
-				using View view2 = view.FindViewById(2131296503);
-				view2.FindViewById(2131296369).Visibility = ViewStates.Visible;
+				using View view2 = view.FindViewById(Resource.Id.lvWatchtower);
+				view2.FindViewById(Resource.Id.delivery_second).Visibility = ViewStates.Visible;
 				for (int i = 0; i < result; i++)
 				{
 					using TextView textView = view2.FindViewById<TextView>(label_month_id[i]);
 					textView.Text = Session.ShortMonthNames[i];
 				}
-				using View view3 = view.FindViewById(2131296477);
-				view3.FindViewById(2131296369).Visibility = ViewStates.Visible;
+				using View view3 = view.FindViewById(Resource.Id.lvAwake);
+				view3.FindViewById(Resource.Id.delivery_second).Visibility = ViewStates.Visible;
 				for (int j = 0; j < result; j++)
 				{
 					using TextView textView2 = view3.FindViewById<TextView>(label_month_id[j]);
@@ -269,15 +269,15 @@ namespace Org.Fenvivel.JwPlanner
 			}
 			else
 			{
-				using View view4 = view.FindViewById(2131296503);
-				view4.FindViewById(2131296369).Visibility = ViewStates.Gone;
+				using View view4 = view.FindViewById(Resource.Id.lvWatchtower);
+				view4.FindViewById(Resource.Id.delivery_second).Visibility = ViewStates.Gone;
 				for (int k = 0; k < result; k++)
 				{
 					using TextView textView3 = view4.FindViewById<TextView>(label_month_id[k]);
 					textView3.Text = (k + 1).ToString();
 				}
-				using View view5 = view.FindViewById(2131296477);
-				view5.FindViewById(2131296369).Visibility = ViewStates.Gone;
+				using View view5 = view.FindViewById(Resource.Id.lvAwake);
+				view5.FindViewById(Resource.Id.delivery_second).Visibility = ViewStates.Gone;
 				for (int l = 0; l < result; l++)
 				{
 					using TextView textView4 = view5.FindViewById<TextView>(label_month_id[l]);
@@ -292,15 +292,15 @@ namespace Org.Fenvivel.JwPlanner
 			FragmentHelper.Lock();
 			try
 			{
-				using (TextView textView = view.FindViewById<TextView>(2131296459))
+				using (TextView textView = view.FindViewById<TextView>(Resource.Id.lbYear))
 				{
 					textView.Text = dt.ToString("yyyy");
 				}
-				using (TextView textView2 = view.FindViewById<TextView>(2131296429))
+				using (TextView textView2 = view.FindViewById<TextView>(Resource.Id.lbFullName))
 				{
 					textView2.Text = person.FullName;
 				}
-				using (TextView textView3 = view.FindViewById<TextView>(2131296418))
+				using (TextView textView3 = view.FindViewById<TextView>(Resource.Id.lbAddress))
 				{
 					textView3.Text = person.Address;
 				}
@@ -308,7 +308,7 @@ namespace Org.Fenvivel.JwPlanner
 				Session.Instance.SQL.GetDelivery(person.PersonId, dt.Year, list);
 				GetMonthCount(view, dt);
 				byte monthCount = 12;
-				using (View view2 = view.FindViewById(2131296503))
+				using (View view2 = view.FindViewById(Resource.Id.lvWatchtower))
 				{
 					int num = 0;
 					while (num < monthCount)
@@ -320,7 +320,7 @@ namespace Org.Fenvivel.JwPlanner
 						num++;
 					}
 				}
-				using (View view3 = view.FindViewById(2131296477))
+				using (View view3 = view.FindViewById(Resource.Id.lvAwake))
 				{
 					for (int j = 0; j < monthCount; j++)
 					{
@@ -329,12 +329,12 @@ namespace Org.Fenvivel.JwPlanner
 					}
 				}
 				int num2 = DensityExtensions.DisplayHeight(base.Activity);
-				using (View view4 = view.FindViewById(2131296506))
+				using (View view4 = view.FindViewById(Resource.Id.menuView))
 				{
 					num2 -= view4.LayoutParameters.Height;
 				}
-				using View view5 = view.FindViewById(2131296544);
-				using LinearLayout.LayoutParams @params = new LinearLayout.LayoutParams(-1, num2);
+				using View view5 = view.FindViewById(Resource.Id.scrollView);
+				using LinearLayout.LayoutParams @params = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, num2);
 				view5.LayoutParameters = @params;
 			}
 			finally
@@ -356,7 +356,7 @@ namespace Org.Fenvivel.JwPlanner
 
 		public void OnClick(View v)
 		{
-			if (v.Id == 2131296306)
+			if (v.Id == Resource.Id.bBack)
 			{
 				DoBack();
 			}
