@@ -109,35 +109,35 @@ namespace Org.Fenvivel.JwPlanner
 
 		private void NotificationsRemove(View view)
 		{
-			using (View view2 = view.FindViewById(Resource.Id.bBack))
+			using (View backButton = view.FindViewById(Resource.Id.bBack))
 			{
-				if (view2 != null)
+				if (backButton != null)
 				{
-					view2.SetOnClickListener(null);
-					view2.SetOnTouchListener(null);
+					backButton.SetOnClickListener(null);
+					backButton.SetOnTouchListener(null);
 				}
 			}
 			_ = GetMonthCount(view, currentDate);
 			byte monthCount = 12;
-			using (View view3 = view.FindViewById(Resource.Id.lvWatchtower))
+			using (View watchtowerView = view.FindViewById(Resource.Id.lvWatchtower))
 			{
-				if (view3 != null)
+				if (watchtowerView != null)
 				{
 					for (int i = 0; i < monthCount; i++)
 					{
-						using CheckBox checkBox = view3.FindViewById<CheckBox>(checkbox_month_id[i]);
+						using CheckBox checkBox = watchtowerView.FindViewById<CheckBox>(checkbox_month_id[i]);
 						checkBox.SetOnCheckedChangeListener(null);
 					}
 				}
 			}
-			using (View view4 = view.FindViewById(Resource.Id.lvAwake))
+			using (View awakeView = view.FindViewById(Resource.Id.lvAwake))
 			{
-				if (view4 != null)
+				if (awakeView != null)
 				{
 					for (int j = 0; j < monthCount; j++)
 					{
-						using CheckBox checkBox2 = view4.FindViewById<CheckBox>(checkbox_month_id[j]);
-						checkBox2.SetOnCheckedChangeListener(null);
+						using CheckBox checkBox = awakeView.FindViewById<CheckBox>(checkbox_month_id[j]);
+						checkBox.SetOnCheckedChangeListener(null);
 					}
 				}
 			}
@@ -197,38 +197,38 @@ namespace Org.Fenvivel.JwPlanner
 
 		protected override View CreatePage(int page)
 		{
-			View rootView = LayoutInflater.From(this.Activity).Inflate(Resource.Layout.DeliveryLayout, (ViewGroup)null);
-			using (View view = rootView.FindViewById(Resource.Id.bBack))
+			View rootView = LayoutInflater.From(this.Activity).Inflate(Resource.Layout.DeliveryLayout, null);
+			using (View backButton = rootView.FindViewById(Resource.Id.bBack))
 			{
-				view.SetOnTouchListener(this);
-				view.SetOnClickListener(this);
+				backButton.SetOnTouchListener(this);
+				backButton.SetOnClickListener(this);
 			}
 			_ = GetMonthCount(rootView, currentDate);
 			byte monthCount = 12;
-			using (View view2 = rootView.FindViewById(Resource.Id.lvWatchtower))
+			using (View watchtowerView = rootView.FindViewById(Resource.Id.lvWatchtower))
 			{
 				for (int i = 0; i < monthCount; i++)
 				{
-					using (TextView textView = view2.FindViewById<TextView>(label_month_id[i]))
+					using (TextView textView = watchtowerView.FindViewById<TextView>(label_month_id[i]))
 					{
 						textView.Text = (i + 1).ToString();
 					}
-					using CheckBox checkBox = view2.FindViewById<CheckBox>(checkbox_month_id[i]);
+					using CheckBox checkBox = watchtowerView.FindViewById<CheckBox>(checkbox_month_id[i]);
 					checkBox.Tag = 0;
 					checkBox.SetOnCheckedChangeListener(this);
 				}
 			}
-			using (View view3 = rootView.FindViewById(Resource.Id.lvAwake))
+			using (View awakeView = rootView.FindViewById(Resource.Id.lvAwake))
 			{
 				for (int j = 0; j < monthCount; j++)
 				{
-					using (TextView textView2 = view3.FindViewById<TextView>(label_month_id[j]))
+					using (TextView textView = awakeView.FindViewById<TextView>(label_month_id[j]))
 					{
-						textView2.Text = (j + 1).ToString();
+						textView.Text = (j + 1).ToString();
 					}
-					using CheckBox checkBox2 = view3.FindViewById<CheckBox>(checkbox_month_id[j]);
-					checkBox2.Tag = 1;
-					checkBox2.SetOnCheckedChangeListener(this);
+					using CheckBox checkBox = awakeView.FindViewById<CheckBox>(checkbox_month_id[j]);
+					checkBox.Tag = 1;
+					checkBox.SetOnCheckedChangeListener(this);
 				}
 			}
 			switch (page)
@@ -252,36 +252,36 @@ namespace Org.Fenvivel.JwPlanner
 			if (dt.Year < 2016)
 			{
 				result = 12;
-				using View view2 = view.FindViewById(Resource.Id.lvWatchtower);
-				view2.FindViewById(Resource.Id.delivery_second).Visibility = ViewStates.Visible;
+				using View watchtowerView = view.FindViewById(Resource.Id.lvWatchtower);
+				watchtowerView.FindViewById(Resource.Id.delivery_second).Visibility = ViewStates.Visible;
 				for (int i = 0; i < result; i++)
 				{
-					using TextView textView = view2.FindViewById<TextView>(label_month_id[i]);
+					using TextView textView = watchtowerView.FindViewById<TextView>(label_month_id[i]);
 					textView.Text = Session.ShortMonthNames[i];
 				}
-				using View view3 = view.FindViewById(Resource.Id.lvAwake);
-				view3.FindViewById(Resource.Id.delivery_second).Visibility = ViewStates.Visible;
+				using View awakeView = view.FindViewById(Resource.Id.lvAwake);
+				awakeView.FindViewById(Resource.Id.delivery_second).Visibility = ViewStates.Visible;
 				for (int j = 0; j < result; j++)
 				{
-					using TextView textView2 = view3.FindViewById<TextView>(label_month_id[j]);
-					textView2.Text = Session.ShortMonthNames[j];
+					using TextView textView = awakeView.FindViewById<TextView>(label_month_id[j]);
+					textView.Text = Session.ShortMonthNames[j];
 				}
 			}
 			else
 			{
-				using View view4 = view.FindViewById(Resource.Id.lvWatchtower);
-				view4.FindViewById(Resource.Id.delivery_second).Visibility = ViewStates.Gone;
+				using View watchtowerView = view.FindViewById(Resource.Id.lvWatchtower);
+				watchtowerView.FindViewById(Resource.Id.delivery_second).Visibility = ViewStates.Gone;
 				for (int k = 0; k < result; k++)
 				{
-					using TextView textView3 = view4.FindViewById<TextView>(label_month_id[k]);
-					textView3.Text = (k + 1).ToString();
+					using TextView textView = watchtowerView.FindViewById<TextView>(label_month_id[k]);
+					textView.Text = (k + 1).ToString();
 				}
-				using View view5 = view.FindViewById(Resource.Id.lvAwake);
-				view5.FindViewById(Resource.Id.delivery_second).Visibility = ViewStates.Gone;
+				using View awakeView = view.FindViewById(Resource.Id.lvAwake);
+				awakeView.FindViewById(Resource.Id.delivery_second).Visibility = ViewStates.Gone;
 				for (int l = 0; l < result; l++)
 				{
-					using TextView textView4 = view5.FindViewById<TextView>(label_month_id[l]);
-					textView4.Text = (l + 1).ToString();
+					using TextView textView = awakeView.FindViewById<TextView>(label_month_id[l]);
+					textView.Text = (l + 1).ToString();
 				}
 			}
 			return result;
@@ -292,50 +292,50 @@ namespace Org.Fenvivel.JwPlanner
 			FragmentHelper.Lock();
 			try
 			{
-				using (TextView textView = view.FindViewById<TextView>(Resource.Id.lbYear))
+				using (TextView lbYear = view.FindViewById<TextView>(Resource.Id.lbYear))
 				{
-					textView.Text = dt.ToString("yyyy");
+					lbYear.Text = dt.ToString("yyyy");
 				}
-				using (TextView textView2 = view.FindViewById<TextView>(Resource.Id.lbFullName))
+				using (TextView lbFullName = view.FindViewById<TextView>(Resource.Id.lbFullName))
 				{
-					textView2.Text = person.FullName;
+					lbFullName.Text = person.FullName;
 				}
-				using (TextView textView3 = view.FindViewById<TextView>(Resource.Id.lbAddress))
+				using (TextView lbAddress = view.FindViewById<TextView>(Resource.Id.lbAddress))
 				{
-					textView3.Text = person.Address;
+					lbAddress.Text = person.Address;
 				}
 				List<DeliveryModel> list = new List<DeliveryModel>();
 				Session.Instance.SQL.GetDelivery(person.PersonId, dt.Year, list);
 				GetMonthCount(view, dt);
 				byte monthCount = 12;
-				using (View view2 = view.FindViewById(Resource.Id.lvWatchtower))
+				using (View watchtowerView = view.FindViewById(Resource.Id.lvWatchtower))
 				{
-					int num = 0;
-					while (num < monthCount)
+					int i = 0;
+					while (i < monthCount)
 					{
-						using (CheckBox checkBox = view2.FindViewById<CheckBox>(checkbox_month_id[num]))
+						using (CheckBox checkBox = watchtowerView.FindViewById<CheckBox>(checkbox_month_id[i]))
 						{
-							checkBox.Checked = list.Any((DeliveryModel x) => x.Magazine == MagazineType.WT && x.IssueNumber.Month == num + 1);
+							checkBox.Checked = list.Any((DeliveryModel x) => x.Magazine == MagazineType.WT && x.IssueNumber.Month == i + 1);
 						}
-						num++;
+						i++;
 					}
 				}
-				using (View view3 = view.FindViewById(Resource.Id.lvAwake))
+				using (View awakeView = view.FindViewById(Resource.Id.lvAwake))
 				{
 					for (int j = 0; j < monthCount; j++)
 					{
-						using CheckBox checkBox2 = view3.FindViewById<CheckBox>(checkbox_month_id[j]);
-						checkBox2.Checked = list.Any((DeliveryModel x) => x.Magazine == MagazineType.AW && x.IssueNumber.Month == j + 1);
+						using CheckBox checkBox = awakeView.FindViewById<CheckBox>(checkbox_month_id[j]);
+						checkBox.Checked = list.Any((DeliveryModel x) => x.Magazine == MagazineType.AW && x.IssueNumber.Month == j + 1);
 					}
 				}
-				int num2 = DensityExtensions.DisplayHeight(base.Activity);
-				using (View view4 = view.FindViewById(Resource.Id.menuView))
+				int scrollHeight = DensityExtensions.DisplayHeight(base.Activity);
+				using (View menuView = view.FindViewById(Resource.Id.menuView))
 				{
-					num2 -= view4.LayoutParameters.Height;
+					scrollHeight -= menuView.LayoutParameters.Height;
 				}
-				using View view5 = view.FindViewById(Resource.Id.scrollView);
-				using LinearLayout.LayoutParams @params = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, num2);
-				view5.LayoutParameters = @params;
+				using View scrollView = view.FindViewById(Resource.Id.scrollView);
+				using LinearLayout.LayoutParams @params = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, scrollHeight);
+				scrollView.LayoutParameters = @params;
 			}
 			finally
 			{
