@@ -198,7 +198,7 @@ namespace Org.Fenvivel.JwPlanner
 			{
 				using (Intent intent = new Intent(Intent.ActionPick, ContactsContract.Contacts.ContentUri))
 					if (intent != null)
-						StartActivityForResult(intent, 1001);
+						StartActivityForResult(intent, DeviceAction.CONTACT_PICKER_RESULT);
 			}
 			if (item.ItemId == Resource.Id.menu_del_address)
 			{
@@ -218,7 +218,7 @@ namespace Org.Fenvivel.JwPlanner
 			if (shouldBeClosed)
 				return;
 
-			if (resultCode == (int)Result.Ok && requestCode == 1001)
+			if (resultCode == (int)Result.Ok && requestCode == DeviceAction.CONTACT_PICKER_RESULT)
 			{
 				using (ICursor c = Activity.ContentResolver.Query(data.Data, null, null, null, null))
 				{

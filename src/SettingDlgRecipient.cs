@@ -215,7 +215,7 @@ namespace Org.Fenvivel.JwPlanner
                 using (Intent i = new Intent(Intent.ActionPick, ContactsContract.Contacts.ContentUri))
                 {
                     if (i != null)
-                        this.StartActivityForResult(i, 1001);
+                        this.StartActivityForResult(i, DeviceAction.CONTACT_PICKER_RESULT);
                 }
             }
             if (item.ItemId == Resource.Id.menu_rcpnt_delete)
@@ -238,7 +238,7 @@ namespace Org.Fenvivel.JwPlanner
         public override void OnActivityResult(int requestCode, int resultCode, Intent data)
         {
             if (shouldBeClosed) return;
-            if (resultCode == (int)Result.Ok && requestCode == 1001)
+            if (resultCode == (int)Result.Ok && requestCode == DeviceAction.CONTACT_PICKER_RESULT)
             {
                 using (ICursor cursor = Activity.ContentResolver.Query(data.Data, null, null, null, null))
                 {

@@ -249,7 +249,7 @@ namespace Org.Fenvivel.JwPlanner
             if (selectedItem == null)
                 return;
 
-            if (resultCode == (int)Android.App.Result.Ok && requestCode == 1002)
+            if (resultCode == (int)Android.App.Result.Ok && requestCode == DeviceAction.RINGTONE_PICKER_RESULT)
             {
                 using (var uri = (Android.Net.Uri)data.GetParcelableExtra("android.intent.extra.ringtone.PICKED_URI"))
                     selectedItem.SetValue(uri);
