@@ -60,9 +60,9 @@ namespace Org.Fenvivel.JwPlanner
 			UpdateAdapter(rootView);
 			return rootView;
 		}
-		private void DisposeListView(ViewGroup View)
+		private void DisposeListView(ViewGroup view)
         {
-			using (ListView listView = View.FindViewById<ListView>(Resource.Id.personListView))
+			using (ListView listView = view.FindViewById<ListView>(Resource.Id.personListView))
 				if (listView != null && listView.Adapter != null)
                 {
 					listView.ItemClick -= OnListItemClick;

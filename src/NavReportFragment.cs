@@ -58,8 +58,8 @@ namespace Org.Fenvivel.JwPlanner
 			base.OnSaveInstanceState (outState);
 		}
 
-		void DisposeListView(ViewGroup View) {
-			using (var vTimeline = View.FindViewById<ListView>(Resource.Id.timelineListview)) {
+		void DisposeListView(ViewGroup view) {
+			using (var vTimeline = view.FindViewById<ListView>(Resource.Id.timelineListview)) {
 				if (vTimeline != null && vTimeline.Adapter != null) {
 					vTimeline.ItemClick -= OnListItemClick;
 					vTimeline.Adapter.Dispose();

@@ -88,16 +88,16 @@ namespace Org.Fenvivel.JwPlanner
 			carouselLayout?.ViewTreeObserver.RemoveOnGlobalLayoutListener (this);
 			base.OnStop ();
 		}
-		void DisposeListView (ViewGroup View)
+		void DisposeListView (ViewGroup view)
 		{
-			using (EditText EditText = View.FindViewById<EditText> (Resource.Id.monthStudyEditText))
+			using (EditText monthStudyEditText = view.FindViewById<EditText> (Resource.Id.monthStudyEditText))
 			{
-				if (EditText != null) 
+				if (monthStudyEditText != null) 
 				{
-					EditText.SetOnEditorActionListener (null);
+					monthStudyEditText.SetOnEditorActionListener (null);
 				}
 			}
-			using (ListView listView = View.FindViewById<ListView> (Resource.Id.listView))
+			using (ListView listView = view.FindViewById<ListView> (Resource.Id.listView))
 			{
 				if (listView != null && listView.Adapter != null) 
 				{

@@ -48,9 +48,9 @@ namespace Org.Fenvivel.JwPlanner
         
 
         // Release ListView and Adapter as that holds references (will be recreated in OnResume)
-        private void DisposeListView(ViewGroup View)
+        private void DisposeListView(ViewGroup view)
         {
-            using (var listView = View.FindViewById<ListView>(Resource.Id.lstSetting))
+            using (var listView = view.FindViewById<ListView>(Resource.Id.lstSetting))
             {
                 if (listView != null && listView.Adapter != null)
                 {
