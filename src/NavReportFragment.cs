@@ -44,9 +44,7 @@ namespace Org.Fenvivel.JwPlanner
 
 		public override void OnCreateStorageValue(Bundle savedInstanceState) {
 			if (savedInstanceState != null) {
-				var ticks = savedInstanceState.GetLong("currentDate");
-				var _date = DateTime.FromBinary(ticks);
-				currentPeriod = new ReportPeriod(_date);
+				currentPeriod = new ReportPeriod(DateTime.FromBinary(savedInstanceState.GetLong("currentDate")));
 				startDate = DateTime.FromBinary(savedInstanceState.GetLong("startDate"));
 			}
 		}
@@ -160,7 +158,7 @@ namespace Org.Fenvivel.JwPlanner
 			vFooter.Id = Resource.Id.footerAdLayout;
 			vFooter.Tag = "footer";
 
-			(Activity as Activity).LayoutInflater.Inflate(Resource.Layout.ReportItemLayout, vFooter);
+			Activity.LayoutInflater.Inflate(Resource.Layout.ReportItemLayout, vFooter);
 
 			using (var vMinutes = vFooter.FindViewById(Resource.Id.report_item_change)) {
 				vMinutes.Visibility = ViewStates.Invisible;
@@ -183,18 +181,18 @@ namespace Org.Fenvivel.JwPlanner
 			using (var listView = view.FindViewById<ListView>(Resource.Id.timelineListview)) {
 				if (listView.Adapter == null) {
 					var height = DensityExtensions.DisplayHeight(Activity);
-					var height2 = 0;
+					var headerHeight = 0;
 					using (var vHeader = view.FindViewById(Resource.Id.header)) {
-						height2 = vHeader.LayoutParameters.Height;
+						headerHeight = vHeader.LayoutParameters.Height;
 					}
 					using (var vShowAllLayout = view.FindViewById(Resource.Id.showAllLayout)) {
 						if (vShowAllLayout != null) {
 							vShowAllLayout.Measure(0, 0);
-							height2 += vShowAllLayout.MeasuredHeight;
+							headerHeight += vShowAllLayout.MeasuredHeight;
 						}
 					}
 					using (var vList = view.FindViewById(Resource.Id.layout1)) {
-						height -= height2;
+						height -= headerHeight;
 						vList.LayoutParameters.Height = height;
 					}
 
@@ -215,20 +213,20 @@ namespace Org.Fenvivel.JwPlanner
 			using (var vFooter = view.FindViewById(Resource.Id.footerAdLayout)) {
 				vFooter.Visibility = listView.Adapter.ToReportAdapter().Count > 0 ? ViewStates.Visible : ViewStates.Gone;
 				var total = Session.Instance.SQL.GetReportTotal(period);
-				using (var ltime = view.FindViewById<TextView>(Resource.Id.totalStudies)) {
-					ltime.Text = total.Studies != 0f ? total.Studies.ToString("0.00") : null;
+				using (var lbTotal = view.FindViewById<TextView>(Resource.Id.totalStudies)) {
+					lbTotal.Text = total.Studies != 0f ? total.Studies.ToString("0.00") : null;
 				}
-				using (var ltime = view.FindViewById<TextView>(Resource.Id.totalVideo)) {
-					ltime.Text = total.Video != 0 ? total.Video.ToString() : null;
+				using (var lbTotal = view.FindViewById<TextView>(Resource.Id.totalVideo)) {
+					lbTotal.Text = total.Video != 0 ? total.Video.ToString() : null;
 				}
-				using (var ltime = view.FindViewById<TextView>(Resource.Id.totalPublications)) {
-					ltime.Text = total.Publications != 0 ? total.Publications.ToString() : null;
+				using (var lbTotal = view.FindViewById<TextView>(Resource.Id.totalPublications)) {
+					lbTotal.Text = total.Publications != 0 ? total.Publications.ToString() : null;
 				}
-				using (var ltime = view.FindViewById<TextView>(Resource.Id.totalHours)) {
-					ltime.Text = total.Hours != 0 || total.Minutes != 0 ? total.Time : null;
+				using (var lbTotal = view.FindViewById<TextView>(Resource.Id.totalHours)) {
+					lbTotal.Text = total.Hours != 0 || total.Minutes != 0 ? total.Time : null;
 				}
-				using (var ltime = view.FindViewById<TextView>(Resource.Id.totalVisits)) {
-					ltime.Text = total.Visits != 0 ? total.Visits.ToString() : null;
+				using (var lbTotal = view.FindViewById<TextView>(Resource.Id.totalVisits)) {
+					lbTotal.Text = total.Visits != 0 ? total.Visits.ToString() : null;
 				}
 			}
 		}
@@ -286,7 +284,7 @@ namespace Org.Fenvivel.JwPlanner
 		void OnListItemClick(object sender, AdapterView.ItemClickEventArgs e)
 		{
 			var listView = (e.Parent as ListView);
-			var adapter = listView.Adapter.ToReportAdapter() as ReportAdapter;
+			var adapter = listView.Adapter.ToReportAdapter();
 			var position = e.Position;
 			position = position - listView.HeaderViewsCount;
 
