@@ -389,9 +389,9 @@ namespace Org.Fenvivel.JwPlanner
 			view.Id = Resource.Id.headerView;
 			view.Tag = "header";
 			view.SetPadding (dropdownPaddingLeft, 0, dropdownPaddingLeft, 0);
-			using (AbsListView.LayoutParams lp1 = new AbsListView.LayoutParams (ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent)) 
+			using (AbsListView.LayoutParams headerParams = new AbsListView.LayoutParams (ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent)) 
 			{
-				view.LayoutParameters = lp1;
+				view.LayoutParameters = headerParams;
 			}
 			using (TextView txtHeader = new TextView (Activity)) 
 			{
@@ -428,13 +428,13 @@ namespace Org.Fenvivel.JwPlanner
 		}
 		View CreateFooter ()
 		{
-			int dropdownPaddingTop = (int)(Resources.GetDimension (Resource.Dimension.height_panel));
+			int footerHeight = (int)(Resources.GetDimension (Resource.Dimension.height_panel));
 			LinearLayout view = new LinearLayout (Activity);
 			view.Id = Resource.Id.footerView;
 			view.Tag = "footer";
-			using (AbsListView.LayoutParams lp1 = new AbsListView.LayoutParams (ViewGroup.LayoutParams.MatchParent, dropdownPaddingTop)) 
+			using (AbsListView.LayoutParams footerParams = new AbsListView.LayoutParams (ViewGroup.LayoutParams.MatchParent, footerHeight)) 
 			{
-				view.LayoutParameters = lp1;
+				view.LayoutParameters = footerParams;
 			}
 			using (TextView txtFooter = new TextView (Activity)) 
 			{
