@@ -111,7 +111,7 @@ namespace Org.Fenvivel.JwPlanner
                         linearListViewMain.LayoutParameters.Height = height;
                     }
 
-                    listView.Adapter = new SettingAdapter((FragmentActivity)this.Activity, SettingAdapterHelper.Create());
+                    listView.Adapter = new SettingAdapter(this.Activity, SettingAdapterHelper.Create());
 
                     listView.ItemClick += OnListItemClick;
                 }
@@ -122,8 +122,7 @@ namespace Org.Fenvivel.JwPlanner
 
         private void GoToPosition(ListView listView)
         {
-            int position = 0;
-            listView.SetSelection(position);
+            listView.SetSelection(0);
         }
 
         private void UpdateList(View view, ListView listView)
@@ -168,8 +167,8 @@ namespace Org.Fenvivel.JwPlanner
             using (var dlgButton = new Android.App.AlertDialog.Builder(Activity))
             {
                 var setting_minutes_intervals_array = Resources.GetIntArray(Resource.Array.setting_minutes_intervals_array);
-                var maxMinutes = setting_minutes_intervals_array.ToList();
-                int index = maxMinutes.IndexOf(Session.Instance.ConfigTimePickerInterval);
+                var minuteIntervals = setting_minutes_intervals_array.ToList();
+                int index = minuteIntervals.IndexOf(Session.Instance.ConfigTimePickerInterval);
                 dlgButton.SetTitle(item.Title);
                 dlgButton.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
                 dlgButton.SetSingleChoiceItems(Resources.GetStringArray(Resource.Array.setting_minutes_array), index, (sender, args) =>
@@ -228,9 +227,9 @@ namespace Org.Fenvivel.JwPlanner
         //RECEPIENT DATA
         private void SelectRecepientData(SettingModel item)
         { 
-            using (var view = Activity.SupportFragmentManager.BeginTransaction())
+            using (var fragmentTransaction = Activity.SupportFragmentManager.BeginTransaction())
             {
-                var editNameDialog = new SettingDlgRecipient(item.AsRecepient, (sender, args) =>
+                var recipientDialog = new SettingDlgRecipient(item.AsRecepient, (sender, args) =>
                 {
                     item.SetRecepient(args.Recepient);
                     Session.Instance.SQL.UpdateSetting(item);
@@ -238,7 +237,7 @@ namespace Org.Fenvivel.JwPlanner
                     GetAdapter().items[4] = item;
                     GetAdapter().NotifyDataSetChanged();
                 });
-                editNameDialog.Show(view, null);
+                recipientDialog.Show(fragmentTransaction, null);
             }
         }
 
@@ -422,7 +421,7 @@ namespace Org.Fenvivel.JwPlanner
         private void SynchronizeData(SettingModel item)
         {
             using (var dlgButton = new Android.App.AlertDialog.Builder(Activity)
-                .SetItems(Resource.Array.sync_options, async (obj, args) =>
+                .SetItems(Resource.Array.sync_options, async (sender, args) =>
                 {
                     switch (args.Which)
                     {
@@ -452,8 +451,7 @@ namespace Org.Fenvivel.JwPlanner
             var index = Position - listView.HeaderViewsCount;
             if (index >= adapter.Count)
                 return null;
-            var item = adapter.items[index];
-            return item;
+            return adapter.items[index];
         }
 
         [Obsolete]
