@@ -268,9 +268,9 @@ namespace Org.Fenvivel.JwPlanner
                             item.Phone = phones[0];
                         else
                         {
-                            using (var alertDialog = new AlertDialog.Builder(Activity))
+                            using (var builder = new AlertDialog.Builder(Activity))
                             {
-                                alertDialog
+                                builder
                                     .SetTitle(Resources.GetString(Resource.String.recipient_phone_choice_caption))
                                     .SetNegativeButton(Resources.GetString(Resource.String.cmn_no), (sender, args) =>
                                     {
@@ -282,7 +282,7 @@ namespace Org.Fenvivel.JwPlanner
                                         UpdateView();
                                         ((IDialogInterface)sender).Dismiss();
                                     });
-                                using (var alert = alertDialog.Create())
+                                using (var alert = builder.Create())
                                     alert.Show();
                             }
                         }

@@ -137,12 +137,12 @@ namespace Org.Fenvivel.JwPlanner
         // Idioma
         private void UpdateLanguage(SettingModel item)
         {
-            using (var dlgButton = new Android.App.AlertDialog.Builder(Activity))
+            using (var builder = new Android.App.AlertDialog.Builder(Activity))
             {
                 int index = Session.Locale_code_idx;
-                dlgButton.SetTitle(item.Title);
-                dlgButton.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
-                dlgButton.SetSingleChoiceItems(Session.Setting_lang_title_array, index, (sender, args) =>
+                builder.SetTitle(item.Title);
+                builder.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
+                builder.SetSingleChoiceItems(Session.Setting_lang_title_array, index, (sender, args) =>
                 {
                     (sender as IDialogInterface).Dismiss();
 
@@ -155,7 +155,7 @@ namespace Org.Fenvivel.JwPlanner
                     using (var tv = View.FindViewById<TextView>(Resource.Id.TextTitle))
                         tv.Text = Resources.GetString(Resource.String.label_setting);
                 });
-                using (var alert = dlgButton.Create())
+                using (var alert = builder.Create())
                     alert.Show();
             }
             
@@ -164,14 +164,14 @@ namespace Org.Fenvivel.JwPlanner
         //MINUTES INTERVAL
         private void SelectMinutes(SettingModel item)
         {
-            using (var dlgButton = new Android.App.AlertDialog.Builder(Activity))
+            using (var builder = new Android.App.AlertDialog.Builder(Activity))
             {
                 var setting_minutes_intervals_array = Resources.GetIntArray(Resource.Array.setting_minutes_intervals_array);
                 var minuteIntervals = setting_minutes_intervals_array.ToList();
                 int index = minuteIntervals.IndexOf(Session.Instance.ConfigTimePickerInterval);
-                dlgButton.SetTitle(item.Title);
-                dlgButton.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
-                dlgButton.SetSingleChoiceItems(Resources.GetStringArray(Resource.Array.setting_minutes_array), index, (sender, args) =>
+                builder.SetTitle(item.Title);
+                builder.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
+                builder.SetSingleChoiceItems(Resources.GetStringArray(Resource.Array.setting_minutes_array), index, (sender, args) =>
                 {
                     Session.Instance.ConfigTimePickerInterval = setting_minutes_intervals_array[args.Which];
                     item.SetValue(Session.Instance.ConfigTimePickerInterval);
@@ -181,7 +181,7 @@ namespace Org.Fenvivel.JwPlanner
                     GetAdapter().NotifyDataSetChanged();
                     (sender as IDialogInterface).Dismiss();
                 });
-                using (var alert = dlgButton.Create())
+                using (var alert = builder.Create())
                     alert.Show();
             }
         }
@@ -189,14 +189,14 @@ namespace Org.Fenvivel.JwPlanner
         //FIRST WEEK DAY
         private void SelectFirstWeekDay(SettingModel item)
         {
-            using (var dlgButton = new Android.App.AlertDialog.Builder(Activity))
+            using (var builder = new Android.App.AlertDialog.Builder(Activity))
             {
                 var localeWeekDays = DateFormatSymbols.Instance.GetWeekdays();
                 var weekDays = new string[] { Session.ToCapitalize(localeWeekDays[1]), Session.ToCapitalize(localeWeekDays[2]) };
                 int index = Session.ConfigIsAmericanCalendar == true ? 0 : 1;
-                dlgButton.SetTitle(item.Title);
-                dlgButton.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
-                dlgButton.SetSingleChoiceItems(weekDays, index, (sender, args) =>
+                builder.SetTitle(item.Title);
+                builder.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
+                builder.SetSingleChoiceItems(weekDays, index, (sender, args) =>
                 {
                     Session.ConfigIsAmericanCalendar = args.Which == 0 ? true : false;
                     item.SetValue(Session.ConfigIsAmericanCalendar);
@@ -208,7 +208,7 @@ namespace Org.Fenvivel.JwPlanner
                     YearAdapter.calendarView.DestroyMonthViews();
                     (sender as IDialogInterface).Dismiss();
                 });
-                using (var alert = dlgButton.Create())
+                using (var alert = builder.Create())
                     alert.Show();
             }
         }
@@ -268,14 +268,14 @@ namespace Org.Fenvivel.JwPlanner
         // SCREEN ORIENTATION
         private void SelectScreenOrientation(SettingModel item)
         {
-            using (var dlgButton = new Android.App.AlertDialog.Builder(Activity))
+            using (var builder = new Android.App.AlertDialog.Builder(Activity))
             {
                 string[] setting_screen_orientation_array =
                     Application.Context.Resources.GetStringArray(Resource.Array.setting_screen_orientation_array);
                 int index = Session.Instance.ConfigScreenOrientationIndex;
-                dlgButton.SetTitle(item.Title);
-                dlgButton.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
-                dlgButton.SetSingleChoiceItems(setting_screen_orientation_array, index, (sender, args) =>
+                builder.SetTitle(item.Title);
+                builder.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
+                builder.SetSingleChoiceItems(setting_screen_orientation_array, index, (sender, args) =>
                 {
                     Session.Instance.ConfigScreenOrientationIndex = args.Which;
                     item.SetValue(Session.Instance.ConfigScreenOrientationIndex);
@@ -286,7 +286,7 @@ namespace Org.Fenvivel.JwPlanner
                     this.Activity.RequestedOrientation = (Session.Instance.ConfigScreenOrientation);
                     (sender as IDialogInterface).Dismiss();
                 });
-                using (var alert = dlgButton.Create())
+                using (var alert = builder.Create())
                     alert.Show();
             }
         }
@@ -300,11 +300,11 @@ namespace Org.Fenvivel.JwPlanner
         //REMOVE ALL DATA
         private void RemoveAllData()
         {
-            using (var dlgButton = new Android.App.AlertDialog.Builder(Activity))
+            using (var builder = new Android.App.AlertDialog.Builder(Activity))
             {
-                dlgButton.SetTitle(Resources.GetString(Resource.String.label_delete_database));
-                dlgButton.SetMessage(Resources.GetString(Resource.String.message_clean_database));
-                dlgButton.SetPositiveButton(Resources.GetString(Resource.String.label_confirm), (sender, args) =>
+                builder.SetTitle(Resources.GetString(Resource.String.label_delete_database));
+                builder.SetMessage(Resources.GetString(Resource.String.message_clean_database));
+                builder.SetPositiveButton(Resources.GetString(Resource.String.label_confirm), (sender, args) =>
                 {
                     Session.Instance.DeleteAllData();
                     UpdateView();
@@ -312,8 +312,8 @@ namespace Org.Fenvivel.JwPlanner
                     (sender as IDialogInterface).Dismiss();
                     Toast.MakeText(Activity, Resource.String.toast_delete_database, ToastLength.Long).Show();
                 });
-                dlgButton.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
-                using (var alert = dlgButton.Create())
+                builder.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
+                using (var alert = builder.Create())
                     alert.Show();
             }
         }
@@ -321,20 +321,20 @@ namespace Org.Fenvivel.JwPlanner
         // BACKUPS
         private void SetBackups(View view)
         {
-            using (var dlgButton = new Android.App.AlertDialog.Builder(Activity))
+            using (var builder = new Android.App.AlertDialog.Builder(Activity))
             {
                 var setting_backups_values_array = Resources.GetIntArray(Resource.Array.setting_backups_values_array);
                 var backupCounts = setting_backups_values_array.ToList();
                 int index = backupCounts.IndexOf(Session.BackupAmount);
-                dlgButton.SetTitle(Resource.String.line_backups);
-                dlgButton.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
-                dlgButton.SetSingleChoiceItems(Resources.GetStringArray(Resource.Array.setting_backups_array), index, (sender, args) =>
+                builder.SetTitle(Resource.String.line_backups);
+                builder.SetNegativeButton(Resources.GetString(Resource.String.label_cancel), (sender, args) => { (sender as IDialogInterface).Cancel(); });
+                builder.SetSingleChoiceItems(Resources.GetStringArray(Resource.Array.setting_backups_array), index, (sender, args) =>
                 {
                     Session.BackupAmount = setting_backups_values_array[args.Which];
                     UpdateBackups(view);
                     (sender as IDialogInterface).Dismiss();
                 });
-                using (var alert = dlgButton.Create())
+                using (var alert = builder.Create())
                     alert.Show();
             }
             
@@ -409,18 +409,18 @@ namespace Org.Fenvivel.JwPlanner
                 SetBackups(lvCount);
             };
 
-            using(var dlgButton = new Android.App.AlertDialog.Builder(Activity)
+            using(var builder = new Android.App.AlertDialog.Builder(Activity)
                 .SetTitle(Resource.String.message_auotomatically_backup)
                 .SetPositiveButton(Resource.String.label_ok, (sender, args) => { (sender as IDialogInterface).Dismiss(); })
                 .SetView(view))
-                using (var alert = dlgButton.Create())
+                using (var alert = builder.Create())
                     alert.Show();
         }
 
         [Obsolete]
         private void SynchronizeData(SettingModel item)
         {
-            using (var dlgButton = new Android.App.AlertDialog.Builder(Activity)
+            using (var builder = new Android.App.AlertDialog.Builder(Activity)
                 .SetItems(Resource.Array.sync_options, async (sender, args) =>
                 {
                     switch (args.Which)
@@ -437,7 +437,7 @@ namespace Org.Fenvivel.JwPlanner
                     }
                 }))
             {
-                using (var alert = dlgButton.Create())
+                using (var alert = builder.Create())
                     alert.Show();
             }
         }
