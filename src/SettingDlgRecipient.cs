@@ -118,11 +118,11 @@ namespace Org.Fenvivel.JwPlanner
                 height = height > Activity.DisplayHeight() ? Activity.DisplayHeight() : height;
                 width = width > Activity.DisplayWidth() ? Activity.DisplayWidth() : width;
             }
-            using (var llContainer1 = rootView.FindViewById(Resource.Id.setting_recipient_ll_container))
-            using (var layoutParams1 = new LinearLayout.LayoutParams(width, height))
+            using (var llContainer = rootView.FindViewById(Resource.Id.setting_recipient_ll_container))
+            using (var layoutParams = new LinearLayout.LayoutParams(width, height))
             {
-                llContainer1.LayoutParameters.Dispose();
-                llContainer1.LayoutParameters = layoutParams1;
+                llContainer.LayoutParameters.Dispose();
+                llContainer.LayoutParameters = layoutParams;
             }
         }
 
