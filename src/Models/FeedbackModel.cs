@@ -16,13 +16,13 @@ namespace Org.Fenvivel.JwPlanner.Models
 
             try
             {
-                FeedbackModel recepient = JsonConvert.DeserializeObject<FeedbackModel>(json);
-                if (recepient != null)
+                FeedbackModel feedback = JsonConvert.DeserializeObject<FeedbackModel>(json);
+                if (feedback != null)
                 {
-                    Email = recepient.Email;
-                    Subject = recepient.Subject;
+                    Email = feedback.Email;
+                    Subject = feedback.Subject;
                 }
-                recepient = null;
+                feedback = null;
             }
             catch (Exception e)
             {
@@ -40,8 +40,8 @@ namespace Org.Fenvivel.JwPlanner.Models
 
         public static FeedbackModel GetFeedback()
         {
-            SettingModel recepients = Session.Instance.SQL.GetSetting(SettingModel.FEEDBACK);
-            return recepients?.AsFeedback;
+            SettingModel setting = Session.Instance.SQL.GetSetting(SettingModel.FEEDBACK);
+            return setting?.AsFeedback;
         }
     }
 }

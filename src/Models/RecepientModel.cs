@@ -44,8 +44,8 @@ namespace Org.Fenvivel.JwPlanner.Models
 
         public static RecepientModel GetRecepient()
         {
-            SettingModel recepients = Session.Instance.SQL.GetSetting(SettingModel.RECEPIENT_REPORTS);
-            return recepients?.AsRecepient;
+            SettingModel setting = Session.Instance.SQL.GetSetting(SettingModel.RECEPIENT_REPORTS);
+            return setting?.AsRecepient;
         }
     }
 }
