@@ -51,7 +51,7 @@ namespace Org.Fenvivel.JwPlanner
             var item = items[position];
             var view = convertView;
             if (view == null)
-                view = (context as Activity).LayoutInflater.Inflate(Resource.Layout.PersonItem, parent, false);
+                view = context.LayoutInflater.Inflate(Resource.Layout.PersonItem, parent, false);
             using (TextView textView = view.FindViewById<TextView>(Resource.Id.person_item_full_name))
                 textView.Text = item.FullName;
             using (TextView textView = view.FindViewById<TextView>(Resource.Id.person_item_address))

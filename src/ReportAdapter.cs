@@ -79,7 +79,7 @@ namespace Org.Fenvivel.JwPlanner
 			var item = items[position];
 			var view = convertView;
 			if (view == null) // no view to re-use, create new
-				view = (context as Activity).LayoutInflater.Inflate(Resource.Layout.ReportItemLayout, parent, false);
+				view = context.LayoutInflater.Inflate(Resource.Layout.ReportItemLayout, parent, false);
 
 			if (item.Date == DateTime.Today.AddDays(-DateTime.Today.Day + 1))
 			{

@@ -72,7 +72,7 @@ namespace Org.Fenvivel.JwPlanner
 			var item = items[position];
 			var view = convertView;
 			if (view == null) // no view to re-use, create new
-				view = (context as Activity).LayoutInflater.Inflate(Resource.Layout.ServiceItemLayout, parent, false);
+				view = context.LayoutInflater.Inflate(Resource.Layout.ServiceItemLayout, parent, false);
 			using (var c = view.FindViewById<TextView>(Resource.Id.service_day_t))
 				c.Text = item.Day > 0 ? item.Day.ToString() : null;
 			using (var lb = view.FindViewById<TextView>(Resource.Id.service_day_week_t))

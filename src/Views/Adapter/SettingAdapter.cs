@@ -68,7 +68,7 @@ namespace Org.Fenvivel.JwPlanner
             var item = items[position];
             var view = convertView;
             if (view == null)
-                view = (context as Android.App.Activity).LayoutInflater.Inflate(Resource.Layout.setting_item, parent, false);
+                view = context.LayoutInflater.Inflate(Resource.Layout.setting_item, parent, false);
 
             using (var tvTitle = view.FindViewById<TextView>(Resource.Id.TextTitle))
                 tvTitle.Text = item.Title;
