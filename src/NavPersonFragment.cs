@@ -348,16 +348,16 @@ namespace Org.Fenvivel.JwPlanner
         {
 			FenvivelFragment.Apply(new NavDeliveryFragment(item));
         }
-		PersonModel CheckPerson(AdapterView view, int Position)
+		PersonModel CheckPerson(AdapterView view, int listPosition)
 		{
 			var listView = view as ListView;
 			var adapter = listView.Adapter.ToPersonAdapter();
-			var position = Position - listView.HeaderViewsCount;
+			var position = listPosition - listView.HeaderViewsCount;
 			if (position >= adapter.Count)
 				return null;
 			var item = adapter.items[position];
 			item.Selected = !item.Selected;
-			listView.SetItemChecked(Position, item.Selected);
+			listView.SetItemChecked(listPosition, item.Selected);
 			UpdatePanels(rootView, listView);
 			return item;
 		}
