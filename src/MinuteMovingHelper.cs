@@ -6,7 +6,7 @@ namespace Org.Fenvivel.JwPlanner
 {
     public static class MinuteMovingHelper
     {
-        public static void AddServiceItem(this Context Activity, ServiceItemModel item, DateTime dt, EventHandlerMinuteMoving doUpdateServiceMoving=null)
+        public static void AddServiceItem(this Context context, ServiceItemModel item, DateTime dt, EventHandlerMinuteMoving doUpdateServiceMoving=null)
         {
             var service = Session.Instance.SQL.GetService(dt);
 
@@ -16,18 +16,18 @@ namespace Org.Fenvivel.JwPlanner
 
             if (moving != null && moving.Minutes != 0)
             {
-                using (var builder = new Android.App.AlertDialog.Builder(Activity))
+                using (var builder = new Android.App.AlertDialog.Builder(context))
                 {
-                    builder.SetTitle(Activity.Resources.GetString(Resource.String.DialogMovingMsgTitle));
-                    builder.SetMessage(string.Format(Activity.Resources.GetString(Resource.String.DialogMovingMsg), moving.Minutes));
-                    builder.SetPositiveButton(Activity.Resources.GetString(Resource.String.DialogPositive), new System.EventHandler<DialogClickEventArgs>((sender, args) =>
+                    builder.SetTitle(context.Resources.GetString(Resource.String.DialogMovingMsgTitle));
+                    builder.SetMessage(string.Format(context.Resources.GetString(Resource.String.DialogMovingMsg), moving.Minutes));
+                    builder.SetPositiveButton(context.Resources.GetString(Resource.String.DialogPositive), new System.EventHandler<DialogClickEventArgs>((sender, args) =>
                     {
                         (sender as IDialogInterface).Dismiss();
 
                         if(doUpdateServiceMoving != null) doUpdateServiceMoving(moving);
                         else Session.Instance.SQL.UpdateServiceMoving(moving);
                     }));
-                    builder.SetNegativeButton(Activity.Resources.GetString(Resource.String.DialogNegative), new System.EventHandler<DialogClickEventArgs>((sender, args) =>
+                    builder.SetNegativeButton(context.Resources.GetString(Resource.String.DialogNegative), new System.EventHandler<DialogClickEventArgs>((sender, args) =>
                     {
                         (sender as IDialogInterface).Cancel();
                     }));
