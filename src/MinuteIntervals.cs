@@ -44,8 +44,7 @@ namespace Org.Fenvivel.JwPlanner
 				minutePicker.Value = n;
 				minutePicker.WrapSelectorWheel = true;
 
-				var et = findInput(minutePicker);
-				et.InputType = Android.Text.InputTypes.ClassNumber;
+				findInput(minutePicker).InputType = Android.Text.InputTypes.ClassNumber;
 			}
 		}
 		
