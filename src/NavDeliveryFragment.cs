@@ -169,14 +169,14 @@ namespace Org.Fenvivel.JwPlanner
 		{
 			using (ViewGroup viewGroupPrev = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.prevViewID))
 			{
-				using View viewPrev = CreatePage(0);
+				using View viewPrev = CreatePage(Page.prev);
 				if (viewPrev != null)
 				{
 					viewGroupPrev.AddView(viewPrev);
 				}
 			}
 			using ViewGroup viewGroupNext = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.nextViewID);
-			using View viewNext = CreatePage(2);
+			using View viewNext = CreatePage(Page.next);
 			if (viewNext != null)
 			{
 				viewGroupNext.AddView(viewNext);
@@ -233,13 +233,13 @@ namespace Org.Fenvivel.JwPlanner
 			}
 			switch (page)
 			{
-			case 0:
+			case Page.prev:
 				UpdateView(rootView, currentDate.AddYears(-1));
 				break;
-			case 1:
+			case Page.curr:
 				UpdateView(rootView, currentDate);
 				break;
-			case 2:
+			case Page.next:
 				UpdateView(rootView, currentDate.AddYears(1));
 				break;
 			}

@@ -109,13 +109,13 @@ namespace Org.Fenvivel.JwPlanner
 		void AddHiddenViews()
 		{
 			using (var viewGroupPrev = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.prevViewID)) {
-				using (var viewPrev = CreatePage(0)) {
+				using (var viewPrev = CreatePage(Page.prev)) {
 					if (viewPrev != null)
 						viewGroupPrev.AddView(viewPrev);
 				}
 			}
 			using (var viewGroupNext = carouselLayout.FindViewById<ViewGroup>(CarouselFragment.nextViewID)) {
-				using (var viewNext = CreatePage(2)) {
+				using (var viewNext = CreatePage(Page.next)) {
 					if (viewNext != null)
 						viewGroupNext.AddView(viewNext);
 				}
@@ -249,13 +249,13 @@ namespace Org.Fenvivel.JwPlanner
 
 			switch (page)
 			{
-				case 0:
+				case Page.prev:
                     UpdateAdapter(view, currentPeriod.Dec());
 					break;
-				case 1:
+				case Page.curr:
 					UpdateAdapter(view, currentPeriod);
 					break;
-				case 2:
+				case Page.next:
 					UpdateAdapter(view, currentPeriod.Inc());
 					break;
 			}

@@ -193,7 +193,7 @@ namespace Org.Fenvivel.JwPlanner
 		{
 			using (ViewGroup viewGroupPrev = carouselLayout.FindViewById<ViewGroup> (CarouselFragment.prevViewID))
 			{
-				using (View prevPage = CreatePage (0))
+				using (View prevPage = CreatePage (Page.prev))
 				{
 					if (prevPage != null) 
 					{
@@ -203,7 +203,7 @@ namespace Org.Fenvivel.JwPlanner
 			}
 			using (ViewGroup viewGroupNext = carouselLayout.FindViewById<ViewGroup> (CarouselFragment.nextViewID))
 			{
-				using (View nextPage = CreatePage (2)) 
+				using (View nextPage = CreatePage (Page.next)) 
 				{
 					if (nextPage != null) 
 					{
@@ -328,9 +328,9 @@ namespace Org.Fenvivel.JwPlanner
 			HideEditPanel (view);
 			switch (page) 
 			{
-				case 0: UpdateAdapter (view, currentDate.AddMonths (-1));break;
-				case 1: UpdateAdapter (view, currentDate);break;
-				case 2: UpdateAdapter (view, currentDate.AddMonths (+1));break;
+				case Page.prev: UpdateAdapter (view, currentDate.AddMonths (-1));break;
+				case Page.curr: UpdateAdapter (view, currentDate);break;
+				case Page.next: UpdateAdapter (view, currentDate.AddMonths (+1));break;
 			}
 			return view;
 		}
